@@ -1,0 +1,5 @@
+using ZenviNia.Structure.Elements;
+
+namespace ZenviNia.Structure.GSA
+{
+}

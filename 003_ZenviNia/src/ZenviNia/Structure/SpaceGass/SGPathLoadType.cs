@@ -1,0 +1,9 @@
+using Rhino.Geometry;
+
+namespace ZenviNia.Structure.SpaceGass
+{
+    /// <summary>
+    /// Vehicle is first, so a default path load is Vehicle.
+    /// </summary>
+    public enum SGPathLoadType { Vehicle, Pressure };
+}

@@ -1,0 +1,9 @@
+using Rhino.Geometry;
+
+namespace ZenviNia.Structure.StructLoads
+{
+    /// <summary>
+    /// LOCAL is first, so a default axis reference is LOCAL.
+    /// </summary>
+    public enum AxisReference { LOCAL, GLOBAL_PROJECTED, GLOBAL_INCLINED }
+}
