@@ -9,7 +9,7 @@ using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
 using ZenviNia.GH.Params;
 using System.Linq;
-using static ZenviNia.GH.Structure.valroLixUtil;
+using static ZenviNia.valroLixUtil;
 using ZenviNia.Structure.Props;
 
 namespace ZenviNia.GH.Structure
@@ -81,7 +81,7 @@ namespace ZenviNia.GH.Structure
                 // Each corner is either an ID or a point. The unused half keeps its placeholder, a
                 // negative ID or Point3d.Unset, and both are passed to allocateFE.
                 int n1 = -1, n2 = -2, n3 = -3, n4 = -4;
-                Point3d pt;
+                Point3d pt = Point3d.Unset;
                 // Inputs are read in order through num. A missing or unrecognised first, second or
                 // third corner ends the solve silently with no output.
                 if (DA.GetData(num++, ref goo1))
@@ -90,7 +90,7 @@ namespace ZenviNia.GH.Structure
                         n1 = (goo1 as GH_Integer).Value;
                     else if (goo1 is GH_Node)
                         n1 = (goo1 as GH_Node).Value.ID;
-                    else if (GH_Convert.ToPoint3d(goo1, out pt, GH_Conversion.Both))
+                    else if (GH_Convert.ToPoint3d(goo1, ref pt, GH_Conversion.Both))
                         pt1 = pt;
                     else
                         return;
@@ -100,7 +100,7 @@ namespace ZenviNia.GH.Structure
                             n2 = (goo2 as GH_Integer).Value;
                         else if (goo2 is GH_Node)
                             n2 = (goo2 as GH_Node).Value.ID;
-                        else if (GH_Convert.ToPoint3d(goo2, out pt, GH_Conversion.Primary) || GH_Convert.ToPoint3d(goo2, out pt, GH_Conversion.Secondary))
+                        else if (GH_Convert.ToPoint3d(goo2, ref pt, GH_Conversion.Primary) || GH_Convert.ToPoint3d(goo2, ref pt, GH_Conversion.Secondary))
                             pt2 = pt;
                         else
                             return;
@@ -110,7 +110,7 @@ namespace ZenviNia.GH.Structure
                                 n3 = (goo3 as GH_Integer).Value;
                             else if (goo3 is GH_Node)
                                 n3 = (goo3 as GH_Node).Value.ID;
-                            else if (GH_Convert.ToPoint3d(goo3, out pt, GH_Conversion.Primary) || GH_Convert.ToPoint3d(goo3, out pt, GH_Conversion.Secondary))
+                            else if (GH_Convert.ToPoint3d(goo3, ref pt, GH_Conversion.Primary) || GH_Convert.ToPoint3d(goo3, ref pt, GH_Conversion.Secondary))
                                 pt3 = pt;
                             else
                                 return;
@@ -121,7 +121,7 @@ namespace ZenviNia.GH.Structure
                                     n4 = (goo4 as GH_Integer).Value;
                                 else if (goo4 is GH_Node)
                                     n4 = (goo4 as GH_Node).Value.ID;
-                                else if (GH_Convert.ToPoint3d(goo4, out pt, GH_Conversion.Primary) || GH_Convert.ToPoint3d(goo4, out pt, GH_Conversion.Secondary))
+                                else if (GH_Convert.ToPoint3d(goo4, ref pt, GH_Conversion.Primary) || GH_Convert.ToPoint3d(goo4, ref pt, GH_Conversion.Secondary))
                                     pt4 = pt;
                                 else
                                     return;
@@ -139,7 +139,7 @@ namespace ZenviNia.GH.Structure
                             StructElem.StructFiniteElemAtts att = new StructElem.StructFiniteElemAtts() { mDummy = dummy.Value };
                             // allocateFE may hand back a second element through newFE2. A null
                             // first element means nothing is output or recorded.
-                            IStructFiniteElement mNewFe = valroLixUtil.allocateFE(mProp, n1, n2, n3, n4, pt1, pt2, pt3, pt4,null, Vector3d.Unset, angleDegrees.Value, out newFE2, att, quad.Value);
+                            IStructFiniteElement mNewFe = valroLixUtil.allocateFE(mProp, n1, n2, n3, n4, pt1, pt2, pt3, pt4,null, Vector3d.Unset, angleDegrees.Value, ref newFE2, att, quad.Value);
                             if (mNewFe != null)
                             {
                                 List<GH_FiniteElem> piRes = new List<GH_FiniteElem>();
@@ -267,7 +267,7 @@ namespace ZenviNia.GH.Structure
                     // the mesher inside these attributes.
                     StructElem.StructFiniteElemAtts att = new StructElem.StructFiniteElemAtts(opt.mLowElem, "", dummy, System.Drawing.Color.Empty, false, opt.mLowNode, null, null, tol);
                     // nodes is filled by the call and output as it comes back.
-                    var fes = MeshFacetedBrep(prop.Value.ID, br, att, pts, s, ref nodes, true);
+                    var fes = MeshFacetedBrep(prop.Value.ID, br, att, pts, s, out nodes, true);
                     List<GH_FiniteElem> piRes = new List<GH_FiniteElem>(fes.Count);
                     foreach (var fe in fes)
                     {

@@ -194,7 +194,7 @@ namespace ZenviNia.GH.Structure
         /// Checked in order, and the first matching target type wins. Curve targets fail when there
         /// is no centre line and fall through to the later checks.
         /// </summary>
-        public override bool CastTo<T>(out T target)
+        public override bool CastTo<T>(ref T target)
         {
             if (typeof(T).IsAssignableFrom(GH_TypeLib.t_gh_curve))
             {

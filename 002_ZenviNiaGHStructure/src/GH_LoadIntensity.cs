@@ -99,7 +99,7 @@ namespace ZenviNia.GH.Structure
     /// Casts only to GH_Mesh or a RhinoCommon Mesh; the Mesh cast hands out the stored instance
     /// rather than a duplicate.
     /// </summary>
-    public override bool CastTo<T>(out T target)
+    public override bool CastTo<T>(ref T target)
     {
       if (typeof(T).IsAssignableFrom(Grasshopper.Kernel.GH_TypeLib.t_gh_mesh))
       {

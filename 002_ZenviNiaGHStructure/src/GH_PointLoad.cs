@@ -10,9 +10,9 @@ using ZenviNia.Structure;
 
 namespace ZenviNia.GH.Structure
 {
-    public class GH_PointLoad : GH_Goo<StructLoads.IStructPointLoad>
+    public class GH_PointLoad : GH_Goo<ZenviNia.Structure.StructLoads.IStructPointLoad>
     {
-        public GH_PointLoad(StructLoads.IStructPointLoad pl) { Value = pl; }
+        public GH_PointLoad(ZenviNia.Structure.StructLoads.IStructPointLoad pl) { Value = pl; }
         /// <summary>
         /// The copy shares the same load object as the source, so changes made through either
         /// wrapper show in both.

@@ -5,6 +5,7 @@ using Grasshopper.Kernel.Types;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Results;
 using ZenviNia.Structure.StructLoads;
+using Result = ZenviNia.Structure.StructLoads.Result;
 
 namespace ZenviNia.GH.Structure
 {

@@ -98,7 +98,7 @@ namespace ZenviNia.GH.Structure
         {
             return false;
         }
-        public override bool CastTo<T>(out T target)
+        public override bool CastTo<T>(ref T target)
         {
             // Returns the cached plane, not the current one from the story.
             if (typeof(T).IsAssignableFrom(GH_TypeLib.t_gh_plane))

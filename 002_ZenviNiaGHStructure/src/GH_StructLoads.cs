@@ -13,9 +13,9 @@ namespace ZenviNia.GH.Structure
     /// </summary>
     public class GH_List : GH_StructObj
     {
-        internal StructLists.StructListType mType;
+        internal ZenviNia.Structure.StructLists.StructListType mType;
         public GH_List() : base() { }
-        public GH_List(StructLists.StructListType type) : base() { mType = type; }
+        public GH_List(ZenviNia.Structure.StructLists.StructListType type) : base() { mType = type; }
         internal GH_List(ZenviNia.Structure.StructLists.StructList list) : base(list) { }
         /// <summary>
         /// Releases the old list first, so its ID is not left allocated, then allocates a new one

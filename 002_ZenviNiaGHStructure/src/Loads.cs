@@ -8,6 +8,8 @@ using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 using Rhino;
 using ZenviNia.Utilities;
+using StructLists = ZenviNia.Structure.StructLists;
+using StructLoads = ZenviNia.Structure.StructLoads;
 
 
 namespace ZenviNia.GH.Structure

@@ -8,7 +8,7 @@ using Rhino.Geometry;
 using ZenviNia.SolviFen;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
-using ZenviNia.Structure.Elements.StructElem;
+using static ZenviNia.Structure.Elements.StructElem;
 using Grasshopper.Kernel.Attributes;
 namespace ZenviNia.GH.Structure
 {

@@ -12,6 +12,7 @@ using Rhino.Geometry.Collections;
 
 using ZenviNia.Structure;
 using ZenviNia.SPACEGASS;
+using StructLists = ZenviNia.Structure.StructLists;
 
 namespace ZenviNia.GH.Structure
 {

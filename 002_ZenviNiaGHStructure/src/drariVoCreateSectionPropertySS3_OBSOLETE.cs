@@ -58,6 +58,7 @@ namespace ZenviNia.GH.Structure
         {
             pManager.AddGenericParameter("Section Property ", "P", "Section Property", GH_ParamAccess.item);
         }
+        protected override void SolveInstance(IGH_DataAccess DA) { ggCreateSectionProperty.solveSection(this, DA, 2, 3, 4, 6); }
         public override Guid ComponentGuid { get { return new Guid("{98F268CA-F6AD-48E8-A711-4F4755B0DA46}"); } }
         protected override System.Drawing.Bitmap Icon { get { return ZenviNia.Properties.Resources.props; } }
 

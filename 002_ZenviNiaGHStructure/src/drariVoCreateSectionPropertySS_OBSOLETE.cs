@@ -50,6 +50,7 @@ namespace ZenviNia.GH.Structure
         {
             pManager.AddGenericParameter("Structure Section Property ", "P", "Structural Section Property", GH_ParamAccess.item);
         }
+        protected override void SolveInstance(IGH_DataAccess DA) { ggCreateSectionProperty.solveSection(this, DA, 2, 3, 4, -1); }
         public override Guid ComponentGuid { get { return new Guid("{F33AE552-EDEA-41a6-B5C5-02C66F38A600}"); } }
         protected override System.Drawing.Bitmap Icon { get { return ZenviNia.Properties.Resources.props; } }
     }
@@ -92,6 +93,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddGenericParameter("Structure Section Property ", "P", "Structural Section Property", GH_ParamAccess.item);
         }
 
+        protected override void SolveInstance(IGH_DataAccess DA) { ggCreateSectionProperty.solveSection(this, DA, 1, 2, 3, -1); }
         /// <summary>
         /// This GUID keeps saved definitions using this variant loadable.
         /// </summary>

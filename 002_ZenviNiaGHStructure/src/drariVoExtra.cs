@@ -19,7 +19,7 @@ using System.IO;
 using ZenviNia.Structure.SpaceGass;
 
 using ZenviNia.Structure.SpaceGass.Library;
-using ZenviNia.Structure.Props.StructPropSec;
+using static ZenviNia.Structure.Props.StructPropSec;
 using ZenviNia.Structure.Props;
 using ZenviNia.Structure.StructLists;
 

@@ -4,6 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using Elements = ZenviNia.Structure.Elements;
+using Props = ZenviNia.Structure.Props;
+using StructLoads = ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.GH.Structure
 {
@@ -69,7 +72,7 @@ namespace ZenviNia.GH.Structure
                 List<StructMaterial> materials = new List<StructMaterial>();
                 List<Props.StructPropSec> sections = new List<Props.StructPropSec>();
                 List<Props.Struct2DProp> spaceProps = new List<Props.Struct2DProp>();
-                List<StructLists.StructList> lists = new List<StructLists.StructList>();
+                List<ZenviNia.Structure.StructLists.StructList> lists = new List<ZenviNia.Structure.StructLists.StructList>();
                 List<StructLoads.StructLoadCaseCombination> loadCombinations = new List<StructLoads.StructLoadCaseCombination>();
                 List<StructLoads.StructLoadCase> loadCases = new List<StructLoads.StructLoadCase>();
                 List<string> msgs = new List<string>();

@@ -54,7 +54,7 @@ namespace ZenviNia.GH.Structure
             DA.GetData(4, ref ryy);
             DA.GetData(5, ref rzz);
             GH_ElemRelease rel = new GH_ElemRelease();
-            rel.Value = new Elements.StructElementRelease(rx, ry, rz, rxx, ryy, rzz);
+            rel.Value = new ZenviNia.Structure.Elements.StructElementRelease(rx, ry, rz, rxx, ryy, rzz);
             DA.SetData(0, rel);
         }
         public override bool IsBakeCapable { get { return false; } }
@@ -104,7 +104,7 @@ namespace ZenviNia.GH.Structure
             GH_ElemRelease rel = new GH_ElemRelease();
             // y and z swap here, as do yy and zz: input y goes to the z slot, input z to the y
             // slot. With only y set true, the release holds z released.
-            rel.Value = new Elements.StructElementRelease(rx, rz, ry, rxx, rzz, ryy);
+            rel.Value = new ZenviNia.Structure.Elements.StructElementRelease(rx, rz, ry, rxx, rzz, ryy);
             DA.SetData(0, rel);
         }
         public override bool IsBakeCapable { get { return false; } }

@@ -100,7 +100,7 @@ namespace ZenviNia.GH.Structure
 
             // Restraint integers are cast straight to SGRESTRAINTTYPE without a range check. The
             // intermediate restraint wrappers are unwrapped to their values here.
-            SGSteelMemberGroup.SGSteelMemberDesignParams mgrp = new SGSteelMemberGroup.SGSteelMemberDesignParams(lcmMajLength, lcmm, lcmaj, lcMajBr, lcm, lcmin, lcMinBr, lcMinor, lbp, lbn, loadTop, new SGSteelMemberRestraints((SGRESTRAINTTYPE)lT, (SGRESTRAINTTYPE)lb, (SGRESTRAINTTYPE)rT, (SGRESTRAINTTYPE)rb, irt.ConvertAll(x => x.Value), irb.ConvertAll(x => x.Value)));
+            SGSteelMemberGroup.SGSteelMemberDesignParams mgrp = new SGSteelMemberGroup.SGSteelMemberDesignParams(lcmMajLength ? SGSteelMemberGroup.SGMEMBERGROUPUNITS.Relative : SGSteelMemberGroup.SGMEMBERGROUPUNITS.Absolute, lcmm, lcmaj, lcMajBr, lcm, lcmin, lcMinBr, lcMinor, lbp, lbn, loadTop, new SGSteelMemberRestraints((SGRESTRAINTTYPE)lT, (SGRESTRAINTTYPE)lb, (SGRESTRAINTTYPE)rT, (SGRESTRAINTTYPE)rb, irt.ConvertAll(x => x.Value), irb.ConvertAll(x => x.Value)));
         
             DA.SetData(0, new GH_SteelMemberDesignParams(mgrp));
         }

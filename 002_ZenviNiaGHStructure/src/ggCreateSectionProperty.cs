@@ -11,6 +11,7 @@ using Grasshopper.Kernel.Data;
 using Grasshopper.GUI;
 using ZenviNia.Ifc;
 using ZenviNia.Structure;
+using Props = ZenviNia.Structure.Props;
 
 namespace ZenviNia.GH.Structure
 {
@@ -49,6 +50,54 @@ namespace ZenviNia.GH.Structure
 		protected override void RegisterOutputParams(GH_OutputParamManager manager)
 		{
 			manager.AddGenericParameter("Section Property ", "P", "Section Property", GH_ParamAccess.item);
+		}
+
+		protected override void SolveInstance(IGH_DataAccess DA)
+		{
+			solveSection(this, DA, 1, 2, 3, 4);
+		}
+
+		/// <summary>
+		/// Shared by the older variants, which give their own input indices (iParams -1: none): the
+		/// profile is a standard profile, a curve or brep, or a text; the section is allocated and
+		/// its id kept for ClearData.
+		/// </summary>
+		internal static void solveSection(valroLixComp comp, IGH_DataAccess DA, int iMark, int iMat, int iLow, int iParams)
+		{
+			IGH_Goo profile = null, material = null;
+			if (!DA.GetData(0, ref profile) || !DA.GetData(iMat, ref material))
+				return;
+			GH_StructMaterial ghMat = material as GH_StructMaterial;
+			if (ghMat == null)
+			{
+				comp.AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Invalid Material!");
+				return;
+			}
+			string mark = "";
+			int low = 1;
+			GH_StructPropSecParams ghParam = new GH_StructPropSecParams();
+			DA.GetData(iMark, ref mark);
+			DA.GetData(iLow, ref low);
+			if (iParams >= 0)
+				DA.GetData(iParams, ref ghParam);
+			Props.StructPropSec.Parameters prms = ghParam.Value;
+			prms.LowId = low;
+			Props.StructPropSec s = null;
+			if (profile is GH_SGStandardProfile)
+				s = valroLixUtil.allocateSection((profile as GH_SGStandardProfile).Value, ghMat.Value, prms);
+			else if (profile is GH_Curve)
+				s = valroLixUtil.allocateSection((profile as GH_Curve).Value, mark, ghMat.Value, prms);
+			else if (profile is GH_Brep)
+				s = valroLixUtil.allocateSection((profile as GH_Brep).Value, mark, ghMat.Value, prms);
+			else if (profile is GH_String)
+				s = valroLixUtil.allocateSection((profile as GH_String).Value, mark, ghMat.Value, prms);
+			if (s == null)
+				comp.AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Unrecognized profile!");
+			else
+			{
+				comp.mExistData.Add(s.ID);
+				DA.SetData(0, new GH_StructPropSec(s));
+			}
 		}
 
 		/// <summary>

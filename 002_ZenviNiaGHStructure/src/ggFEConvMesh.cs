@@ -123,7 +123,7 @@ namespace ZenviNia.GH.Structure
 
                 // mABC is filled with the faces that breach the shape checks, and nodes collects
                 // the structural nodes created.
-                List<IStructFiniteElement> fe = valroLixUtil.MeshGenFE(propIDs, mesh, atts, ref nodes, options.mCorrection, or, angles, null, ref mABC);
+                List<IStructFiniteElement> fe = valroLixUtil.MeshGenFE(propIDs, mesh, atts, out nodes, options.mCorrection, or, angles, null, out mABC);
 
                 List<GH_FiniteElem> finElems = new List<GH_FiniteElem>(fe.Count);
                 for (int j = 0; j < fe.Count; j++)

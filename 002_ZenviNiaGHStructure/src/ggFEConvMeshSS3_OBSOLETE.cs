@@ -82,7 +82,7 @@ namespace ZenviNia.GH.Structure
 
                     // The shape-check flag is hard-coded to true, with no orientations, angles or
                     // cross tie; the flagged face mesh is discarded.
-                    List<IStructFiniteElement> fe = valroLixUtil.MeshGenFE(new List<int>() { propID }, mesh.Value, atts, ref nodes, true, null, null, null, ref mABC);
+                    List<IStructFiniteElement> fe = valroLixUtil.MeshGenFE(new List<int>() { propID }, mesh.Value, atts, out nodes, true, null, null, null, out mABC);
 
                     List<GH_FiniteElem> finElems = new List<GH_FiniteElem>(fe.Count);
                     for (int i = 0; i < fe.Count; i++)

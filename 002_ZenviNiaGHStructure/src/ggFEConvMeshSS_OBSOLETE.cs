@@ -92,7 +92,7 @@ namespace ZenviNia.GH.Structure
 
                     // nodes is passed as null and is expected back filled; the shape check flag
                     // comes from the Quads input, and the flagged face mesh is not output.
-                    List<IStructFiniteElement> fe = valroLixUtil.MeshGenFE(new List<int>() { propID }, mesh.Value, atts, ref nodes, ghIgnore.Value, null, null, crossTie, ref mABC);
+                    List<IStructFiniteElement> fe = valroLixUtil.MeshGenFE(new List<int>() { propID }, mesh.Value, atts, out nodes, ghIgnore.Value, null, null, crossTie, out mABC);
 
                     List<GH_FiniteElem> finElems = new List<GH_FiniteElem>(fe.Count);
                     for (int i = 0; i < fe.Count; i++)

@@ -8,6 +8,8 @@ using Grasshopper.Kernel.Types;
 using ZenviNia.Structure;
 using ZenviNia.Utility;
 using Rhino.Geometry;
+using Models = ZenviNia.Structure.Models;
+using StructLoads = ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.GH.Structure
 {

@@ -7,6 +7,8 @@ using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 using ZenviNia.Structure;
 using ZenviNia.Utility;
+using StructLists = ZenviNia.Structure.StructLists;
+using StructLoads = ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.GH.Structure
 {

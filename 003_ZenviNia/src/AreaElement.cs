@@ -10,6 +10,7 @@ using Rhino.Collections;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
 using ZenviNia.Structure.Props;
+using ZenviNia.Structure.GSA;
 using Ifc = ZenviNia.Ifc;
 
 /// <summary>

@@ -88,7 +88,7 @@ internal class SurfaceModeler{
             getCurve.SetCommandPrompt(StringTable.GetString(23045));
             getCurve.GeometryFilter = ObjectType.Curve;
             getCurve.Get();
-            if (getCurve.CommandResult() == Result.Success){
+            if (getCurve.CommandResult() == Rhino.Commands.Result.Success){
                 SelectedCurve = getCurve.Object(0).Curve();
             }
         }

@@ -1,4 +1,5 @@
 using Grasshopper.Kernel;
+using ZenviNia.GH.Structure;
 
 namespace ZenviNia.GH
 {

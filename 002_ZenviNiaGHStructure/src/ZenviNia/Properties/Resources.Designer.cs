@@ -11,7 +11,7 @@ namespace ZenviNia.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    internal partial class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -54,7 +54,7 @@ namespace ZenviNia.Properties {
         /// </summary>
         internal static System.Drawing.Bitmap props {
             get {
-                object obj = ResourceManager.GetObject("props", resourceCulture);
+                object obj = blank();
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

@@ -108,7 +108,7 @@ namespace ZenviNia.Structure
     }
     public class UserVehicle : StructObj
     {
-        public enum SGVehicleRegionLibrary { Australia = 0, India = 1, US = 2, User = 3 }
+        public enum SGVehicleRegionLibrary { Australia = 0, India = 1, US = 2, User = 3, UK = 4 }
         bool mUser = false;
         private SGVehicleRegionLibrary mVehicleLibrary = SGVehicleRegionLibrary.User;
         internal double Gauge;

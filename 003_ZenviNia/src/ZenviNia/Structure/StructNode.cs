@@ -151,6 +151,7 @@ namespace ZenviNia.Structure
             get { return RhinoPosition * GGRhino.GGRhino.mScaleToCAD; }
             set { RhinoPosition = value * GGRhino.GGRhino.mScaleFromCAD; }
         }
+        internal Point3d mPoint { get { return RhinoPosition; } }
         internal virtual Point3d RhinoPosition
         {
             get { return position; }

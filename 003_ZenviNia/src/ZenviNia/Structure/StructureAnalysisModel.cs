@@ -699,7 +699,7 @@ namespace ZenviNia.Structure
                         mem.mLocalAxisReversed = false;
                     // Element 0 is the start offset and element 1 is the end offset, both taken as
                     // written with no unit scaling.
-                    mem.mOffset = new Vector3d[] { new Vector3d(x0, y0, z0), new Vector3d(x1, y1, z1) };
+                    mem.mOffsets = new Vector3d[] { new Vector3d(x0, y0, z0), new Vector3d(x1, y1, z1) };
                 }
                 catch { }
             }
@@ -974,7 +974,7 @@ namespace ZenviNia.Structure
             return 0;
         }
 
-        internal Result DrawModel(RhinoDoc doc)
+        internal Rhino.Commands.Result DrawModel(RhinoDoc doc)
         {
             // Drawing formats numbers with a dot decimal separator whatever the culture. The
             // caller's format is restored at the end.
@@ -1034,7 +1034,7 @@ namespace ZenviNia.Structure
             if (pauseRedraw)
                 SolviFenUtil.Instance.mGrHybridMesh.redrawMesh(true);
             ggBasic.NumberFormatInfo = initialNumberFormat;
-            return Result.Success;
+            return Rhino.Commands.Result.Success;
         }
         internal bool DrawNodes(Rhino.RhinoDoc doc)
         {
@@ -2146,7 +2146,7 @@ namespace ZenviNia.Structure
             List<string> outputList = new List<string>();
             if (!ImportLines(lines, StructObj.STATUS.ACTIVE, true, ref outputList))
                 return false;
-            return DrawModel(doc) == Result.Success;
+            return DrawModel(doc) == Rhino.Commands.Result.Success;
         }
         internal bool ShowDrawOptions(bool useDialog, bool fromFile)
         {

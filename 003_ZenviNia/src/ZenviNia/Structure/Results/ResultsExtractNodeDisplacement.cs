@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using valleBex;
 using Rhino.Geometry;
 using System.Collections.Generic;
 

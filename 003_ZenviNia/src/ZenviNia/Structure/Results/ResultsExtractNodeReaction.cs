@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using valleBex;
 using Rhino.Geometry;
 
 namespace ZenviNia.Structure.Results

@@ -9,7 +9,6 @@ using Rhino.NodeInCode;
 using System.ServiceModel.Syndication;
 using ZenviNia.Structure.Results;
 using System.Text;
-using valleBex;
 using Rhino.Geometry.Intersect;
 
 internal class ResultRegistry
@@ -178,7 +177,7 @@ namespace ZenviNia.Structure.Results
         internal static int DefaultCount = 32;
         public Results1DOption()
         { }
-        public Results1DOption(bool absoluteVals, int numIntermediate)
+        public Results1DOption(bool absoluteVals, int numIntermediate = 0)
         {
             AbsoluteValues = absoluteVals;
             IntermediateCount = numIntermediate;
@@ -541,7 +540,7 @@ namespace ZenviNia.Structure.Results
             {
 
 
-                valleBex.valleBex.printMessage(StringTable.GetString(23380) + ResultCase.ToString());
+                valleBex.printMessage(StringTable.GetString(23380) + ResultCase.ToString());
 
 
                 return list;

@@ -6,14 +6,14 @@ namespace ZenviNia.Structure.SpaceGass
     /// </summary>
     public abstract class SGAnalysisTask
     {
-        public enum SGANALYSISTYPEOLD { LIN, SSF, SSR, FSF, FSR, FTR, LSF, LSR, LTR}
+        public enum SGANALYSISTYPEOLD { LIN, SSF, SSR, FSF, FSR, FTR, LSF, LSR, LTR, LINEAR, FIRST_ORDER_TENSION_COMPR_ONLY, FIRST_ORDER_TENSION_COMPR_AND_LOAD, SECOND_ORDER_GEO_STIFF_TENSION_COMPR_ONLY, SECOND_ORDER_GEO_STIFF_TENSION_COMPR_AND_LOAD, P_DELTA_TENSION_COMPR_ONLY, P_DELTA_TENSION_COMPR_AND_LOAD, P_DDELTA_GEO_STIFF_TENSION_COMPR_ONLY, P_DDELTA_GEO_STIFF_TENSION_COMPR_AND_LOAD, NL_TAN_INITIAL, NL_TANL_TANGENTL, NL_TAN_MODIFIED, NL_TAN_MODIFIED_TANGENTL, NL_TAN_MODIFIED_TANGENT_TANGENTL, NL_BFGS, NL_BFGS_TANGENTL, NL_BFGS_TANGENT_TANGENTL}
 		internal int TensionIterations = 0;
 		public SGAnalysisTask.SGANALYSISTYPEOLD mAnalysisTypeOLD;
 		internal SGTaskFilter CaseFilter = new SGTaskFilter();
 		internal int LoadStepIterations = 30;
 		internal SGSolverOptions SolverOptions = new SGSolverOptions();
 		internal SGTENSIONCOMPEFFECTS TensionCompEffects = SGTENSIONCOMPEFFECTS.Activated;
-		public enum SGTENSIONCOMPEFFECTS { Activated, Deactivated, No_Reversal, Gradually_Activated }
+		public enum SGTENSIONCOMPEFFECTS { Activated, Deactivated, No_Reversal, Gradually_Activated, ACTIVATED, DEACTIVATED, NONE, REVERSAL_AFTER, RevOpt }
 		public SGAnalysisTask()
 		{}
 		public SGAnalysisTask(SGTaskFilter caseFilter, SGSolverOptions solverOptions)

@@ -44,6 +44,6 @@ namespace ZenviNia.Structure.SpaceGass
             SolverOptions.ToString(version);
             return ans;
         }
-        public enum SGEIGENTHEORY { SignCount, Classic };
+        public enum SGEIGENTHEORY { SignCount, Classic, INVERSEVECTOR, UNKNOWN };
     }
 }

@@ -69,9 +69,9 @@ namespace ZenviNia.Structure.SpaceGass
         /// Full gives "STF". If TryParse fails, the result is the default SGANALYSISTYPEOLD value.
         /// </summary>
         private SGANALYSISTYPEOLD SolveNonLinearAnalysisType(SGNONLINEARSOLVERTHEORY solverTheory, SGMATRIX matrix, SGLOADING loading) { SGANALYSISTYPEOLD ans; Enum.TryParse((solverTheory.ToString().Substring(0, 1) + matrix.ToString().Substring(0, 1) + loading.ToString().Substring(0, 1)).ToUpper(), out ans); return ans; }
-        public enum SGNONLINEARSTEPMETHOD { Linear, Parabolic, File };
-        public enum SGNONLINEARSOLVERTHEORY { Small, Finite, Large };
-        public enum SGMATRIX { Secant, Tangent };
-        public enum SGLOADING { Full, Residual };
+        public enum SGNONLINEARSTEPMETHOD { Linear, Parabolic, File, MANUAL, AUTO, CONSTANTINCREMENT };
+        public enum SGNONLINEARSOLVERTHEORY { Small, Finite, Large, FIRST_ORDER, SECOND_ORDER_GEOMETRIC_STIFFNESS, P_DELTA, NEWTONRAPHSON, MODIFIEDNEWTONRAPHSON, BFGS };
+        public enum SGMATRIX { Secant, Tangent, FIRST_ORDER, TANGENTINITIAL, SECOND_ORDER_GEOMETRIC_STIFFNESS, TANGENTTANGENT };
+        public enum SGLOADING { Full, Residual, EXCLUDED, INCLUDED, LOADCASECOMBINATION, INCREMENTAL };
     }
 }

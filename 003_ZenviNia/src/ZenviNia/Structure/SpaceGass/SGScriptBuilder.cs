@@ -294,7 +294,7 @@ namespace ZenviNia.Structure.SpaceGass
                     mVersion = SGVERSION.v12_85;
             }
         }
-        public enum SGVERSION { v12_85, v14 };
+        public enum SGVERSION { v12 = -1, v12_85 = 0, v13 = 1, v14 = 2 };
         public enum SGWINDOWSHOWSTATE { Normal, Minimised, Maximised }
     }
 }

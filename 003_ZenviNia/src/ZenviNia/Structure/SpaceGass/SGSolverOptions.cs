@@ -3,7 +3,7 @@ namespace ZenviNia.Structure.SpaceGass
 {
 	public class SGSolverOptions
 	{
-		public enum SGSOLVERTYPE { PARADISE, WAVEFRONT, WATCOM }
+		public enum SGSOLVERTYPE { PARADISE, WAVEFRONT, WATCOM, UNSYMMETRIC_SPARSE }
 		public enum SGPLATESOLVE { BC, DC }
 		public enum SGSOLVEROPTIMIZATIONMETHOD { NONE, AUTO, GEN, LX, LY, LZ, CX, CY, CZ }
 		/// <summary>

@@ -16,10 +16,10 @@ namespace ZenviNia.Structure.SpaceGass
       { mLocation = location; mForce = vehiclePointForce; mMoment = vehiclePointMoment; }
       internal SGVehicleWheelLoad(VehicleLibraryVehicleLoads vvl)
       {
-         mLocation = new Point2d(vvl.X, vvl.Y);
+         mLocation = new Point2d((double)vvl.X, (double)vvl.Y);
          // Example: library Fz 12 becomes 12000 internally and prints as 12 again.
-         mForce = new Vector3d(vvl.Fx * 1000, vvl.Fy * 1000, vvl.Fz * 1000);
-         mMoment = new Vector3d(vvl.Mx * 1000, vvl.My * 1000, vvl.Mz * 1000);
+         mForce = new Vector3d((double)vvl.Fx * 1000, (double)vvl.Fy * 1000, (double)vvl.Fz * 1000);
+         mMoment = new Vector3d((double)vvl.Mx * 1000, (double)vvl.My * 1000, (double)vvl.Mz * 1000);
       }
       /// <summary>
       /// Tab-separated: vehicle index, X, Y, three forces, three moments.

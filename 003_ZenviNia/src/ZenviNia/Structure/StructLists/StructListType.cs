@@ -10,5 +10,5 @@ namespace ZenviNia.Structure.StructLists
     /// <summary>
     /// NODE is first, so a default list kind is NODE.
     /// </summary>
-    public enum StructListType { NODE, ELEMENT, MEMBER, CASE, LINE, AREA, REGION, SECTION, MATERIAL }
+    public enum StructListType { NODE, ELEMENT, MEMBER, CASE, LINE, AREA, REGION, SECTION, MATERIAL, Element, Node, Member, GlobalMember, FiniteElement, LoadCombination, DesignGroup, Section, Beam }
 }

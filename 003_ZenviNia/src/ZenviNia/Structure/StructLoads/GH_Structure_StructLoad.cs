@@ -46,7 +46,7 @@ namespace ZenviNia.Structure.StructLoads
       /// <summary>
       /// Example: LoadValue 2.5 with scaleFactor 1000 gives 2500.
       /// </summary>
-      public double getLoad(double scaleFactor) { return LoadValue * scaleFactor; }
+      public double getLoad(double scaleFactor = 1) { return LoadValue * scaleFactor; }
       public void SetLoad(double loadValue)
       {
          LoadValue = loadValue;

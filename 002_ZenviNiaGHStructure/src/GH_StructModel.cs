@@ -1,0 +1,15 @@
+using Grasshopper.Kernel.Types;
+using ZenviNia.Structure;
+
+namespace ZenviNia.GH.Structure
+{
+    public class GH_StructModel : GH_GG_Goo<StructureAnalysisModel>
+    {
+        public GH_StructModel() { }
+        public GH_StructModel(StructureAnalysisModel v) : base(v) { }
+        public override IGH_Goo Duplicate() { return new GH_StructModel(Value); }
+        public override string TypeDescription { get { return "Structural Analysis Model"; } }
+        public override string TypeName { get { return "StructModel"; } }
+        public StructureAnalysisModel mModel { get { return Value; } }
+    }
+}

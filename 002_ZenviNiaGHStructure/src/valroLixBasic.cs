@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using Grasshopper.Kernel;
+using Grasshopper.Kernel.Parameters;
+
+namespace ZenviNia.GH.Structure
+{
+    /// <summary>
+    /// Helpers the components share for enum inputs, messages and file paths.
+    /// </summary>
+    public static class valroLixBasic
+    {
+        public static void setIntParameterWithEnum(Param_Integer p, string[] names)
+        {
+            for (int i = 0; i < names.Length; i++)
+                p.AddNamedValue(names[i], i);
+        }
+        public static string summarizeEnum(string[] names)
+        {
+            string s = "";
+            for (int i = 0; i < names.Length; i++)
+                s += (i == 0 ? "(" : ", ") + i + "=" + names[i];
+            return s + ")";
+        }
+        public static string NotImplementedMsg() { return " (not implemented yet)"; }
+        public static string NewFeatureMsg() { return " (new feature)"; }
+        public static string filePathInfo(string ext)
+        {
+            return "A name without folder is placed beside the Grasshopper file, with extension " + ext;
+        }
+        public static string filePathWithGhDefault(string path, GH_Document doc, string ext, bool addExt)
+        {
+            string gh = doc == null ? null : doc.FilePath;
+            if (string.IsNullOrEmpty(path) && !string.IsNullOrEmpty(gh))
+                path = Path.GetFileNameWithoutExtension(gh);
+            if (addExt && !path.EndsWith(ext, StringComparison.OrdinalIgnoreCase))
+                path += ext;
+            if (!Path.IsPathRooted(path) && !string.IsNullOrEmpty(gh))
+                path = Path.Combine(Path.GetDirectoryName(gh), path);
+            return path;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZenviNia.Structure
+{
+    /// <summary>
+    /// A numbered line between two nodes.
+    /// </summary>
+    public interface IStructLine : IStructObj
+    {
+    }
+}

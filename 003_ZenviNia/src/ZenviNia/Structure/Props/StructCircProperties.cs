@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using Rhino.Geometry;
+
+namespace ZenviNia.Structure.Props
+{
+    /// <summary> Solid circle of diameter D. </summary>
+    public class StructCircProperties : StructBaseProperties
+    {
+        internal double D;
+        public StructCircProperties(string name, double d) : base(name)
+        {
+            D = d;
+            A = Math.PI * D * D / 4;
+            Iyy = Izz = Math.PI * Math.Pow(D, 4) / 64;
+            It = 2 * Iyy;
+            Asy = Asz = 0.9 * A;
+            iy = iz = D / 2;
+        }
+        internal override string Profile { get { return profile("CIRC", D); } }
+        public override string ToString() { return shapeLine(1, D, 0, 0, 0, 0, 0); }
+    }
+}

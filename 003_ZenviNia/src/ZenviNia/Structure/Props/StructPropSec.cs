@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using System.Drawing;
+using Rhino;
+using Rhino.DocObjects;
+using Rhino.Geometry;
+using ZenviNia.Structure.SpaceGass;
+
+namespace ZenviNia.Structure.Props
+{
+    /// <summary> Section property: its shape properties (dcp), material number and design parameters. </summary>
+    public class StructPropSec : StructObj
+    {
+        /// <summary> Stiffness modifiers for area, torsion and the two second moments; all 1 by default. </summary>
+        public class Section_Analysis
+        {
+            internal double dfb = 1, dfe = 1, dfc = 1, dfd = 1;
+            public Section_Analysis() { }
+            public Section_Analysis(double a, double j, double iy, double iz) { dfb = a; dfe = j; dfc = iy; dfd = iz; }
+        }
+        /// <summary>
+        /// Parameters for making a section: lowest section number, comment (dey), group or library (dex),
+        /// flag (dez), modifiers (dek), geometry tolerance, colour, strengths (der, des, det and the second
+        /// set deu, dev, dew) and fabrication code (deq).
+        /// </summary>
+        public class Parameters
+        {
+            public int LowId = 1;
+            internal string dey = "", dex = "";
+            internal bool dez;
+            internal Section_Analysis dek;
+            public double Tolerance;
+            internal Color mColour = Color.Empty;
+            internal double der, des, det, deu, dev, dew;
+            internal FabricationCode deq;
+            public Parameters() { }
+            public Parameters(int lowId, string label, string library, bool flipped, Section_Analysis modifiers, double tolerance, Color colour,
+                double fy, double fyw, double fu, double fy2, double fyw2, double fu2, int fabrication)
+            {
+                LowId = lowId; dey = label; dex = library; dez = flipped; dek = modifiers; Tolerance = tolerance; mColour = colour;
+                der = fy; des = fyw; det = fu; deu = fy2; dev = fyw2; dew = fu2; deq = (FabricationCode)fabrication;
+            }
+        }
+        internal StructBaseProperties dcp;
+        internal bool dcu, dcw = true;
+        internal string dcx = "", mCatalogue = "";
+        public int mMatIndex;
+        public string Def = "";
+        public bool mIsExplicit, mParametric = true;
+        public string mProfileName = "";
+        public StructPropSec() { }
+        public StructPropSec(int id) : base(id, "") { }
+        public StructPropSec(int id, string name) : base(id, name) { }
+        public StructPropSec(int id, string name, string catalogue) : base(id, name) { mCatalogue = catalogue ?? ""; }
+        public StructPropSec(StructPropSec s) : base(s)
+        {
+            if (s == null) return;
+            dcp = s.dcp; dcu = s.dcu; dcw = s.dcw; dcx = s.dcx; mCatalogue = s.mCatalogue; mMatIndex = s.mMatIndex;
+            Def = s.Def; mIsExplicit = s.mIsExplicit; mParametric = s.mParametric; mProfileName = s.mProfileName;
+        }
+        public StructBaseProperties Properties { get { return dcp; } set { dcp = value; } }
+        internal bool IsCatalogue { get { return !string.IsNullOrEmpty(mCatalogue); } }
+        internal bool mDummy { get { return mIsDummy; } set { mIsDummy = value; } }
+        /// <summary> Marks the section initialised; geometry is made from the shape properties when asked for. </summary>
+        public virtual void initSection(bool genGeom)
+        {
+            dcw = false;
+            if (genGeom && dcp != null)
+                dcu = true;
+        }
+        /// <summary> The document layer of the section, under the element layer; made when missing. </summary>
+        internal int get3DLayer(RhinoDoc doc)
+        {
+            if (doc == null)
+                return -1;
+            Layer l = SolviFen.SolviFen.findLayer(doc, genName(), StructureModel.LayerManager.ElementLayer, true);
+            return l == null ? -1 : l.Index;
+        }
+        /// <summary> Takes the shape properties given, or else those the profile text names, scaled by length factor scale. </summary>
+        internal bool SetProfile(StructBaseProperties profile, string name, double scale)
+        {
+            StructBaseProperties p = profile ?? StructBaseProperties.Parse(name);
+            if (p == null)
+                return false;
+            if (scale != 1)
+            {
+                double s2 = scale * scale, s4 = s2 * s2;
+                p.A *= s2; p.Asy *= s2; p.Asz *= s2; p.Iyy *= s4; p.Izz *= s4; p.It *= s4; p.Iw *= s4 * s2; p.iy *= scale; p.iz *= scale;
+            }
+            dcp = p;
+            mProfileName = name ?? "";
+            return true;
+        }
+        /// <summary> Takes the section from a closed planar curve (or the outer edges of a planar surface) as an outline. </summary>
+        internal bool SetFromGeometry(GeometryBase geom, double tol, double angleTol)
+        {
+            Curve c = geom as Curve;
+            Brep b = geom as Brep;
+            if (c == null && b != null)
+            {
+                Curve[] joined = Curve.JoinCurves(b.DuplicateNakedEdgeCurves(true, false), tol);
+                if (joined.Length > 0)
+                    c = joined[0];
+            }
+            Polyline pl;
+            Plane pln;
+            if (c == null || !c.IsClosed || !c.TryGetPlane(out pln, tol) || !c.TryGetPolyline(out pl))
+                return false;
+            List<Point3d> pts = new List<Point3d>();
+            foreach (Point3d p in pl)
+            {
+                Point3d m;
+                pln.RemapToPlaneSpace(p, out m);
+                pts.Add(new Point3d(0, m.X, m.Y));
+            }
+            dcp = new StructGeoPerim(mName, pts);
+            mParametric = false;
+            return dcp.A > 0;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenviNia.Structure
+{
+    /// <summary>
+    /// Rigid link between two nodes.
+    /// </summary>
+    public class RigidLink : StructObj
+    {
+        internal int mStartNodeIndex, mEndNodeIndex;
+    }
+}

@@ -1,0 +1,4 @@
+namespace ZenviNia.Structure
+{
+    public enum STRUCTAXISTYPE { CART }
+}

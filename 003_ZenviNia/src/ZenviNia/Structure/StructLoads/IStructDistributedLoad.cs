@@ -1,0 +1,6 @@
+namespace ZenviNia.Structure.StructLoads
+{
+    public interface IStructDistributedLoad
+    {
+    }
+}

@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Windows.Forms;
+using Rhino;
+using Rhino.Commands;
+using Rhino.DocObjects;
+using Rhino.Input;
+using Rhino.Input.Custom;
+using ZenviNia.Ifc;
+using ZenviNia.Structure;
+using ZenviNia.Structure.SpaceGass;
+
+namespace ZenviNia
+{
+    /// <summary>
+    /// The plug-in's work in Rhino: SPACE GASS text in and out of the document, the model kept in
+    /// the 3dm file, IFC conversion, settings and licence requests.
+    /// </summary>
+    public class GGRhinoUtil
+    {
+        public static GGRhinoUtil Instance { get; private set; }
+        public EventWatcher EventWatcher = new EventWatcher();
+        private ggPluginAssembly mPlugin;
+        private const string mSuppressKey = nameof(AppHost.AppSettings.bSuppressLicense);
+
+        public GGRhinoUtil(ggPluginAssembly plugin)
+        {
+            mPlugin = plugin;
+        }
+        /// <summary>Becomes the instance and takes the saved application settings back.</summary>
+        public void init()
+        {
+            Instance = this;
+            AppHost.Instance.Settings.bSuppressLicense = mPlugin.Settings.GetBool(mSuppressKey, AppHost.Instance.Settings.bSuppressLicense);
+        }
+        public void unload()
+        {
+            EventWatcher.Disable();
+        }
+        /// <summary>Keeps the application settings in the plug-in's persistent settings.</summary>
+        public void SaveAppSettings()
+        {
+            mPlugin.Settings.SetBool(mSuppressKey, AppHost.Instance.Settings.bSuppressLicense);
+            ggBasic.printMessage("Settings saved");
+        }
+        public void disableEventWatcher()
+        {
+            EventWatcher.Disable();
+            ggBasic.printMessage("Event watcher disabled");
+        }
+        public static object GetPlugInObjectInterface(ref Guid guid)
+        {
+            guid = ggPluginAssembly.mPlugInID;
+            return Instance;
+        }
+        /// <summary>Description of the SPACE GASS text file type; its extension goes into ext.</summary>
+        public string AddFileType(ref string ext)
+        {
+            ext = ggPluginAssembly.mExt.TrimStart('.');
+            return ggPluginAssembly.fileDesc;
+        }
+        /// <summary>
+        /// Imports SPACE GASS text into the active model and draws it: from the file when one is
+        /// given or the clipboard is not wanted, otherwise from the clipboard.
+        /// </summary>
+        public bool openModel(RhinoDoc doc, string file, bool clipboard, bool dialogs)
+        {
+            bool sdisp = EventWatcher.IsEnabled();
+            EventWatcher.Disable();
+            try
+            {
+                return valroLixUtil.ActiveModel.ImportFromSource(doc, !clipboard || !string.IsNullOrEmpty(file), dialogs, file ?? "");
+            }
+            catch (Exception e)
+            {
+                ggBasic.printMessage(e.Message);
+            }
+            finally
+            {
+                EventWatcher.Restore(sdisp);
+            }
+            return false;
+        }
+        /// <summary>The active model's records as text for the 3dm file; empty for an empty model.</summary>
+        public string writeDoc()
+        {
+            List<string> lines = new List<string>();
+            foreach (List<string> group in valroLixUtil.ActiveModel.CollectModelLines(new List<StructNode>(), new List<Structure.Elements.IStructBeam>(), new List<Structure.Elements.IStructFiniteElement>(), new List<StructMaterial>(), new List<Structure.Props.StructPropSec>(), new List<Structure.Props.Struct2DProp>(), new List<Structure.StructLists.StructList>(), new List<Structure.StructLoads.StructLoadCase>(), new List<Structure.StructLoads.StructLoadCaseCombination>()))
+                lines.AddRange(group);
+            return string.Join("\n", lines);
+        }
+        /// <summary>Reads the records written by writeDoc back into the active model.</summary>
+        public void ReadDocument(string text)
+        {
+            valroLixUtil.ActiveModel.ParseModelLines(TextFields.SplitLines(text));
+        }
+        /// <summary>Copies the picked points to the clipboard as SPACE GASS node records, coincident points once.</summary>
+        public int extractNodes()
+        {
+            GetObject go = new GetObject();
+            go.SetCommandPrompt("Select points to export");
+            go.GeometryFilter = ObjectType.Point;
+            go.GetMultiple(1, 0);
+            if (go.CommandResult() != Result.Success)
+                return (int)go.CommandResult();
+            StructureAnalysisModel model = new StructureAnalysisModel();
+            StringBuilder sb = new StringBuilder();
+            int id = 1, count = 0;
+            bool added;
+            for (int i = 0; i < go.ObjectCount; i++)
+            {
+                PointObject po = go.Object(i).Object() as PointObject;
+                if (po == null)
+                    continue;
+                StructNode n = model.Collections.FindOrAddNode(po.PointGeometry.Location * GGRhino.GGRhino.mScaleFromCAD, ref id, out added);
+                if (!added)
+                    continue;
+                sb.AppendLine(n.ToString());
+                count++;
+            }
+            Clipboard.SetText(sb.ToString());
+            ggBasic.printMessage(count.ToString() + " nodes copied to the clipboard");
+            return (int)Result.Success;
+        }
+        /// <summary>Counts the picked objects that stand for nodes, members and elements of the model.</summary>
+        public int getSummary()
+        {
+            GetObject go = new GetObject();
+            go.SetCommandPrompt("Select structural objects");
+            go.GetMultiple(1, 0);
+            if (go.CommandResult() != Result.Success)
+                return (int)go.CommandResult();
+            StructureAnalysisModel model = valroLixUtil.ActiveModel;
+            int nodes = 0, members = 0, elements = 0, other = 0;
+            double length = 0;
+            for (int i = 0; i < go.ObjectCount; i++)
+            {
+                RhinoObject o = go.Object(i).Object();
+                string s = o.Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
+                try
+                {
+                    if (string.IsNullOrEmpty(s))
+                        other++;
+                    else if (Member.Parse(s, model) != null)
+                    {
+                        members++;
+                        if (o is CurveObject)
+                            length += ((CurveObject)o).CurveGeometry.GetLength();
+                    }
+                    else if (StructNode.Parse(model, s) != null)
+                        nodes++;
+                    else if (AreaElement.ParseLines(TextFields.commaDelimitedSplit(s), model, 1) != null)
+                        elements++;
+                    else
+                        other++;
+                }
+                catch (Exception)
+                {
+                    other++;
+                }
+            }
+            ggBasic.printMessage("Nodes: " + nodes + ", Members: " + members + " (length " + length.ToString("0.###") + "), Elements: " + elements + ", Other: " + other);
+            return (int)Result.Success;
+        }
+        /// <summary>Writes the active model to an IFC file named at the command line.</summary>
+        public bool ConvertToIFC()
+        {
+            string path = "";
+            if (RhinoGet.GetString("IFC file to write", false, ref path) != Result.Success)
+                return false;
+            try
+            {
+                return valroLixUtil.ExportToIFC(ModelView.Ifc4DesignTransfer, path, new StructureAnalysisModel.ConvertToIfcOptions());
+            }
+            catch (Exception e)
+            {
+                ggBasic.printMessage(e.Message);
+            }
+            return false;
+        }
+        /// <summary>Adds the structural analysis model of an IFC file named at the command line to the active model and draws it.</summary>
+        public bool convertFromIFC()
+        {
+            string path = "", log = "";
+            if (RhinoGet.GetString("IFC file to read", false, ref path) != Result.Success)
+                return false;
+            bool sdisp = EventWatcher.IsEnabled();
+            EventWatcher.Disable();
+            try
+            {
+                if (valroLixUtil.ConvertFromIFC(new DatabaseIfc(path), true, new IfcStructuralAnalysisModel.ConvertFromIfcOptions(), ref log))
+                    return valroLixUtil.ActiveModel.DrawModel(RhinoDoc.ActiveDoc) == Result.Success;
+            }
+            catch (Exception e)
+            {
+                log = e.Message;
+            }
+            finally
+            {
+                EventWatcher.Restore(sdisp);
+            }
+            ggBasic.printMessage(log);
+            return false;
+        }
+        public Result requestLicense()
+        {
+            string message = "";
+            Licensing.LicenseStatus status = Licensing.LicenseManager.VerifyLicense(ref message);
+            ggBasic.printMessage(message);
+            return status == Licensing.LicenseStatus.Valid ? Result.Success : Result.Failure;
+        }
+        public int updateLicense()
+        {
+            string message = "";
+            Licensing.LicenseStatus status = Licensing.LicenseManager.CheckStatus(ref message);
+            ggBasic.printMessage(message);
+            return (int)(status == Licensing.LicenseStatus.Licensed ? Result.Success : Result.Failure);
+        }
+    }
+}
