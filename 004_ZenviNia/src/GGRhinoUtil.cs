@@ -28,7 +28,6 @@ namespace ZenviNia
         {
             mPlugin = plugin;
         }
-        /// <summary>Becomes the instance and takes the saved application settings back.</summary>
         public void init()
         {
             Instance = this;
@@ -38,7 +37,6 @@ namespace ZenviNia
         {
             EventWatcher.Disable();
         }
-        /// <summary>Keeps the application settings in the plug-in's persistent settings.</summary>
         public void SaveAppSettings()
         {
             mPlugin.Settings.SetBool(mSuppressKey, AppHost.Instance.Settings.bSuppressLicense);
@@ -54,16 +52,11 @@ namespace ZenviNia
             guid = ggPluginAssembly.mPlugInID;
             return Instance;
         }
-        /// <summary>Description of the SPACE GASS text file type; its extension goes into ext.</summary>
         public string AddFileType(ref string ext)
         {
             ext = ggPluginAssembly.mExt.TrimStart('.');
             return ggPluginAssembly.fileDesc;
         }
-        /// <summary>
-        /// Imports SPACE GASS text into the active model and draws it: from the file when one is
-        /// given or the clipboard is not wanted, otherwise from the clipboard.
-        /// </summary>
         public bool openModel(RhinoDoc doc, string file, bool clipboard, bool dialogs)
         {
             bool sdisp = EventWatcher.IsEnabled();
@@ -82,7 +75,6 @@ namespace ZenviNia
             }
             return false;
         }
-        /// <summary>The active model's records as text for the 3dm file; empty for an empty model.</summary>
         public string writeDoc()
         {
             List<string> lines = new List<string>();
@@ -90,12 +82,10 @@ namespace ZenviNia
                 lines.AddRange(group);
             return string.Join("\n", lines);
         }
-        /// <summary>Reads the records written by writeDoc back into the active model.</summary>
         public void ReadDocument(string text)
         {
             valroLixUtil.ActiveModel.ParseModelLines(TextFields.SplitLines(text));
         }
-        /// <summary>Copies the picked points to the clipboard as SPACE GASS node records, coincident points once.</summary>
         public int extractNodes()
         {
             GetObject go = new GetObject();
@@ -123,7 +113,6 @@ namespace ZenviNia
             ggBasic.printMessage(count.ToString() + " nodes copied to the clipboard");
             return (int)Result.Success;
         }
-        /// <summary>Counts the picked objects that stand for nodes, members and elements of the model.</summary>
         public int getSummary()
         {
             GetObject go = new GetObject();
@@ -163,7 +152,6 @@ namespace ZenviNia
             ggBasic.printMessage("Nodes: " + nodes + ", Members: " + members + " (length " + length.ToString("0.###") + "), Elements: " + elements + ", Other: " + other);
             return (int)Result.Success;
         }
-        /// <summary>Writes the active model to an IFC file named at the command line.</summary>
         public bool ConvertToIFC()
         {
             string path = "";
@@ -179,7 +167,6 @@ namespace ZenviNia
             }
             return false;
         }
-        /// <summary>Adds the structural analysis model of an IFC file named at the command line to the active model and draws it.</summary>
         public bool convertFromIFC()
         {
             string path = "", log = "";
