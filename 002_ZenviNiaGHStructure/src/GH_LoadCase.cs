@@ -3,10 +3,11 @@ using ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.GH.Structure
 {
-    public class GH_LoadCase : GH_GG_Goo<StructLoadCase>
+    public class GH_LoadCase : GH_GG_Goo<StructLoadCase>, IGH_ComboCandidate
     {
         public GH_LoadCase() { }
         public GH_LoadCase(StructLoadCase v) : base(v) { }
+        public int ID { get { return Value.ID; } }
         public override IGH_Goo Duplicate() { return new GH_LoadCase(Value); }
         public override string TypeDescription { get { return "Structural Load Case"; } }
         public override string TypeName { get { return "LoadCase"; } }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Rhino;
@@ -77,9 +78,18 @@ namespace ZenviNia
         }
         public string writeDoc()
         {
+            List<StructNode> nodes = new List<StructNode>();
+            List<Structure.Elements.IStructBeam> beams = new List<Structure.Elements.IStructBeam>();
+            List<Structure.Elements.IStructFiniteElement> elements = new List<Structure.Elements.IStructFiniteElement>();
+            List<Structure.Props.StructPropSec> sections = new List<Structure.Props.StructPropSec>();
+            List<Structure.Props.Struct2DProp> props = new List<Structure.Props.Struct2DProp>();
+            valroLixUtil.ActiveModel.CollectModelLines(nodes, beams, elements, new List<StructMaterial>(), sections, props, new List<Structure.StructLists.StructList>(), new List<Structure.StructLoads.StructLoadCase>(), new List<Structure.StructLoads.StructLoadCaseCombination>());
             List<string> lines = new List<string>();
-            foreach (List<string> group in valroLixUtil.ActiveModel.CollectModelLines(new List<StructNode>(), new List<Structure.Elements.IStructBeam>(), new List<Structure.Elements.IStructFiniteElement>(), new List<StructMaterial>(), new List<Structure.Props.StructPropSec>(), new List<Structure.Props.Struct2DProp>(), new List<Structure.StructLists.StructList>(), new List<Structure.StructLoads.StructLoadCase>(), new List<Structure.StructLoads.StructLoadCaseCombination>()))
-                lines.AddRange(group);
+            nodes.ForEach(n => lines.Add(StructNode.LabelSuffix + n));
+            beams.ForEach(b => lines.Add(StringTable.GetString(32296) + b));
+            elements.ForEach(e => lines.Add(AreaElement.LabelSecondary + e));
+            sections.ForEach(p => lines.Add(StringTable.GetString(32285) + p));
+            props.ForEach(p => lines.Add(p.ToString()));
             return string.Join("\n", lines);
         }
         public void ReadDocument(string text)
@@ -126,28 +136,18 @@ namespace ZenviNia
             for (int i = 0; i < go.ObjectCount; i++)
             {
                 RhinoObject o = go.Object(i).Object();
-                string s = o.Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
-                try
+                if (model.cModelSG.arrNodeSG.Any(n => n.Guid == o.Id))
+                    nodes++;
+                else if (model.cModelSG.arrElementSG.Any(m => m.Guid == o.Id || m.mLineObjectGuid == o.Id))
                 {
-                    if (string.IsNullOrEmpty(s))
-                        other++;
-                    else if (Member.Parse(s, model) != null)
-                    {
-                        members++;
-                        if (o is CurveObject)
-                            length += ((CurveObject)o).CurveGeometry.GetLength();
-                    }
-                    else if (StructNode.Parse(model, s) != null)
-                        nodes++;
-                    else if (AreaElement.ParseLines(TextFields.commaDelimitedSplit(s), model, 1) != null)
-                        elements++;
-                    else
-                        other++;
+                    members++;
+                    if (o is CurveObject)
+                        length += ((CurveObject)o).CurveGeometry.GetLength();
                 }
-                catch (Exception)
-                {
+                else if (model.cModelSG.arrElement2DSG.Any(e => e.Guid == o.Id))
+                    elements++;
+                else
                     other++;
-                }
             }
             ggBasic.printMessage("Nodes: " + nodes + ", Members: " + members + " (length " + length.ToString("0.###") + "), Elements: " + elements + ", Other: " + other);
             return (int)Result.Success;

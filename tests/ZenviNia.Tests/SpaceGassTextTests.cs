@@ -13,5 +13,14 @@ namespace ZenviNia.Tests
             Assert.Equal(new List<int> { 1, 3, 4, 5, 9, 10 }, ids);
             Assert.Equal("1,3-5,9-10", SGSubFilter.retractList(new List<int> { 10, 9, 5, 4, 3, 1 }));
         }
+
+        [Fact]
+        public void StaticLinearTaskWritesTheScriptLineOfEachVersion()
+        {
+            var filter = new SGTaskFilter(new List<int> { 1, 2, 3 });
+            var task = new SGAnalysisTaskStaticLinear(filter, SGAnalysisTask.SGTENSIONCOMPEFFECTS.Activated, 0, 30, new SGSolverOptions());
+            Assert.Equal("LST " + filter.CaseText(SGScriptBuilder.SGVERSION.v14) + " 0 Activated 0 LOAD_STEP_INC_ITERATIONS 30 OP PARADISE 1 BC AUTO 0 1 0", task.ToString());
+            Assert.Equal("ASM \"Static Analysis\" " + filter.CaseText(SGScriptBuilder.SGVERSION.v12) + "-1 0 PARADISE AUTO", task.ToString(SGScriptBuilder.SGVERSION.v12));
+        }
     }
 }

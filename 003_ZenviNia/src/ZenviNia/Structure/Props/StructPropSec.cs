@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.Geometry;
@@ -90,7 +91,7 @@ namespace ZenviNia.Structure.Props
             mProfileName = name ?? "";
             return true;
         }
-        /// <summary> Takes the section from a closed planar curve (or the outer edges of a planar surface) as an outline. </summary>
+        /// <summary> Takes the section from a closed planar curve (or the outer edges of a planar surface) as an outline from its bottom left, its axes along world X (else Y) in that plane. </summary>
         internal bool SetFromGeometry(GeometryBase geom, double tol, double angleTol)
         {
             Curve c = geom as Curve;
@@ -105,6 +106,10 @@ namespace ZenviNia.Structure.Props
             Plane pln;
             if (c == null || !c.IsClosed || !c.TryGetPlane(out pln, tol) || !c.TryGetPolyline(out pl))
                 return false;
+            Vector3d x = Vector3d.XAxis - (Vector3d.XAxis * pln.Normal) * pln.Normal;
+            if (x.Length < 1e-6)
+                x = Vector3d.YAxis - (Vector3d.YAxis * pln.Normal) * pln.Normal;
+            pln = new Plane(pln.Origin, x, Vector3d.CrossProduct(pln.Normal, x));
             List<Point3d> pts = new List<Point3d>();
             foreach (Point3d p in pl)
             {
@@ -112,7 +117,8 @@ namespace ZenviNia.Structure.Props
                 pln.RemapToPlaneSpace(p, out m);
                 pts.Add(new Point3d(0, m.X, m.Y));
             }
-            dcp = new StructGeoPerim(mName, pts);
+            double y0 = pts.Min(p => p.Y), z0 = pts.Min(p => p.Z);
+            dcp = new StructGeoPerim(mName, pts.Select(p => new Point3d(0, p.Y - y0, p.Z - z0)));
             mParametric = false;
             return dcp.A > 0;
         }
