@@ -18,12 +18,12 @@ namespace ZenviNia.GH.Structure
         {
             if (Value != null && typeof(Q).IsAssignableFrom(typeof(Point3d)))
             {
-                target = (Q)(object)(Value.Point * GGRhino.GGRhino.mScaleToCAD);
+                target = (Q)(object)Value.Point;
                 return true;
             }
             if (Value != null && typeof(Q).IsAssignableFrom(typeof(GH_Point)))
             {
-                target = (Q)(object)new GH_Point(Value.Point * GGRhino.GGRhino.mScaleToCAD);
+                target = (Q)(object)new GH_Point(Value.Point);
                 return true;
             }
             return base.CastTo(ref target);

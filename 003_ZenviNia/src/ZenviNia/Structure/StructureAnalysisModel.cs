@@ -331,7 +331,6 @@ namespace ZenviNia.Structure
                             break;
                         else if (TextFields.LineEmpty(line))
                         {
-                            i++;
                             continue;
                         }
                         else if (!TextFields.LineIsData(line))
@@ -350,7 +349,6 @@ namespace ZenviNia.Structure
                             break;
                         else if (TextFields.LineEmpty(line))
                         {
-                            i++;
                             continue;
                         }
                         else if (!TextFields.LineIsData(line))
@@ -408,7 +406,6 @@ namespace ZenviNia.Structure
                             break;
                         else if (TextFields.LineEmpty(line))
                         {
-                            i++;
                             continue;
                         }
                         else if (!TextFields.LineIsData(line))
@@ -449,7 +446,6 @@ namespace ZenviNia.Structure
                             break;
                         else if (TextFields.LineEmpty(line))
                         {
-                            i++;
                             continue;
                         }
                         else if (!TextFields.LineIsData(line))
@@ -474,7 +470,6 @@ namespace ZenviNia.Structure
                             break;
                         else if (TextFields.LineEmpty(line))
                         {
-                            i++;
                             continue;
                         }
                         else if (!TextFields.LineIsData(line))
@@ -496,7 +491,6 @@ namespace ZenviNia.Structure
                             break;
                         else if (TextFields.LineEmpty(line))
                         {
-                            i++;
                             continue;
                         }
                         else if (!TextFields.LineIsData(line))
@@ -518,7 +512,6 @@ namespace ZenviNia.Structure
                             break;
                         else if (TextFields.LineEmpty(line))
                         {
-                            i++;
                             continue;
                         }
                         else if (!TextFields.LineIsData(line))
@@ -540,7 +533,6 @@ namespace ZenviNia.Structure
                             break;
                         else if (TextFields.LineEmpty(line))
                         {
-                            i++;
                             continue;
                         }
                         else if (!TextFields.LineIsData(line))
@@ -562,7 +554,6 @@ namespace ZenviNia.Structure
                             break;
                         else if (TextFields.LineEmpty(line))
                         {
-                            i++;
                             continue;
                         }
                         else if (!TextFields.LineIsData(line))
@@ -584,7 +575,6 @@ namespace ZenviNia.Structure
                             break;
                         else if (TextFields.LineEmpty(line))
                         {
-                            i++;
                             continue;
                         }
                         else if (!TextFields.LineIsData(line))
@@ -606,7 +596,6 @@ namespace ZenviNia.Structure
                             break;
                         else if (TextFields.LineEmpty(line))
                         {
-                            i++;
                             continue;
                         }
                         else if (!TextFields.LineIsData(line))
@@ -630,7 +619,6 @@ namespace ZenviNia.Structure
                             break;
                         else if (TextFields.LineEmpty(line))
                         {
-                            i++;
                             continue;
                         }
                         else if (!TextFields.LineIsData(line))
@@ -2492,7 +2480,8 @@ namespace ZenviNia.Structure
                 {
                     element.mIfcAnalysisMember = null;
                     element.mIfcElement = null;
-                    element.ToIfcStructuralMember(analysisModel, options, cache);
+                    if (options.GenerateStructureAnalysis)
+                        element.ToIfcStructuralMember(analysisModel, options, cache);
                     element.ToIfcElement(building, options, cache, storeyFaces);
                 }
             }

@@ -1,0 +1,97 @@
+using System.IO;
+using System.Linq;
+using Rhino.Geometry;
+using ZenviNia.Ifc;
+using ZenviNia.Structure;
+using ZenviNia.Structure.Props;
+using ZenviNia.Structure.SpaceGass;
+using ZenviNia.Structure.StructLoads;
+using Xunit;
+
+namespace ZenviNia.Tests
+{
+    public class IfcDstvTests
+    {
+        // Two members on three nodes, the first node fixed, one section and material, one load case
+        // with a node load: built as the allocations behind valroLixUtil's licence check build them.
+        static StructureAnalysisModel Frame()
+        {
+            Host.Init();
+            var model = new StructureAnalysisModel();
+            ModelCollections c = model.Collections;
+            bool added;
+            int id = 1;
+            StructNode a = c.AllocateNode(new Point3d(0, 0, 0), ref id, 0.0005, out added);
+            StructNode b = c.AllocateNode(new Point3d(0, 0, 3), ref id, 0.0005, out added);
+            StructNode d = c.AllocateNode(new Point3d(4, 0, 3), ref id, 0.0005, out added);
+            a.Restraint = new StructNodeRestraint(true, true, true, true, true, true);
+            var steel = new StructMaterial(c.Materials.NextId(1), "Steel") { E = 2e11, G = 8e10, Density = 7850, ThermalExpansion = 1.2e-5 };
+            c.Materials.Add(steel);
+            var section = new SGSect(c.Sections.NextSectionId(1), "200UB", steel, new StructPropSec.Parameters()) { Properties = new StructBaseProperties("200UB") { A = 0.003, Iyy = 2e-5, Izz = 3e-6, It = 1e-7 } };
+            c.Sections.Add(section);
+            c.AddMember(new Member(c.Members.NextId(1), section.ID, a.mID, b.mID));
+            c.AddMember(new Member(c.Members.NextId(1), section.ID, b.mID, d.mID));
+            var dead = new StructLoadCase(c.LoadCases.NextId(1), "Dead", StructLoadCase.TYPE.DEAD, false);
+            c.LoadCases.Add(dead);
+            c.Loads.Add(new StructLoadNode(d.mID, dead.mID, 0, new Vector3d(0, 0, -10), Vector3d.Zero) { mID = c.Loads.NextId(1) });
+            return model;
+        }
+
+        [Fact]
+        public void IfcFileWrittenFromTheModelReadsBackToTheSameNodesMembersRestraintAndCase()
+        {
+            StructureAnalysisModel model = Frame();
+            string path = Path.Combine(Path.GetTempPath(), "ifc-test.ifc");
+            Assert.True(model.ConvertToIfc(ModelView.Ifc4DesignTransfer, new StructureAnalysisModel.ConvertToIfcOptions()).WriteFile(path));
+
+            // What ConvertFromIFC does after its licence check.
+            var back = new StructureAnalysisModel();
+            back.Collections.NodeTolerance = 0.001;
+            new DatabaseIfc(path).Project.extractStructureAnalysis(back, new IfcStructuralAnalysisModel.ConvertFromIfcOptions());
+
+            Assert.Equal(model.Collections.Nodes.Select(n => n.RhinoPosition), back.Collections.Nodes.Select(n => n.RhinoPosition));
+            Point3d[][] Ends(StructureAnalysisModel m) => m.Collections.Members.Select(x => x.mNodes.Select(i => m.Collections.Nodes[i].RhinoPosition).ToArray()).ToArray();
+            Assert.Equal(Ends(model), Ends(back));
+            StructNodeRestraint fixedEnd = back.Collections.Nodes.Single(n => n.RhinoPosition == Point3d.Origin).Restraint;
+            Assert.True(fixedEnd.X && fixedEnd.Y && fixedEnd.Z && fixedEnd.XX && fixedEnd.YY && fixedEnd.ZZ);
+            Assert.Single(back.Collections.Nodes, n => n.Restraint != null);
+            StructLoadCase dead = Assert.Single(back.Collections.LoadCases);
+            Assert.Equal(new object[] { "Dead", StructLoadCase.TYPE.DEAD }, new object[] { dead.Name, dead.mType });
+        }
+
+        [Fact]
+        public void AnalysisOptionSwitchesCoordinationViewsAndIsHonouredByAreaElements()
+        {
+            StructureAnalysisModel model = Frame();
+            model.Collections.AddArea(new AreaElement(1, null, new[] { 1, 2, 3 }) { mMatIndex = 1 });
+            var options = new StructureAnalysisModel.ConvertToIfcOptions();
+            DatabaseIfc db = model.ConvertToIfc(ModelView.Ifc2x3Coordination, options);
+            Assert.Equal(ModelView.Ifc2x3NotAssigned, db.mView);
+            Assert.Single(db.OfType<IfcStructuralSurfaceMember>());
+
+            options.GenerateStructureAnalysis = false;
+            db = model.ConvertToIfc(ModelView.Ifc2x3Coordination, options);
+            Assert.Equal(ModelView.Ifc2x3Coordination, db.mView);
+            Assert.Empty(db.OfType<IfcStructuralAnalysisModel>());
+            Assert.Empty(db.OfType<IfcStructuralMember>());
+        }
+
+        [Fact]
+        public void DstvFileHoldsTheModelsNodesElementsMaterialAndCrossSection()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "dstv-test.dstv");
+            Assert.True(Frame().ConvertToDstv().WriteFile(path));
+            var lines = File.ReadAllLines(path).ToList();
+            string[] Rows(string table) => lines.Skip(lines.IndexOf("[" + table + "]") + 2).TakeWhile(l => !l.StartsWith("[") && l != "END").ToArray();
+
+            Assert.Equal(new[] { "1;1;0;0;0", "2;1;0;0;3", "3;1;4;0;3" }, Rows("NODE"));
+            Assert.Equal(new[] { "1;1;1;1;1;1;1;0;0;0;0;0;0" }, Rows("BOUNDARY_CONDITION"));
+            Assert.Equal(new[] { "1;Steel;200000000000;80000000000;7850;1.2E-05" }, Rows("MATERIAL"));
+            Assert.Equal(new[] { "1;200UB;0.003;2E-05;3E-06;1E-07" }, Rows("CROSS_SECTION"));
+            string[] elements = Rows("ELEMENT");
+            Assert.Equal(2, elements.Length);
+            Assert.EndsWith(";1;2;1;1;1", elements[0]);
+            Assert.EndsWith(";2;3;1;1;1", elements[1]);
+        }
+    }
+}
