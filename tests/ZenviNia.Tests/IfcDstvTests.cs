@@ -93,5 +93,21 @@ namespace ZenviNia.Tests
             Assert.EndsWith(";1;2;1;1;1", elements[0]);
             Assert.EndsWith(";2;3;1;1;1", elements[1]);
         }
+
+        [Fact]
+        public void SectionProfileComponentWritesTheOutlineAsIfc()
+        {
+            Host.Init();
+            var sec = new SGSect(1, "I300");
+            Assert.True(sec.SetProfile(null, "I 0.3 0.15 0.01 0.02 0", 1));
+            var comp = new ZenviNia.GH.Structure.ggSectionProfileToIFC();
+            comp.Params.Input[0].AddVolatileData(new Grasshopper.Kernel.Data.GH_Path(0), 0, new ZenviNia.GH.Structure.GH_StructPropSec(sec));
+            comp.Params.Input[1].AddVolatileData(new Grasshopper.Kernel.Data.GH_Path(0), 0, 1000.0);
+            comp.ComputeData();
+            string json = comp.Params.Output[0].VolatileData.AllData(true).Single().ToString();
+            Assert.Contains("\"ProfileName\":\"I300\"", json);
+            Assert.Contains("[150,300]", json);
+            Assert.Empty(comp.RuntimeMessages(Grasshopper.Kernel.GH_RuntimeMessageLevel.Error));
+        }
     }
 }

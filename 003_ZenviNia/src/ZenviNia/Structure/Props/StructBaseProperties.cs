@@ -15,6 +15,7 @@ namespace ZenviNia.Structure.Props
         internal string mName = "";
         public double A, Iyy, Izz, It, Iw, Asy, Asz, iy, iz;
         public bool mIsExplicit = false;
+        internal List<Point3d> mOutline;
         public StructBaseProperties() { }
         public StructBaseProperties(string name) { mName = name ?? ""; }
         /// <summary> The name given, else the profile text that Parse reads back. </summary>
@@ -25,6 +26,7 @@ namespace ZenviNia.Structure.Props
         {
             double a = 0, sy = 0, sz = 0, iyy = 0, izz = 0;
             int n = pts.Count;
+            mOutline = new List<Point3d>(pts);
             for (int i = 0; i < n; i++)
             {
                 double y0 = pts[i].Y, z0 = pts[i].Z, y1 = pts[(i + 1) % n].Y, z1 = pts[(i + 1) % n].Z;

@@ -59,6 +59,11 @@ namespace ZenviNia.Structure.Props
             Def = s.Def; mIsExplicit = s.mIsExplicit; mParametric = s.mParametric; mProfileName = s.mProfileName;
         }
         public StructBaseProperties Properties { get { return dcp; } set { dcp = value; } }
+        /// <summary> The profile as an IFC closed profile from the shape's outline, scaled; null for shapes given without an outline. </summary>
+        internal override ZenviNia.Ifc.IfcProfileDef GetIFC(ZenviNia.Ifc.DatabaseIfc db, double scale)
+        {
+            return dcp?.mOutline == null ? null : new ZenviNia.Ifc.IfcProfileDef(db, Name, dcp.mOutline.ConvertAll(p => new Point3d(p.Y * scale, p.Z * scale, 0)));
+        }
         internal bool IsCatalogue { get { return !string.IsNullOrEmpty(mCatalogue); } }
         internal bool mDummy { get { return mIsDummy; } set { mIsDummy = value; } }
         /// <summary> Marks the section initialised; geometry is made from the shape properties when asked for. </summary>
@@ -86,6 +91,7 @@ namespace ZenviNia.Structure.Props
             {
                 double s2 = scale * scale, s4 = s2 * s2;
                 p.A *= s2; p.Asy *= s2; p.Asz *= s2; p.Iyy *= s4; p.Izz *= s4; p.It *= s4; p.Iw *= s4 * s2; p.iy *= scale; p.iz *= scale;
+                p.mOutline = p.mOutline?.ConvertAll(q => q * scale);
             }
             dcp = p;
             mProfileName = name ?? "";

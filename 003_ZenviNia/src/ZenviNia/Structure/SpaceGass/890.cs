@@ -206,7 +206,7 @@ namespace ZenviNia.Structure.SpaceGass {
     internal static string DefaultTextOne = StringTable.GetString(57679);
     internal static string DefaultTextTwo = StringTable.GetString(57695);
     public enum MemberType {
-      Normal, TensionOnly, CompressionOnly, Cable, BeamIncomplete, Standard, Beam
+      Normal, TensionOnly, CompressionOnly, Cable, BeamIncomplete = Normal, Standard = Normal, Beam = Normal
     }
     internal enum STRUCTELEMTYPE {
       Normal2, TensionOnly2, CompressionOnly2, Cable2
