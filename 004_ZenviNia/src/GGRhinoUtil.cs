@@ -33,10 +33,32 @@ namespace ZenviNia
         {
             Instance = this;
             AppHost.Instance.Settings.bSuppressLicense = mPlugin.Settings.GetBool(mSuppressKey, AppHost.Instance.Settings.bSuppressLicense);
+            RhinoDoc.DeleteRhinoObject += OnDeleteObject;
+            RhinoDoc.ActiveDocumentChanged += OnActiveDocument;
+            RhinoDoc.CloseDocument += OnCloseDocument;
         }
         public void unload()
         {
             EventWatcher.Disable();
+            RhinoDoc.DeleteRhinoObject -= OnDeleteObject;
+            RhinoDoc.ActiveDocumentChanged -= OnActiveDocument;
+            RhinoDoc.CloseDocument -= OnCloseDocument;
+        }
+        // The event watcher keeps the model of each document in step with what the user does there.
+        void OnDeleteObject(object sender, RhinoObjectEventArgs e)
+        {
+            if (Instance == this && EventWatcher.IsEnabled())
+                valroLixUtil.deleteRhinoStructureElement(e.TheObject.Document, e.ObjectId);
+        }
+        void OnActiveDocument(object sender, DocumentEventArgs e)
+        {
+            if (Instance == this && EventWatcher.IsEnabled())
+                valroLixUtil.changeDatabase(e.Document.RuntimeSerialNumber);
+        }
+        void OnCloseDocument(object sender, DocumentEventArgs e)
+        {
+            if (Instance == this)
+                valroLixUtil.closeDatabase(e.Document.RuntimeSerialNumber);
         }
         public void SaveAppSettings()
         {

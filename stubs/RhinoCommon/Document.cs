@@ -13,7 +13,15 @@ namespace Rhino
 {
     public class RhinoDoc
     {
-        public static RhinoDoc ActiveDoc { get; set; }
+        static RhinoDoc mActive;
+        static uint mLastSerial;
+        // Host side: setting the active document raises ActiveDocumentChanged, Dispose raises CloseDocument.
+        public static RhinoDoc ActiveDoc { get { return mActive; } set { mActive = value; if (value != null) ActiveDocumentChanged?.Invoke(null, new DocumentEventArgs(value)); } }
+        public static event EventHandler<DocumentEventArgs> ActiveDocumentChanged, CloseDocument;
+        public static event EventHandler<RhinoObjectEventArgs> DeleteRhinoObject;
+        internal static void OnDeleteRhinoObject(RhinoObject o) { DeleteRhinoObject?.Invoke(null, new RhinoObjectEventArgs(o)); }
+        public uint RuntimeSerialNumber { get; } = ++mLastSerial;
+        public void Dispose() { CloseDocument?.Invoke(null, new DocumentEventArgs(this)); }
         RhinoDoc()
         {
             Objects = new ObjectTable(this); Layers = new LayerTable(); Groups = new GroupTable();
@@ -33,8 +41,24 @@ namespace Rhino
     }
 }
 
+namespace Rhino
+{
+    public class DocumentEventArgs : EventArgs
+    {
+        public DocumentEventArgs(RhinoDoc doc) { Document = doc; }
+        public RhinoDoc Document { get; }
+    }
+}
+
 namespace Rhino.DocObjects
 {
+    public class RhinoObjectEventArgs : EventArgs
+    {
+        public RhinoObjectEventArgs(RhinoObject o) { TheObject = o; }
+        public RhinoObject TheObject { get; }
+        public Guid ObjectId => TheObject.Id;
+    }
+
     [Flags]
     public enum ObjectType : uint
     {
@@ -59,7 +83,8 @@ namespace Rhino.DocObjects
 
     public class RhinoObject
     {
-        internal RhinoObject(RhinoDoc doc, GeometryBase g, ObjectAttributes a) { Geometry = g; Attributes = a; Id = Guid.NewGuid(); }
+        internal RhinoObject(RhinoDoc doc, GeometryBase g, ObjectAttributes a) { Document = doc; Geometry = g; Attributes = a; Id = Guid.NewGuid(); }
+        public RhinoDoc Document { get; }
         public Guid Id { get; internal set; }
         public GeometryBase Geometry { get; internal set; }
         public ObjectAttributes Attributes { get; set; }
@@ -138,7 +163,7 @@ namespace Rhino.DocObjects.Tables
         public Guid AddCurve(Curve curve, ObjectAttributes attributes) => Add(curve, attributes);
         public Guid AddMesh(Mesh mesh, ObjectAttributes attributes) => Add(mesh, attributes);
         public RhinoObject Find(Guid id) => id == Guid.Empty ? null : mObjs.FirstOrDefault(o => o.Id == id && !o.IsDeleted);
-        public bool Delete(Guid id, bool quiet) { var o = Find(id); if (o == null) return false; o.IsDeleted = true; o.mSelected = false; return true; }
+        public bool Delete(Guid id, bool quiet) { var o = Find(id); if (o == null) return false; o.IsDeleted = true; o.mSelected = false; RhinoDoc.OnDeleteRhinoObject(o); return true; }
         public bool Delete(RhinoObject obj, bool quiet) => obj != null && Delete(obj.Id, quiet);
         public bool Show(Guid id, bool ignoreLayerMode) { var o = Find(id); if (o == null) return false; o.Attributes.Mode = ObjectMode.Normal; return true; }
         public bool Show(RhinoObject obj, bool ignoreLayerMode) => obj != null && Show(obj.Id, ignoreLayerMode);

@@ -155,6 +155,21 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void EventWatcherTakesDeletedObjectsOutOfTheModelUntilDisabled()
+        {
+            RhinoDoc doc = Host.Init();
+            AfterEula(out StructureAnalysisModel model);
+            AddBeam(model);
+            model.PrepareDocument(doc);
+            model.DrawModel(doc);
+            doc.Objects.Delete(doc.Objects.OfType<CurveObject>().Single(), true);
+            Assert.Equal(0, model.Collections.Members.Count);
+            Assert.Equal(Result.Success, new disableEventWatcher().Run(doc));
+            doc.Objects.Delete(doc.Objects.OfType<PointObject>().First(), true);
+            Assert.Equal(2, model.Collections.Nodes.Count);
+        }
+
+        [Fact]
         public void SettingsAreSavedAndReadBackAtLoad()
         {
             RhinoDoc doc = Host.Init();
