@@ -317,7 +317,7 @@ namespace ZenviNia.GH.Structure
                     List<int> lN2 = lN.ConvertAll(x => x.Value.ID);
                     List<GH_ResultsExtract> res = new List<GH_ResultsExtract>(lIG.Count);
                     for (int i = 0; i < lIG.Count; i++)
-                        res.Add(new GH_ResultsExtract(valroLixUtil.createResultNodeReactionF(lN2, lIG[i].ID)));
+                        res.Add(new GH_ResultsExtract(valroLixUtil.createResultNodeReactionM(lN2, lIG[i].ID)));
 
                     DA.SetDataList(0, res);
                 }

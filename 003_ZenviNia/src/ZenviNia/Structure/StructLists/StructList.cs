@@ -176,11 +176,11 @@ namespace ZenviNia.Structure.StructLists
                 StructObj o = null;
                 switch (Type)
                 {
-                    case StructListType.NODE: case StructListType.Node: o = m.Collections.Nodes[i]; break;
-                    case StructListType.ELEMENT: case StructListType.Element: case StructListType.MEMBER: case StructListType.Member: case StructListType.Beam: case StructListType.GlobalMember: o = m.Collections.Members[i] as StructObj; break;
-                    case StructListType.AREA: case StructListType.FiniteElement: o = m.Collections.AreaElements[i] as StructObj; break;
+                    case StructListType.NODE: o = m.Collections.Nodes[i]; break;
+                    case StructListType.ELEMENT: case StructListType.MEMBER: o = m.Collections.Members[i] as StructObj; break;
+                    case StructListType.AREA: o = m.Collections.AreaElements[i] as StructObj; break;
                     case StructListType.CASE: o = m.Collections.LoadCases[i]; break;
-                    case StructListType.SECTION: case StructListType.Section: o = m.Collections.Sections[i]; break;
+                    case StructListType.SECTION: o = m.Collections.Sections[i]; break;
                     case StructListType.MATERIAL: o = m.Collections.Materials[i]; break;
                 }
                 if (o != null)

@@ -10,5 +10,5 @@ namespace ZenviNia.Structure.StructLists
     /// <summary>
     /// NODE is first, so a default list kind is NODE.
     /// </summary>
-    public enum StructListType { NODE, ELEMENT, MEMBER, CASE, LINE, AREA, REGION, SECTION, MATERIAL, Element, Node, Member, GlobalMember, FiniteElement, LoadCombination, DesignGroup, Section, Beam }
+    public enum StructListType { NODE, ELEMENT, MEMBER, CASE, LINE, AREA, REGION, SECTION, MATERIAL, Element = ELEMENT, Node = NODE, Member = MEMBER, GlobalMember = ELEMENT, FiniteElement = AREA, LoadCombination = CASE, DesignGroup = MEMBER, Section = SECTION, Beam = ELEMENT }
 }
