@@ -10,7 +10,7 @@ namespace ZenviNia.Structure.SpaceGass
 	public class SGSubFilter : StructObj
 	{
 		public bool Enabled = true, Exclusion = false;
-		public enum FilterType { Node, Members, Plate, Sections, Plate_Thick, Materials, Steel_Members, Steel_Connections, Plate_Strips, Plate_Cuts, XAxis_Limit, YAxis_Limit, ZAxis_Limit, MEMBER, Section }
+		public enum FilterType { Node, Members, Plate, Sections, Plate_Thick, Materials, Steel_Members, Steel_Connections, Plate_Strips, Plate_Cuts, XAxis_Limit, YAxis_Limit, ZAxis_Limit, MEMBER = Members, Section = Sections }
 		public string ValueList = "";
 		public double StartLimitValue, FinishLimitValue;
 		public FilterType SubFilterType = new FilterType();
