@@ -88,7 +88,8 @@ static class Program
         return 0;
     }
 
-    // One component a line: id = ClassOrName input=value ... input=otherId.Output
+    // One component a line: id = ClassOrName input=value ... input=otherId.Output ("Input Name"=value for a
+// name with spaces)
     static int Solve(string[] lines)
     {
         var comps = new Dictionary<string, GH_Component>();
@@ -106,8 +107,9 @@ static class Program
             foreach (string w in words.Skip(3))
             {
                 int eq = w.IndexOf('=');
-                IGH_Param p = comp.Params.Input.FirstOrDefault(x => x.Name == w.Substring(0, eq) || x.NickName == w.Substring(0, eq));
-                if (p == null) { Console.WriteLine(id + ": no input " + w.Substring(0, eq)); return 1; }
+                string key = w.Substring(0, eq).Trim('"');
+                IGH_Param p = comp.Params.Input.FirstOrDefault(x => x.Name == key || x.NickName == key);
+                if (p == null) { Console.WriteLine(id + ": no input " + key); return 1; }
                 string v = w.Substring(eq + 1);
                 string[] wire = v.Split('.');
                 if (wire.Length == 2 && comps.ContainsKey(wire[0]))

@@ -8,6 +8,5 @@ namespace ZenviNia.GH.Structure
     public class GH_AxisReference : GH_SSIEnum<AxisReference>
     {
         public GH_AxisReference() : base(default(AxisReference)) { }
-        public GH_AxisReference(AxisReference v) : base(v) { }
     }
 }

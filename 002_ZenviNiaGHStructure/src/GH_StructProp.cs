@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.Props;
 
 namespace ZenviNia.GH.Structure

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Grasshopper.Kernel;
 
 namespace ZenviNia.GH.Structure
 {

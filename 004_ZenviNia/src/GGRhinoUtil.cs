@@ -10,7 +10,6 @@ using Rhino.Input;
 using Rhino.Input.Custom;
 using ZenviNia.Ifc;
 using ZenviNia.Structure;
-using ZenviNia.Structure.SpaceGass;
 
 namespace ZenviNia
 {

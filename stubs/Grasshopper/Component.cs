@@ -237,7 +237,6 @@ namespace Grasshopper.Kernel
       public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access) { return Add(new Param_Boolean(), name, nickname, description, access, null); }
       public int AddVectorParameter(string name, string nickname, string description, GH_ParamAccess access) { return Add(new Param_Vector(), name, nickname, description, access, null); }
       public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access) { return Add(new Param_Point(), name, nickname, description, access, null); }
-      public int AddPlaneParameter(string name, string nickname, string description, GH_ParamAccess access) { return Add(new Param_Plane(), name, nickname, description, access, null); }
       public int AddCurveParameter(string name, string nickname, string description, GH_ParamAccess access) { return Add(new Param_Curve(), name, nickname, description, access, null); }
       public int AddMeshParameter(string name, string nickname, string description, GH_ParamAccess access) { return Add(new Param_Mesh(), name, nickname, description, access, null); }
       public int AddBrepParameter(string name, string nickname, string description, GH_ParamAccess access) { return Add(new Param_Brep(), name, nickname, description, access, null); }
@@ -252,7 +251,6 @@ namespace Grasshopper.Kernel
       public int AddTextParameter(string name, string nickname, string description, GH_ParamAccess access, string default_value) { return Add(new Param_String(), name, nickname, description, access, default_value); }
       public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access, bool default_value) { return Add(new Param_Boolean(), name, nickname, description, access, default_value); }
       public int AddVectorParameter(string name, string nickname, string description, GH_ParamAccess access, Vector3d default_value) { return Add(new Param_Vector(), name, nickname, description, access, default_value); }
-      public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access, Point3d default_value) { return Add(new Param_Point(), name, nickname, description, access, default_value); }
       public int AddPlaneParameter(string name, string nickname, string description, GH_ParamAccess access, Plane default_value) { return Add(new Param_Plane(), name, nickname, description, access, default_value); }
     }
 
@@ -261,7 +259,6 @@ namespace Grasshopper.Kernel
       public GH_OutputParamManager(GH_Component owner) : base(owner) { }
       protected override List<IGH_Param> Target { get { return m_owner.Params.Output; } }
       public void Register_MeshParam(string name, string nickname, string description) { AddMeshParameter(name, nickname, description, GH_ParamAccess.item); }
-      public void Register_CurveParam(string name, string nickname, string description) { AddCurveParameter(name, nickname, description, GH_ParamAccess.item); }
       public void Register_CurveParam(string name, string nickname, string description, GH_ParamAccess access) { AddCurveParameter(name, nickname, description, access); }
     }
   }

@@ -3,7 +3,6 @@
 using System;
 using System.Drawing;
 using System.Globalization;
-using System.Linq;
 using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 
@@ -13,7 +12,6 @@ namespace Grasshopper.Kernel
 
   public static class GH_TypeLib
   {
-    public static readonly Type t_int = typeof(int);
     public static readonly Type t_int32 = typeof(int);
     public static readonly Type t_guid = typeof(Guid);
     public static readonly Type t_gh_int = typeof(GH_Integer);

@@ -13,9 +13,7 @@ namespace Grasshopper.Kernel.Data
     public GH_Path() : this(0) { }
     public GH_Path(params int[] indices) { m_indices = (int[])(indices ?? new int[0]).Clone(); }
     public GH_Path(GH_Path other) : this(other.m_indices) { }
-    public int[] Indices { get { return (int[])m_indices.Clone(); } }
     public int Length { get { return m_indices.Length; } }
-    public int this[int index] { get { return m_indices[index]; } }
     public GH_Path AppendElement(int element) { return new GH_Path(m_indices.Concat(new[] { element }).ToArray()); }
     public int CompareTo(GH_Path other)
     {
@@ -44,23 +42,14 @@ namespace Grasshopper.Kernel.Data
   {
     private readonly SortedList<GH_Path, List<T>> m_data = new SortedList<GH_Path, List<T>>();
     public GH_Structure() { }
-    public GH_Structure(GH_Structure<T> other, bool shallowCopy)
-    {
-      foreach (KeyValuePair<GH_Path, List<T>> kv in other.m_data)
-        m_data.Add(new GH_Path(kv.Key), kv.Value.Select(x => shallowCopy || x == null ? x : (T)x.Duplicate()).ToList());
-    }
 
     public int PathCount { get { return m_data.Count; } }
     public int DataCount { get { return m_data.Values.Sum(b => b.Count); } }
     public bool IsEmpty { get { return DataCount == 0; } }
     public IList<GH_Path> Paths { get { return m_data.Keys; } }
-    public IList<List<T>> Branches { get { return m_data.Values; } }
     public List<T> get_Branch(GH_Path path) { List<T> b; return m_data.TryGetValue(path, out b) ? b : null; }
-    public List<T> get_Branch(int index) { return m_data.Values[index]; }
     IList IGH_Structure.get_Branch(GH_Path path) { return get_Branch(path); }
-    public T get_DataItem(GH_Path path, int index) { List<T> b = get_Branch(path); return b != null && index >= 0 && index < b.Count ? b[index] : default(T); }
     public T get_FirstItem(bool skipNulls) { return AllData(skipNulls).Select(x => (T)x).FirstOrDefault(); }
-    public List<T> this[GH_Path path] { get { return get_Branch(path); } }
 
     public List<T> EnsurePath(GH_Path path)
     {
@@ -68,7 +57,6 @@ namespace Grasshopper.Kernel.Data
       if (!m_data.TryGetValue(path, out b)) { b = new List<T>(); m_data.Add(new GH_Path(path), b); }
       return b;
     }
-    public List<T> EnsurePath(params int[] indices) { return EnsurePath(new GH_Path(indices)); }
     public void Append(T data) { Append(data, m_data.Count == 0 ? new GH_Path(0) : m_data.Keys[m_data.Count - 1]); }
     public void Append(T data, GH_Path path) { EnsurePath(path).Add(data); }
     public void AppendRange(IEnumerable<T> data) { AppendRange(data, m_data.Count == 0 ? new GH_Path(0) : m_data.Keys[m_data.Count - 1]); }
@@ -78,10 +66,6 @@ namespace Grasshopper.Kernel.Data
       List<T> b = EnsurePath(path);
       while (b.Count < index) b.Add(default(T));
       if (index < b.Count) b[index] = data; else b.Add(data);
-    }
-    public void MergeStructure(GH_Structure<T> other)
-    {
-      foreach (KeyValuePair<GH_Path, List<T>> kv in other.m_data) AppendRange(kv.Value, kv.Key);
     }
     public IEnumerable<IGH_Goo> AllData(bool skipNulls)
     {
@@ -105,8 +89,6 @@ namespace Grasshopper.Kernel.Data
         for (int i = 0; i < kv.Value.Count; i++)
           if (!skipNulls || kv.Value[i] != null) EnsurePath(kv.Key.AppendElement(i)).Add(kv.Value[i]);
     }
-    public GH_Structure<T> Duplicate() { return new GH_Structure<T>(this, false); }
-    public GH_Structure<T> ShallowDuplicate() { return new GH_Structure<T>(this, true); }
     public void Clear() { m_data.Clear(); }
     public IEnumerator<T> GetEnumerator() { return FlattenData().GetEnumerator(); }
     IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 using GH_IO.Serialization;
 using Grasshopper.GUI;
-using Grasshopper.Kernel.Attributes;
 using Rhino;
 using Rhino.Display;
 using Rhino.DocObjects;
@@ -129,7 +128,6 @@ namespace Grasshopper.Kernel
     public abstract Guid ComponentGuid { get; }
     public virtual GH_Exposure Exposure { get { return GH_Exposure.primary; } }
     protected virtual Bitmap Icon { get { return null; } }
-    public Bitmap Icon_24x24 { get { return Icon; } }
 
     public IGH_Attributes Attributes
     {
@@ -191,7 +189,6 @@ namespace Grasshopper.Kernel
       menu.Items.Add(sep);
       return sep;
     }
-    public static GH_MenuCustomControl Menu_AppendCustomItem(ToolStrip menu, Control control) { return Menu_AppendCustomItem(menu, control, null, true, -1, false); }
     public static GH_MenuCustomControl Menu_AppendCustomItem(ToolStrip menu, Control control, GH_MenuCustomControl.KeyDownEventHandler keydown, bool enabled, int width, bool closeOnEnter)
     {
       GH_MenuCustomControl custom = new GH_MenuCustomControl(menu, control, enabled, width);
@@ -207,10 +204,6 @@ namespace Grasshopper.Kernel
     protected GH_ActiveObject(GH_InstanceDescription tag) : base(tag) { }
     public bool Locked { get; set; }
     public GH_SolutionPhase Phase { get; set; }
-    public GH_RuntimeMessageLevel RuntimeMessageLevel
-    {
-      get { return m_messages.Where(kv => kv.Value.Count > 0).Select(kv => kv.Key).DefaultIfEmpty(GH_RuntimeMessageLevel.Blank).Max(); }
-    }
     public void AddRuntimeMessage(GH_RuntimeMessageLevel level, string text)
     {
       if (!m_messages.ContainsKey(level)) m_messages[level] = new List<string>();
@@ -249,17 +242,7 @@ namespace Grasshopper.Kernel
     public GH_Document() { DocumentID = Guid.NewGuid(); SolutionState = GH_ProcessStep.PostProcess; }
     public Guid DocumentID { get; private set; }
     public string FilePath { get; set; }
-    public bool IsFilePathDefined { get { return !string.IsNullOrEmpty(FilePath); } }
     public GH_ProcessStep SolutionState { get; private set; }
-    public IList<IGH_DocumentObject> Objects { get { return m_objects.AsReadOnly(); } }
-    public bool AddObject(IGH_DocumentObject obj, bool update)
-    {
-      if (obj == null || m_objects.Contains(obj)) return false;
-      GH_DocumentObject d = obj as GH_DocumentObject;
-      if (d != null) d.m_document = this;
-      m_objects.Add(obj);
-      return true;
-    }
 
     /// <summary>Solves every expired active object (all of them with expireAllObjects); sources are solved before their recipients.</summary>
     public void NewSolution(bool expireAllObjects)

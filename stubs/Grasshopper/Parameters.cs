@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Grasshopper.Kernel.Data;
 using Grasshopper.Kernel.Types;
-using Rhino.Geometry;
 
 namespace Grasshopper.Kernel
 {
@@ -158,7 +157,6 @@ namespace Grasshopper.Kernel
       : base(new GH_InstanceDescription(name, nickname, description, category, subcategory)) { }
 
     public GH_Structure<T> PersistentData { get { return m_persistent; } }
-    public int PersistentDataCount { get { return m_persistent.DataCount; } }
 
     public void SetPersistentData(params object[] values)
     {
@@ -166,7 +164,6 @@ namespace Grasshopper.Kernel
       T goo;
       foreach (object o in values) if (ConvertIn(o, out goo)) m_persistent.Append(goo, new GH_Path(0));
     }
-    public void SetPersistentData(GH_Structure<T> data) { m_persistent.Clear(); m_persistent.MergeStructure(data); }
     protected override void CollectPersistentData()
     {
       foreach (GH_Path path in m_persistent.Paths)
@@ -230,9 +227,7 @@ namespace Grasshopper.Kernel.Parameters
     private readonly List<KeyValuePair<string, int>> m_named = new List<KeyValuePair<string, int>>();
     public Param_Integer() : base("Integer", "Int", "Contains a collection of integer numbers", "Primitive") { }
     public override Guid ComponentGuid { get { return new Guid("{2e3ab970-8545-46bb-836c-1c11e5610bce}"); } }
-    public bool HasNamedValues { get { return m_named.Count > 0; } }
     public void AddNamedValue(string name, int value) { m_named.Add(new KeyValuePair<string, int>(name, value)); }
-    public void ClearNamedValues() { m_named.Clear(); }
     protected override void AppendAdditionalMenuItems(ToolStripDropDown menu)
     {
       base.AppendAdditionalMenuItems(menu);

@@ -4,7 +4,6 @@ using System;
 using System.Drawing;
 using GH_IO;
 using GH_IO.Serialization;
-using Grasshopper.Kernel;
 using Rhino;
 using Rhino.Geometry;
 

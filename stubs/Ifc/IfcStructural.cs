@@ -1,6 +1,5 @@
 // Replacement for the IFC toolkit (namespace ZenviNia.Ifc): the structural analysis model, its members,
 // connections and boundary conditions, measure values and property sets.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Rhino.Geometry;

@@ -25,8 +25,6 @@ namespace Rhino.Geometry
         public abstract DocObjects.ObjectType ObjectType { get; }
         public abstract bool Transform(Transform xform);
         public abstract BoundingBox GetBoundingBox(bool accurate);
-        public BoundingBox GetBoundingBox(Transform xform) { var g = Duplicate(); g.Transform(xform); return g.GetBoundingBox(true); }
-        public BoundingBox GetBoundingBox(Plane plane) => GetBoundingBox(Geometry.Transform.ChangeBasis(Plane.WorldXY, plane));
         public abstract GeometryBase Duplicate();
     }
 
@@ -46,9 +44,6 @@ namespace Rhino.Geometry
     {
         public Polyline(int capacity) : base(capacity) { }
         public Polyline(IEnumerable<Point3d> pts) : base(pts) { }
-        public bool IsValid => Count >= 2 && SegmentCount > 0;
-        public int SegmentCount => Math.Max(0, Count - 1);
-        public double Length { get { double l = 0; for (int i = 1; i < Count; i++) l += this[i - 1].DistanceTo(this[i]); return l; } }
     }
 
     [Serializable]
@@ -67,7 +62,6 @@ namespace Rhino.Geometry
             double ang(Point3d p) { pl.ClosestParameter(p, out double u, out double v); double r = Math.Atan2(v, u); return r < 0 ? r + 2 * Math.PI : r; }
             AngleDomain = new Interval(0, ang(end));
         }
-        public bool IsValid => Radius > 0 && Plane.IsValid && AngleDomain.Length != 0;
         public double Angle => AngleDomain.Length;
         public Point3d PointAt(double t) => Plane.PointAt(Radius * Math.Cos(t), Radius * Math.Sin(t));
         public bool Transform(Transform x) { double s = (x * Plane.XAxis).Length; Plane.Transform(x); Radius *= s; return true; }

@@ -105,9 +105,9 @@ namespace Rhino.DocObjects
     }
     public class PointObject : RhinoObject { internal PointObject(RhinoDoc d, GeometryBase g, ObjectAttributes a) : base(d, g, a) { } public Geometry.Point PointGeometry => (Geometry.Point)Geometry; }
     public class CurveObject : RhinoObject { internal CurveObject(RhinoDoc d, GeometryBase g, ObjectAttributes a) : base(d, g, a) { } public Curve CurveGeometry => (Curve)Geometry; }
-    public class MeshObject : RhinoObject { internal MeshObject(RhinoDoc d, GeometryBase g, ObjectAttributes a) : base(d, g, a) { } public Mesh MeshGeometry => (Mesh)Geometry; }
-    public class BrepObject : RhinoObject { internal BrepObject(RhinoDoc d, GeometryBase g, ObjectAttributes a) : base(d, g, a) { } public Brep BrepGeometry => (Brep)Geometry; }
-    public class SurfaceObject : RhinoObject { internal SurfaceObject(RhinoDoc d, GeometryBase g, ObjectAttributes a) : base(d, g, a) { } public Surface SurfaceGeometry => (Surface)Geometry; }
+    public class MeshObject : RhinoObject { internal MeshObject(RhinoDoc d, GeometryBase g, ObjectAttributes a) : base(d, g, a) { } }
+    public class BrepObject : RhinoObject { internal BrepObject(RhinoDoc d, GeometryBase g, ObjectAttributes a) : base(d, g, a) { } }
+    public class SurfaceObject : RhinoObject { internal SurfaceObject(RhinoDoc d, GeometryBase g, ObjectAttributes a) : base(d, g, a) { } }
 
     public class ObjRef
     {

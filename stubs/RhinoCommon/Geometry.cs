@@ -16,18 +16,14 @@ namespace Rhino.Geometry
         public static Point3d Origin => new Point3d(0, 0, 0);
         public static Point3d Unset => new Point3d(RhinoMath.UnsetValue, RhinoMath.UnsetValue, RhinoMath.UnsetValue);
         public bool IsValid => RhinoMath.IsValidDouble(X) && RhinoMath.IsValidDouble(Y) && RhinoMath.IsValidDouble(Z);
-        public double this[int i] { get => i == 0 ? X : i == 1 ? Y : Z; set { if (i == 0) X = value; else if (i == 1) Y = value; else Z = value; } }
         public double DistanceTo(Point3d o) => (this - o).Length;
         public void Transform(Transform x) { this = x * this; }
         public static Point3d operator +(Point3d a, Vector3d b) => new Point3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
-        public static Point3d operator +(Vector3d b, Point3d a) => new Point3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Point3d operator +(Point3d a, Point3d b) => new Point3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Point3d operator -(Point3d a, Vector3d b) => new Point3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static Vector3d operator -(Point3d a, Point3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static Point3d operator -(Point3d a) => new Point3d(-a.X, -a.Y, -a.Z);
         public static Point3d operator *(Point3d a, double t) => new Point3d(a.X * t, a.Y * t, a.Z * t);
         public static Point3d operator *(double t, Point3d a) => new Point3d(a.X * t, a.Y * t, a.Z * t);
-        public static Point3d operator /(Point3d a, double t) => new Point3d(a.X / t, a.Y / t, a.Z / t);
         public static bool operator ==(Point3d a, Point3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(Point3d a, Point3d b) => !(a == b);
         public static explicit operator Vector3d(Point3d p) => new Vector3d(p.X, p.Y, p.Z);
@@ -97,7 +93,6 @@ namespace Rhino.Geometry
         public static Vector3d operator /(Vector3d a, double t) => new Vector3d(a.X / t, a.Y / t, a.Z / t);
         public static bool operator ==(Vector3d a, Vector3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(Vector3d a, Vector3d b) => !(a == b);
-        public static implicit operator Vector3d(Vector3f v) => new Vector3d(v.X, v.Y, v.Z);
         public int CompareTo(Vector3d o) => X != o.X ? X.CompareTo(o.X) : Y != o.Y ? Y.CompareTo(o.Y) : Z.CompareTo(o.Z);
         public bool Equals(Vector3d o) => this == o;
         public override bool Equals(object o) => o is Vector3d p && this == p;
@@ -151,7 +146,6 @@ namespace Rhino.Geometry
         public Interval(double t0, double t1) { T0 = t0; T1 = t1; }
         public static Interval Unset => new Interval(RhinoMath.UnsetValue, RhinoMath.UnsetValue);
         public bool IsValid => RhinoMath.IsValidDouble(T0) && RhinoMath.IsValidDouble(T1);
-        public double this[int i] { get => i == 0 ? T0 : T1; set { if (i == 0) T0 = value; else T1 = value; } }
         public double Min => Math.Min(T0, T1);
         public double Max => Math.Max(T0, T1);
         public double Mid => 0.5 * (T0 + T1);
@@ -274,7 +268,6 @@ namespace Rhino.Geometry
             a.M20 = p.XAxis.Z; a.M21 = p.YAxis.Z; a.M22 = p.ZAxis.Z; a.M23 = p.Origin.Z;
             return a;
         }
-        public static Transform PlaneToPlane(Plane p0, Plane p1) { Frame(p0).TryGetInverse(out var i0); return Frame(p1) * i0; }
         public static Transform ChangeBasis(Plane p0, Plane p1) { Frame(p1).TryGetInverse(out var i1); return i1 * Frame(p0); }
         public bool TryGetInverse(out Transform inverse)
         {
@@ -323,7 +316,6 @@ namespace Rhino.Geometry
         public bool IsValid => From.IsValid && To.IsValid && From != To;
         public double Length => From.DistanceTo(To);
         public Vector3d Direction => To - From;
-        public Vector3d UnitTangent { get { var d = Direction; d.Unitize(); return d; } }
         public Point3d PointAt(double t) => From + t * (To - From);
         public double ClosestParameter(Point3d p) { var d = Direction; double l = d.SquareLength; return l == 0 ? 0 : ((p - From) * d) / l; }
         public Point3d ClosestPoint(Point3d p, bool limitToFiniteSegment)
@@ -350,7 +342,6 @@ namespace Rhino.Geometry
         public Point3d Min { get => mMin; set => mMin = value; }
         public Point3d Max { get => mMax; set => mMax = value; }
         public bool IsValid => mMin.IsValid && mMax.IsValid && mMin.X <= mMax.X && mMin.Y <= mMax.Y && mMin.Z <= mMax.Z;
-        public Point3d Center => 0.5 * (mMin + mMax);
         public void Union(Point3d p)
         {
             if (!p.IsValid) return;
@@ -359,17 +350,6 @@ namespace Rhino.Geometry
             mMax = new Point3d(Math.Max(mMax.X, p.X), Math.Max(mMax.Y, p.Y), Math.Max(mMax.Z, p.Z));
         }
         public void Union(BoundingBox b) { if (!b.IsValid) return; Union(b.mMin); Union(b.mMax); }
-        public static BoundingBox Union(BoundingBox a, BoundingBox b) { a.Union(b); return a; }
-        public bool Contains(Point3d p) => Contains(p, false);
-        public bool Contains(Point3d p, bool strict) => IsValid && (strict
-            ? p.X > mMin.X && p.X < mMax.X && p.Y > mMin.Y && p.Y < mMax.Y && p.Z > mMin.Z && p.Z < mMax.Z
-            : p.X >= mMin.X && p.X <= mMax.X && p.Y >= mMin.Y && p.Y <= mMax.Y && p.Z >= mMin.Z && p.Z <= mMax.Z);
-        public Point3d[] GetCorners()
-        {
-            var r = new Point3d[8];
-            for (int i = 0; i < 8; i++) r[i] = new Point3d((i & 1) == 0 ^ (i & 2) == 0 ? mMax.X : mMin.X, (i & 2) == 0 ? mMin.Y : mMax.Y, i < 4 ? mMin.Z : mMax.Z);
-            return r;
-        }
         public override string ToString() => mMin + " - " + mMax;
     }
 }

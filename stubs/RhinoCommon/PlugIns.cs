@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using Rhino.Commands;
 using Rhino.FileIO;
-using Rhino.PlugIns;
 
 namespace Rhino.PlugIns
 {

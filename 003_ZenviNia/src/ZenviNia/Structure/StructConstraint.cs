@@ -1,5 +1,3 @@
-using ZenviNia.Structure.Elements;
-
 namespace ZenviNia.Structure
 {
     /// <summary>

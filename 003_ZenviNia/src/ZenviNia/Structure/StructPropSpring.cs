@@ -1,5 +1,4 @@
 using System.Drawing;
-using ZenviNia.Structure.Elements;
 
 namespace ZenviNia.Structure
 {

@@ -5,7 +5,5 @@ namespace ZenviNia.Structure
     /// </summary>
     public class StructSpringMatrix
     {
-        internal double[,] mValues = new double[6, 6];
-        public double this[int i, int j] { get { return mValues[i, j]; } set { mValues[i, j] = value; } }
     }
 }

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using Rhino.Geometry;
 
 namespace ZenviNia.Structure.Props
 {
