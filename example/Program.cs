@@ -89,7 +89,7 @@ static class Program
     }
 
     // One component a line: id = ClassOrName input=value ... input=otherId.Output ("Input Name"=value for a
-// name with spaces)
+    // name with spaces)
     static int Solve(string[] lines)
     {
         var comps = new Dictionary<string, GH_Component>();

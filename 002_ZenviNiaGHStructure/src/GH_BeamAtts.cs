@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.Elements;
 
 namespace ZenviNia.GH.Structure
@@ -7,7 +6,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_BeamAtts() : base(new StructElem.StructCurveElemAtts()) { }
         public GH_BeamAtts(StructElem.StructCurveElemAtts v) : base(v) { }
-        public override IGH_Goo Duplicate() { return new GH_BeamAtts(Value); }
         public override string TypeDescription { get { return "Structural Beam Attributes"; } }
         public override string TypeName { get { return "BeamAtts"; } }
     }

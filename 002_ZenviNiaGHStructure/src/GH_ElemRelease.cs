@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.Elements;
 
 namespace ZenviNia.GH.Structure
@@ -7,7 +6,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_ElemRelease() : base(new StructElementRelease()) { }
         public GH_ElemRelease(StructElementRelease v) : base(v) { }
-        public override IGH_Goo Duplicate() { return new GH_ElemRelease(Value); }
         public override string TypeDescription { get { return "Structural Element End Release"; } }
         public override string TypeName { get { return "ElemRelease"; } }
         public GH_ElemRelease DuplicateElemRelease() { return new GH_ElemRelease(Value.Duplicate()); }

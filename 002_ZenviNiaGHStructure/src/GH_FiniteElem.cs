@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.Elements;
 
 namespace ZenviNia.GH.Structure
@@ -7,7 +6,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_FiniteElem() { }
         public GH_FiniteElem(IStructFiniteElement v) : base(v) { }
-        public override IGH_Goo Duplicate() { return new GH_FiniteElem(Value); }
         public override string TypeDescription { get { return "Structural Finite Element"; } }
         public override string TypeName { get { return "FiniteElem"; } }
     }

@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.Elements;
 
 namespace ZenviNia.GH.Structure
@@ -7,7 +6,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_FiniteElemOptions() : base(new FiniteElementOptions()) { }
         public GH_FiniteElemOptions(FiniteElementOptions v) : base(v) { }
-        public override IGH_Goo Duplicate() { return new GH_FiniteElemOptions(Value); }
         public override string TypeDescription { get { return "Finite Element Generation Options"; } }
         public override string TypeName { get { return "FEOptions"; } }
     }

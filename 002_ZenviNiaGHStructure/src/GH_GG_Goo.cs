@@ -6,7 +6,8 @@ namespace ZenviNia.GH.Structure
 {
     /// <summary>
     /// Goo base: valid while it holds a value, shown as the value's text, taken from a bare value,
-    /// and cast to its ID (integer) when the value is a model object.
+    /// duplicated as a shallow copy of the same class, and cast to its ID (integer) when the value
+    /// is a model object.
     /// </summary>
     public abstract class GH_GG_Goo<T> : GH_Goo<T>
     {
@@ -14,6 +15,7 @@ namespace ZenviNia.GH.Structure
         public GH_GG_Goo(T value) : base(value) { }
         public override bool IsValid { get { return Value != null; } }
         public override string ToString() { return Value == null ? "" : Value.ToString(); }
+        public override IGH_Goo Duplicate() { return (IGH_Goo)MemberwiseClone(); }
         public override bool CastFrom(object source)
         {
             if (!(source is T))

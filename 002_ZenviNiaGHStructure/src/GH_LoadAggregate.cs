@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.GH.Structure
@@ -7,7 +6,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_LoadAggregate() { }
         public GH_LoadAggregate(StructLoadAggregate v) : base(v) { }
-        public override IGH_Goo Duplicate() { return new GH_LoadAggregate(Value); }
         public override string TypeDescription { get { return "Structural Load Case or Combination"; } }
         public override string TypeName { get { return "LoadAggregate"; } }
     }

@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.GH.Structure
@@ -8,7 +7,6 @@ namespace ZenviNia.GH.Structure
         public GH_LoadCase() { }
         public GH_LoadCase(StructLoadCase v) : base(v) { }
         public int ID { get { return Value.ID; } }
-        public override IGH_Goo Duplicate() { return new GH_LoadCase(Value); }
         public override string TypeDescription { get { return "Structural Load Case"; } }
         public override string TypeName { get { return "LoadCase"; } }
     }

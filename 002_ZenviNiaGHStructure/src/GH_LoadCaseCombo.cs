@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.GH.Structure
@@ -8,7 +7,6 @@ namespace ZenviNia.GH.Structure
         public GH_LoadCaseCombo() { }
         public GH_LoadCaseCombo(StructLoadCaseCombination v) : base(v) { }
         public int ID { get { return Value.ID; } }
-        public override IGH_Goo Duplicate() { return new GH_LoadCaseCombo(Value); }
         public override string TypeDescription { get { return "Structural Load Case Combination"; } }
         public override string TypeName { get { return "LoadCaseCombo"; } }
     }

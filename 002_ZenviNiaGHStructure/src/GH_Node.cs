@@ -13,7 +13,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_Node() { }
         public GH_Node(IStructNode v) : base(v) { }
-        public override IGH_Goo Duplicate() { return new GH_Node(Value); }
         public override string TypeDescription { get { return "Structural Node"; } }
         public override string TypeName { get { return "Node"; } }
         public BoundingBox Boundingbox { get { return GetBoundingBox(Rhino.Geometry.Transform.Identity); } }

@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure;
 
 namespace ZenviNia.GH.Structure
@@ -7,7 +6,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_NodeRestraint() : base(new StructNodeRestraint()) { }
         public GH_NodeRestraint(StructNodeRestraint v) : base(v) { }
-        public override IGH_Goo Duplicate() { return new GH_NodeRestraint(Value); }
         public override string TypeDescription { get { return "Structural Node Restraint"; } }
         public override string TypeName { get { return "NodeRestraint"; } }
         public GH_NodeRestraint DuplicateNodeRestraint() { return new GH_NodeRestraint(Value.Duplicate()); }

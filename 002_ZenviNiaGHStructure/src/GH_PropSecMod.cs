@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.Props;
 
 namespace ZenviNia.GH.Structure
@@ -7,7 +6,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_PropSecMod() : base(new StructPropSec.Section_Analysis()) { }
         public GH_PropSecMod(StructPropSec.Section_Analysis v) : base(v) { }
-        public override IGH_Goo Duplicate() { return new GH_PropSecMod(Value); }
         public override string TypeDescription { get { return "Section Property Modifiers"; } }
         public override string TypeName { get { return "PropSecMod"; } }
     }

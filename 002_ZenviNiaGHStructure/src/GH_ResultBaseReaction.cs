@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.Results;
 
 namespace ZenviNia.GH.Structure
@@ -7,7 +6,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_ResultBaseReaction() { }
         public GH_ResultBaseReaction(ResultBaseReaction v) : base(v) { }
-        public override IGH_Goo Duplicate() { return new GH_ResultBaseReaction(Value); }
         public override string TypeDescription { get { return "Structural Result Base Reaction"; } }
         public override string TypeName { get { return "StrResultBaseReaction"; } }
     }

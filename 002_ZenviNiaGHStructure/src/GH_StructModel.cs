@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure;
 
 namespace ZenviNia.GH.Structure
@@ -7,7 +6,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_StructModel() { }
         public GH_StructModel(StructureAnalysisModel v) : base(v) { }
-        public override IGH_Goo Duplicate() { return new GH_StructModel(Value); }
         public override string TypeDescription { get { return "Structural Analysis Model"; } }
         public override string TypeName { get { return "StructModel"; } }
         public StructureAnalysisModel mModel { get { return Value; } }

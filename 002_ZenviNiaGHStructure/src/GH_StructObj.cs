@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure;
 
 namespace ZenviNia.GH.Structure
@@ -10,7 +9,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_StructObj() { }
         public GH_StructObj(StructObj v) : base(v) { }
-        public override IGH_Goo Duplicate() { return (IGH_Goo)MemberwiseClone(); }
         public override string TypeDescription { get { return "Structural Object"; } }
         public override string TypeName { get { return "StrObj"; } }
     }

@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure;
 
 namespace ZenviNia.GH.Structure
@@ -7,7 +6,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_StructProfileShape() { }
         public GH_StructProfileShape(StructObj v) : base(v) { }
-        public override IGH_Goo Duplicate() { return new GH_StructProfileShape(Value); }
         public override string TypeDescription { get { return "Structural Profile Shape"; } }
         public override string TypeName { get { return "ProfileShape"; } }
     }

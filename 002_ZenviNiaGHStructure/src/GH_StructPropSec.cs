@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.Props;
 
 namespace ZenviNia.GH.Structure
@@ -7,7 +6,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_StructPropSec() { }
         public GH_StructPropSec(StructPropSec v) : base(v) { }
-        public override IGH_Goo Duplicate() { return new GH_StructPropSec(Value); }
         public override string TypeDescription { get { return "Structural Section Property"; } }
         public override string TypeName { get { return "SectionProp"; } }
     }

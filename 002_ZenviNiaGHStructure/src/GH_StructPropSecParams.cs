@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.Props;
 
 namespace ZenviNia.GH.Structure
@@ -7,7 +6,6 @@ namespace ZenviNia.GH.Structure
     {
         public GH_StructPropSecParams() : base(new StructPropSec.Parameters()) { }
         public GH_StructPropSecParams(StructPropSec.Parameters v) : base(v) { }
-        public override IGH_Goo Duplicate() { return new GH_StructPropSecParams(Value); }
         public override string TypeDescription { get { return "Section Property Parameters"; } }
         public override string TypeName { get { return "PropSecParams"; } }
     }

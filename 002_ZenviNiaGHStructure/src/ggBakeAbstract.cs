@@ -14,18 +14,8 @@ namespace ZenviNia.GH.Structure
     {
         bool mButtonTwo, mMenu;
         public ggBakeAbstract() : base(valroLix.mPref + "BakeModel", "ggBake", "Bake the structural model to " + ggPluginBasic.mStrModelType, valroLix.mGHCat, valroLix.mGHSubCat + "Solver") { }
-        protected bool ButtonTwoActivate()
-        {
-            bool b = mButtonTwo;
-            mButtonTwo = false;
-            return b;
-        }
-        protected bool MenuActivate()
-        {
-            bool b = mMenu;
-            mMenu = false;
-            return b;
-        }
+        protected bool ButtonTwoActivate() { return take(ref mButtonTwo); }
+        protected bool MenuActivate() { return take(ref mMenu); }
         protected override void AppendAdditionalComponentMenuItems(ToolStripDropDown menu)
         {
             base.AppendAdditionalComponentMenuItems(menu);

@@ -13,10 +13,11 @@ namespace ZenviNia.GH.Structure
             : base(sName, sAbbreviation, sDescription, sCategory, sSubCategory) { }
         public virtual string getButtonText() { return Name; }
         public virtual string getButtonTextTwo() { return ""; }
-        protected bool ButtonActivate()
+        protected bool ButtonActivate() { return take(ref mButton); }
+        protected static bool take(ref bool flag)
         {
-            bool b = mButton;
-            mButton = false;
+            bool b = flag;
+            flag = false;
             return b;
         }
         protected override void AppendAdditionalComponentMenuItems(ToolStripDropDown menu)

@@ -112,7 +112,6 @@ namespace Grasshopper.Kernel
   public abstract class GH_DocumentObject : IGH_DocumentObject
   {
     protected IGH_Attributes m_attributes;
-    internal GH_Document m_document;
 
     protected GH_DocumentObject(GH_InstanceDescription tag)
     {
@@ -136,12 +135,8 @@ namespace Grasshopper.Kernel
     }
     public virtual void CreateAttributes() { m_attributes = new GH_Attributes<IGH_DocumentObject>(this); }
 
-    public virtual GH_Document OnPingDocument() { return m_document; }
-    public virtual void ExpireSolution(bool recompute)
-    {
-      GH_Document doc = OnPingDocument();
-      if (recompute && doc != null && doc.SolutionState != GH_ProcessStep.Process) doc.NewSolution(false);
-    }
+    public virtual GH_Document OnPingDocument() { return null; }
+    public virtual void ExpireSolution(bool recompute) { }
 
     public virtual bool Write(GH_IWriter writer)
     {
@@ -233,29 +228,11 @@ namespace Grasshopper.Kernel
     protected virtual IEnumerable<GH_ActiveObject> DownStreamObjects() { return Enumerable.Empty<GH_ActiveObject>(); }
   }
 
-  /// <summary>
-  /// A document: objects in the order they were added, solved in that order by NewSolution.
-  /// </summary>
+  /// <summary>A document. The host solves its objects itself and places none in a document: OnPingDocument gives null.</summary>
   public class GH_Document
   {
-    private readonly List<IGH_DocumentObject> m_objects = new List<IGH_DocumentObject>();
-    public GH_Document() { DocumentID = Guid.NewGuid(); SolutionState = GH_ProcessStep.PostProcess; }
-    public Guid DocumentID { get; private set; }
     public string FilePath { get; set; }
-    public GH_ProcessStep SolutionState { get; private set; }
-
-    /// <summary>Solves every expired active object (all of them with expireAllObjects); sources are solved before their recipients.</summary>
-    public void NewSolution(bool expireAllObjects)
-    {
-      SolutionState = GH_ProcessStep.Process;
-      try
-      {
-        List<GH_ActiveObject> objects = m_objects.OfType<GH_ActiveObject>().ToList();
-        if (expireAllObjects) foreach (GH_ActiveObject obj in objects) obj.ClearData();
-        foreach (GH_ActiveObject obj in objects)
-          if (obj.Phase == GH_SolutionPhase.Blank) obj.ComputeData();
-      }
-      finally { SolutionState = GH_ProcessStep.PostProcess; }
-    }
+    public GH_ProcessStep SolutionState { get; } = GH_ProcessStep.PostProcess;
+    public void NewSolution(bool expireAllObjects) { }
   }
 }

@@ -76,7 +76,6 @@ namespace Grasshopper.Kernel
     }
 
     public override void ClearData() { base.ClearData(); m_data.Clear(); m_mapped = false; }
-    public override GH_Document OnPingDocument() { return m_owner != null ? m_owner.OnPingDocument() : base.OnPingDocument(); }
 
     /// <summary>
     /// Takes the data of the wired sources, solving a source's owner first when it is expired; without sources

@@ -38,7 +38,7 @@ namespace Rhino.Geometry
     {
         public Mesh()
         {
-            Vertices = new MeshVertexList(); Faces = new MeshFaceList { mMesh = this }; Normals = new MeshVertexNormalList { mMesh = this };
+            Vertices = new MeshVertexList(); Faces = new MeshFaceList(); Normals = new MeshVertexNormalList { mMesh = this };
             VertexColors = new MeshVertexColorList();
         }
         public MeshVertexList Vertices { get; private set; }
@@ -331,8 +331,7 @@ namespace Rhino.Geometry
             if (loops.Count == 0) return null;
             Plane.FitPlaneToPoints(loops.SelectMany(l => l), out Plane pl, out double dev);
             if (dev > Math.Max(tolerance, RhinoMath.SqrtEpsilon)) return null;
-            double Area(List<Point3d> l) { double a = 0; for (int i = 1; i < l.Count; i++) { pl.ClosestParameter(l[i - 1], out double x0, out double y0); pl.ClosestParameter(l[i], out double x1, out double y1); a += x0 * y1 - x1 * y0; } return Math.Abs(a / 2); }
-            var order = loops.OrderByDescending(Area).ToList(); var used = new bool[order.Count]; var r = new List<Brep>();
+            var order = loops.OrderByDescending(l => Math.Abs(RhinoMath.Area2(l, pl))).ToList(); var used = new bool[order.Count]; var r = new List<Brep>();
             for (int i = 0; i < order.Count; i++)
             {
                 if (used[i]) continue; used[i] = true; var inner = new List<List<Point3d>>();
@@ -394,7 +393,6 @@ namespace Rhino.Geometry.Collections
     [Serializable]
     public class MeshFaceList : MeshList<MeshFace>
     {
-        internal Mesh mMesh;
         public int AddFace(int a, int b, int c) { mL.Add(new MeshFace(a, b, c)); return mL.Count - 1; }
         public int AddFace(int a, int b, int c, int d) { mL.Add(new MeshFace(a, b, c, d)); return mL.Count - 1; }
         public MeshFace GetFace(int i) => mL[i];

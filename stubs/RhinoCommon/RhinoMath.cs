@@ -57,7 +57,7 @@ namespace Rhino
             }
             vals = new[] { m[0, 0], m[1, 1], m[2, 2] };
         }
-        static double Area2(IList<Point3d> l, Plane pl)
+        internal static double Area2(IList<Point3d> l, Plane pl)
         {
             double a = 0;
             for (int i = 0; i < l.Count; i++) { pl.ClosestParameter(l[i], out double x0, out double y0); pl.ClosestParameter(l[(i + 1) % l.Count], out double x1, out double y1); a += x0 * y1 - x1 * y0; }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Rhino;
 
 namespace ZenviNia.Tests
@@ -13,6 +15,14 @@ namespace ZenviNia.Tests
             valroLixUtil.LicenseSuppression = true;
             RhinoDoc.ActiveDoc = RhinoDoc.Create(null);
             return RhinoDoc.ActiveDoc;
+        }
+        internal static string Printed(Action a)
+        {
+            TextWriter old = Console.Out;
+            var sw = new StringWriter();
+            Console.SetOut(sw);
+            try { a(); } finally { Console.SetOut(old); }
+            return sw.ToString();
         }
     }
 }

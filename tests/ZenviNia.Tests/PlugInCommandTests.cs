@@ -29,14 +29,6 @@ namespace ZenviNia.Tests
             RhinoGet.Answers.Clear();
             return plugin;
         }
-        static string Output(Func<Result> run, out Result result)
-        {
-            TextWriter was = Console.Out;
-            var sw = new StringWriter();
-            Console.SetOut(sw);
-            try { result = run(); } finally { Console.SetOut(was); }
-            return sw.ToString();
-        }
         static void AddBeam(StructureAnalysisModel model)
         {
             model.cModelSG.addNode(new StructNode(1, new Point3d(0, 0, 0)));
@@ -80,9 +72,10 @@ namespace ZenviNia.Tests
             Assert.Empty(RhinoGet.Answers);
             Assert.False(plugin.Import(file, 0, doc, new FileReadOptions()));
             Assert.True(GGRhinoUtil.Instance.EventWatcher.IsEnabled());
-            Assert.Contains("No licence", Output(() => new SSIRequestLicense().Run(doc), out Result r));
+            Result r = 0;
+            Assert.Contains("No licence", Host.Printed(() => r = new SSIRequestLicense().Run(doc)));
             Assert.Equal(Result.Failure, r);
-            Assert.Contains("No licence", Output(() => new SSIUpdateLicense().Run(doc), out r));
+            Assert.Contains("No licence", Host.Printed(() => r = new SSIUpdateLicense().Run(doc)));
             Assert.Equal(Result.Failure, r);
             RhinoGet.Answers.Enqueue(file + ".ifc");
             Assert.Equal(Result.Failure, new ggConvertToIFC().Run(doc));
@@ -150,7 +143,8 @@ namespace ZenviNia.Tests
             model.DrawModel(doc);
             doc.Objects.AddPoint(new Point3d(9, 9, 9), null);
             RhinoGet.Answers.Enqueue(string.Join(",", doc.Objects.Select(o => o.Id)));
-            Assert.Contains("Nodes: 2, Members: 1 (length " + 3 * GGRhino.GGRhino.mScaleToCAD + "), Elements: 0, Other: 1", Output(() => new getSelectionSumm().Run(doc), out Result r));
+            Result r = 0;
+            Assert.Contains("Nodes: 2, Members: 1 (length " + 3 * GGRhino.GGRhino.mScaleToCAD + "), Elements: 0, Other: 1", Host.Printed(() => r = new getSelectionSumm().Run(doc)));
             Assert.Equal(Result.Success, r);
         }
 
@@ -188,7 +182,8 @@ namespace ZenviNia.Tests
         {
             RhinoDoc doc = Host.Init();
             AfterEula(out _);
-            string text = Output(() => new ssiVerCommand().Run(doc), out Result r);
+            Result r = 0;
+            string text = Host.Printed(() => r = new ssiVerCommand().Run(doc));
             Assert.Equal(Result.Success, r);
             Assert.Equal(typeof(ggPluginAssembly).Assembly.GetName() + " Version " + ggPluginAssembly.mVersion + "\n", text);
         }

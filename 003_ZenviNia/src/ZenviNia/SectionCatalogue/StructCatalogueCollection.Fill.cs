@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
-using ZenviNia.Structure.SpaceGass.Library;
 
 namespace ZenviNia.SectionCatalogue
 {
@@ -23,8 +21,7 @@ namespace ZenviNia.SectionCatalogue
                 if (i < 0 || !lower.EndsWith(suffix))
                     continue;
                 string region = n.Substring(i + prefix.Length, n.Length - i - prefix.Length - suffix.Length);
-                using (StreamReader r = new StreamReader(assembly.GetManifestResourceStream(n)))
-                    mRegions[region] = new StructRegCollection(region, new Serializer().Deserialize<SectionLibrary>(r.ReadToEnd()));
+                mRegions[region] = new StructRegCollection(region);
             }
         }
     }

@@ -1,16 +1,12 @@
-using ZenviNia.Structure.SpaceGass.Library;
-
 namespace ZenviNia.SectionCatalogue
 {
-    /// <summary> The section catalogue of one region: its title and section library. </summary>
+    /// <summary> The section catalogue of one region: its title. </summary>
     public class StructRegCollection
     {
         internal string Title;
-        internal SectionLibrary Library;
-        internal StructRegCollection(string title, SectionLibrary library)
+        internal StructRegCollection(string title)
         {
             Title = title;
-            Library = library;
         }
     }
 }

@@ -108,63 +108,50 @@ namespace ZenviNia.Structure
             added = true;
             return node;
         }
-        internal void AddNode(StructNode n)
-        {
-            if (n.mID <= 0) n.mID = Nodes.NextId(1);
-            Nodes.Add(n);
-        }
-        internal void AddPoint(StructNode n)
-        {
-            if (n.mID <= 0) n.mID = Points.NextId(1);
-            Points.Add(n);
-        }
+        internal void AddNode(StructNode n) { Nodes.Add(n); }
+        internal void AddPoint(StructNode n) { Points.Add(n); }
         internal void RemoveNode(StructNode n) { Nodes.Release(n.mID, false); }
         internal void RemovePoint(StructNode n, bool deleteObj) { Points.Release(n.mID, deleteObj); }
+        /// <summary>Calls f on each node of ids that exists.</summary>
+        void OnNodes(int[] ids, Action<StructNode> f)
+        {
+            if (ids != null)
+                foreach (int i in ids)
+                    if (Nodes[i] != null) f(Nodes[i]);
+        }
         /// <summary>Adds a member and records it on its end nodes.</summary>
         internal void AddMember(Member m)
         {
             if (m == null) return;
             Members.Add(m);
-            if (m.mNodes != null)
-                foreach (int i in m.mNodes)
-                    Nodes[i]?.AddMemberId(m.mID);
+            OnNodes(m.mNodes, n => n.AddMemberId(m.mID));
         }
         internal void RemoveMember(Member m, bool deleteObj)
         {
             Members.Release(m.mID, deleteObj);
-            if (m.mNodes != null)
-                foreach (int i in m.mNodes)
-                    Nodes[i]?.RemoveMemberId(m.mID);
+            OnNodes(m.mNodes, n => n.RemoveMemberId(m.mID));
         }
         internal void AddArea(AreaElement e)
         {
             if (e == null) return;
             AreaElements.Add(e);
-            if (e.mNodes != null)
-                foreach (int i in e.mNodes)
-                    Nodes[i]?.AddElementId(e.mID);
+            OnNodes(e.mNodes, n => n.AddElementId(e.mID));
         }
         internal void RemoveArea(AreaElement e, bool deleteObj)
         {
             AreaElements.Release(e.mID, deleteObj);
-            if (e.mNodes != null)
-                foreach (int i in e.mNodes)
-                    Nodes[i]?.RemoveElementId(e.mID);
+            OnNodes(e.mNodes, n => n.RemoveElementId(e.mID));
         }
         internal void AddLine(StructLine l)
         {
             Lines.Add(l);
-            if (l.mNodeIds != null)
-                foreach (int i in l.mNodeIds)
-                    Nodes[i]?.AddLine(l);
+            OnNodes(l.mNodeIds, n => n.AddLine(l));
         }
         internal void RemoveCurve(int id)
         {
             StructLine l = Lines[id];
             if (l == null) return;
-            if (l.mNodeIds != null)
-                foreach (int i in l.mNodeIds)
-                    Nodes[i]?.RemoveLine(l);
+            OnNodes(l.mNodeIds, n => n.RemoveLine(l));
             Lines.Release(id, true);
         }
         /// <summary>Deletes the document object and frees the model object drawn by it.</summary>

@@ -11,8 +11,7 @@ namespace ZenviNia.Structure
         /// <summary>Record as read back by the model reader: slave, master, six F (tied) or R codes.</summary>
         public override string ToString()
         {
-            StructNodeRestraint r = mRestraint ?? new StructNodeRestraint();
-            return mSlave.ToString() + "," + mMaster.ToString() + "," + (r.X ? "F" : "R") + (r.Y ? "F" : "R") + (r.Z ? "F" : "R") + (r.XX ? "F" : "R") + (r.YY ? "F" : "R") + (r.ZZ ? "F" : "R");
+            return mSlave.ToString() + "," + mMaster.ToString() + "," + (mRestraint ?? new StructNodeRestraint()).ToString();
         }
     }
 }

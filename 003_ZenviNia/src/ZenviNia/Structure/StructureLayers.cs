@@ -17,13 +17,7 @@ namespace ZenviNia.Structure
             IsInitialized = doc != null;
         }
         /// <summary>Top level layer of that name, added when missing.</summary>
-        internal Layer add(RhinoDoc doc, string name, bool visible)
-        {
-            Layer l = doc.Layers.FindName(name);
-            if (l == null)
-                l = doc.Layers[doc.Layers.Add(new Layer() { Name = name })];
-            return l;
-        }
+        internal Layer add(RhinoDoc doc, string name, bool visible) { return SolviFen.SolviFen.findLayer(doc, name, null, true); }
         /// <summary>Finds or makes the model layer and its node, element, centreline and polyline layers.</summary>
         internal void refreshSubLayers(RhinoDoc doc, StructureAnalysisModel model, bool create, bool clear)
         {

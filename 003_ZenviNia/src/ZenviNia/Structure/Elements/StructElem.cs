@@ -71,16 +71,7 @@ namespace ZenviNia.Structure.Elements
         /// </summary>
         internal StructElem(IStructElement o) : base(o as StructObj)
         {
-            StructElem e = o as StructElem;
-            if (e == null)
-            {
-                mID = o.ID;
-                mPropertyIndex = mPropertyID = o.PropID;
-                IStructFiniteElement f = o as IStructFiniteElement;
-                mNodes = f == null ? new int[] { o.NodeA, o.NodeB } : f.NodeD > 0 ? new int[] { o.NodeA, o.NodeB, f.NodeC, f.NodeD } : new int[] { o.NodeA, o.NodeB, f.NodeC };
-                mLeftNativeNodeCount = mNodes.Length;
-                return;
-            }
+            StructElem e = (StructElem)o;
             foreach (FieldInfo fi in typeof(StructElem).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
                 fi.SetValue(this, fi.GetValue(e));
             mNodes = (int[])e.mNodes.Clone();

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using Rhino.Geometry;
-
 namespace ZenviNia.Structure.Props
 {
     /// <summary> Angle: vertical leg of depth D and thickness Tw, horizontal leg of width B and thickness Tt. </summary>
@@ -10,9 +7,7 @@ namespace ZenviNia.Structure.Props
         public StructAngleProperties(string name, double d, double b, double tw, double tt) : base(name)
         {
             D = d; B = b; Tw = tw; Tt = tt;
-            List<Point3d> pts = new List<Point3d>();
-            poly(pts, 0, 0, B, 0, B, Tt, Tw, Tt, Tw, D, 0, D);
-            fromOutline(pts);
+            outline(0, 0, B, 0, B, Tt, Tw, Tt, Tw, D, 0, D);
             It = (D * Tw * Tw * Tw + (B - Tw) * Tt * Tt * Tt) / 3;
             Asz = D * Tw;
             Asy = B * Tt;

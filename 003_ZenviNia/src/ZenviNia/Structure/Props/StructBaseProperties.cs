@@ -46,10 +46,12 @@ namespace ZenviNia.Structure.Props
             Izz = Math.Abs(izz / 12 - a * iy * iy);
             Iyy = Math.Abs(iyy / 12 - a * iz * iz);
         }
-        protected static void poly(List<Point3d> pts, params double[] yz)
+        protected void outline(params double[] yz)
         {
+            List<Point3d> pts = new List<Point3d>();
             for (int i = 0; i + 1 < yz.Length; i += 2)
                 pts.Add(new Point3d(0, yz[i], yz[i + 1]));
+            fromOutline(pts);
         }
         protected static string num(double d) { return d.ToString("R", CultureInfo.InvariantCulture); }
         protected static string profile(string key, params double[] dims)

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using Rhino.Geometry;
 
 namespace ZenviNia.Structure.Props
 {
@@ -11,12 +9,10 @@ namespace ZenviNia.Structure.Props
         public StructCProperties(string name, double d, double b, double lip, double t, double r) : base(name)
         {
             D = d; B = b; L = lip; T = t; Rr = r;
-            List<Point3d> pts = new List<Point3d>();
             if (L > T)
-                poly(pts, 0, 0, B, 0, B, L, B - T, L, B - T, T, T, T, T, D - T, B - T, D - T, B - T, D - L, B, D - L, B, D, 0, D);
+                outline(0, 0, B, 0, B, L, B - T, L, B - T, T, T, T, T, D - T, B - T, D - T, B - T, D - L, B, D - L, B, D, 0, D);
             else
-                poly(pts, 0, 0, B, 0, B, T, T, T, T, D - T, B, D - T, B, D, 0, D);
-            fromOutline(pts);
+                outline(0, 0, B, 0, B, T, T, T, T, D - T, B, D - T, B, D, 0, D);
             It = T * T * T * (D + 2 * B + 2 * Math.Max(L, 0)) / 3;
             Asz = D * T;
             Asy = 2 * B * T;

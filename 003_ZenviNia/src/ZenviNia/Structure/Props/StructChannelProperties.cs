@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using Rhino.Geometry;
-
 namespace ZenviNia.Structure.Props
 {
     /// <summary> Channel with its web on the left: depth, flange width, web and flange thickness. </summary>
@@ -10,9 +7,7 @@ namespace ZenviNia.Structure.Props
         public StructChannelProperties(string name, double d, double b, double tw, double tf) : base(name)
         {
             D = d; B = b; Tw = tw; Tf = tf;
-            List<Point3d> pts = new List<Point3d>();
-            poly(pts, 0, 0, B, 0, B, Tf, Tw, Tf, Tw, D - Tf, B, D - Tf, B, D, 0, D);
-            fromOutline(pts);
+            outline(0, 0, B, 0, B, Tf, Tw, Tf, Tw, D - Tf, B, D - Tf, B, D, 0, D);
             It = (2 * B * Tf * Tf * Tf + (D - 2 * Tf) * Tw * Tw * Tw) / 3;
             Asz = D * Tw;
             Asy = 2 * B * Tf;

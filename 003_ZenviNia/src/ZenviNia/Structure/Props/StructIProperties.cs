@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using Rhino.Geometry;
-
 namespace ZenviNia.Structure.Props
 {
     /// <summary> Doubly symmetric I section: depth, flange width, web and flange thickness, root radius (left out of the outline). </summary>
@@ -11,9 +8,7 @@ namespace ZenviNia.Structure.Props
         {
             D = d; B = b; Tw = tw; Tf = tf; Rr = r;
             double c = B / 2;
-            List<Point3d> pts = new List<Point3d>();
-            poly(pts, 0, 0, B, 0, B, Tf, c + Tw / 2, Tf, c + Tw / 2, D - Tf, B, D - Tf, B, D, 0, D, 0, D - Tf, c - Tw / 2, D - Tf, c - Tw / 2, Tf, 0, Tf);
-            fromOutline(pts);
+            outline(0, 0, B, 0, B, Tf, c + Tw / 2, Tf, c + Tw / 2, D - Tf, B, D - Tf, B, D, 0, D, 0, D - Tf, c - Tw / 2, D - Tf, c - Tw / 2, Tf, 0, Tf);
             It = (2 * B * Tf * Tf * Tf + (D - 2 * Tf) * Tw * Tw * Tw) / 3;
             Asz = D * Tw;
             Asy = 2 * B * Tf;

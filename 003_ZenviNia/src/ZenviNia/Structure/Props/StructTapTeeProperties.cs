@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using Rhino.Geometry;
-
 namespace ZenviNia.Structure.Props
 {
     /// <summary> Tee with its flange on top; the flange thickness runs from Tf1 at the tips to Tf2 at the web. </summary>
@@ -11,9 +8,7 @@ namespace ZenviNia.Structure.Props
         {
             D = d; B = b; Tw = tw; Tf1 = tf1; Tf2 = tf2;
             double c = B / 2, tf = (Tf1 + Tf2) / 2;
-            List<Point3d> pts = new List<Point3d>();
-            poly(pts, c - Tw / 2, 0, c + Tw / 2, 0, c + Tw / 2, D - Tf2, B, D - Tf1, B, D, 0, D, 0, D - Tf1, c - Tw / 2, D - Tf2);
-            fromOutline(pts);
+            outline(c - Tw / 2, 0, c + Tw / 2, 0, c + Tw / 2, D - Tf2, B, D - Tf1, B, D, 0, D, 0, D - Tf1, c - Tw / 2, D - Tf2);
             It = (B * tf * tf * tf + (D - tf) * Tw * Tw * Tw) / 3;
             Asz = D * Tw;
             Asy = B * tf;

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using Rhino.Geometry;
 
 namespace ZenviNia.Structure.Props
 {
@@ -12,12 +10,10 @@ namespace ZenviNia.Structure.Props
         {
             D = d; B = b; Tw = tw; Tf = tf; Rr = r; L = lip;
             double e = 2 * B - Tw;
-            List<Point3d> pts = new List<Point3d>();
             if (L > Tf)
-                poly(pts, 0, 0, B, 0, B, D - Tf, e - Tf, D - Tf, e - Tf, D - L, e, D - L, e, D, B - Tw, D, B - Tw, Tf, Tf, Tf, Tf, L, 0, L);
+                outline(0, 0, B, 0, B, D - Tf, e - Tf, D - Tf, e - Tf, D - L, e, D - L, e, D, B - Tw, D, B - Tw, Tf, Tf, Tf, Tf, L, 0, L);
             else
-                poly(pts, 0, 0, B, 0, B, D - Tf, e, D - Tf, e, D, B - Tw, D, B - Tw, Tf, 0, Tf);
-            fromOutline(pts);
+                outline(0, 0, B, 0, B, D - Tf, e, D - Tf, e, D, B - Tw, D, B - Tw, Tf, 0, Tf);
             It = (2 * B * Tf * Tf * Tf + (D - 2 * Tf) * Tw * Tw * Tw + 2 * Math.Max(L - Tf, 0) * Tf * Tf * Tf) / 3;
             Asz = D * Tw;
             Asy = 2 * B * Tf;
