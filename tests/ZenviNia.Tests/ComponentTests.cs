@@ -9,7 +9,9 @@ using Xunit;
 using ZenviNia.GH.Structure;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
+using ZenviNia.Structure.Props;
 using ZenviNia.Structure.Results;
+using ZenviNia.Structure.SpaceGass;
 using ZenviNia.Structure.StructLists;
 using ZenviNia.Structure.StructLoads;
 
@@ -203,6 +205,24 @@ namespace ZenviNia.Tests
             IGH_Structure shapes = d.Params.Output[7].VolatileData;
             Assert.Equal(new[] { new GH_Path(0, 0), new GH_Path(0, 1) }, shapes.Paths);
             Assert.Equal(new Vector3d(0, 2, 0), ((GH_Vector)shapes.get_Branch(new GH_Path(0, 1))[0]).Value);
+        }
+
+        [Fact]
+        public void SectionFromMillimetreRectangleIsInMetresAndFoundByItsMark()
+        {
+            Start();
+            StructureArray<SGSect> sections = valroLixUtil.ActiveModel.Collections.Sections;
+            StructPropSec.Parameters prms = new StructPropSec.Parameters();
+            // As allocateSection makes a section from a curve after its licence check, the Mark as its name.
+            SGSect s = new SGSect(sections.NextSectionId(prms.LowId), "B1", new StructMaterial(1, "Steel"), prms);
+            Assert.True(s.SetFromGeometry(new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(200, 0, 0), new Point3d(200, 400, 0), new Point3d(0, 400, 0), new Point3d(0, 0, 0) }), 0.0001, 0.0175));
+            sections.Add(s);
+            Assert.Equal(0.08, s.Properties.A, 12);
+            ggFindSectionProperty f = new ggFindSectionProperty();
+            Set(f, 0, "B1");
+            f.ComputeData();
+            Assert.Empty(Errors(f));
+            Assert.Same(s, Out<GH_StructPropSec>(f, 0)[0].Value);
         }
     }
 }

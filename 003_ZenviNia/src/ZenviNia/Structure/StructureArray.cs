@@ -77,7 +77,7 @@ namespace ZenviNia.Structure
         public void CopyFrom(StructureArray<T> src) { for (int i = 0; i < src.mItems.Count; i++) if (src.mItems[i] != null) this[i] = src.mItems[i]; }
         public T getByID(int id) { return this[id]; }
         public T getByName(string name) { return this.FirstOrDefault(x => string.Compare((x as StructObj)?.mName, name, true) == 0); }
-        public T getByMark(string mark) { return this.FirstOrDefault(x => string.Compare((x as SpaceGass.SGSect)?.Comment, mark, true) == 0); }
+        public T getByMark(string mark) { return this.FirstOrDefault(x => string.Compare((x as SpaceGass.SGSect)?.Name, mark, true) == 0); }
         public string[] getListNames(StructListType typ) { return this.OfType<StructList>().Where(x => x.Type == typ).Select(x => x.mName).ToArray(); }
         public IEnumerator<T> GetEnumerator() { return mItems.Where(x => x != null).ToList().GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }

@@ -121,7 +121,7 @@ namespace ZenviNia.Structure.Props
             {
                 Point3d m;
                 pln.RemapToPlaneSpace(p, out m);
-                pts.Add(new Point3d(0, m.X, m.Y));
+                pts.Add(new Point3d(0, m.X, m.Y) * GGRhino.GGRhino.mScaleFromCAD);
             }
             double y0 = pts.Min(p => p.Y), z0 = pts.Min(p => p.Z);
             dcp = new StructGeoPerim(mName, pts.Select(p => new Point3d(0, p.Y - y0, p.Z - z0)));
