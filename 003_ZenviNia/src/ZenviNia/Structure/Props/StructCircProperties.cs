@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace ZenviNia.Structure.Props
 {
@@ -9,6 +10,7 @@ namespace ZenviNia.Structure.Props
         public StructCircProperties(string name, double d) : base(name)
         {
             D = d;
+            outline(Enumerable.Range(0, 36).SelectMany(i => new[] { D / 2 * (1 + Math.Cos(i * Math.PI / 18)), D / 2 * (1 + Math.Sin(i * Math.PI / 18)) }).ToArray());
             A = Math.PI * D * D / 4;
             Iyy = Izz = Math.PI * Math.Pow(D, 4) / 64;
             It = 2 * Iyy;

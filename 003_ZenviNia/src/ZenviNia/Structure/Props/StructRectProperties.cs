@@ -9,6 +9,7 @@ namespace ZenviNia.Structure.Props
         public StructRectProperties(string name, double d, double b) : base(name)
         {
             D = d; B = b;
+            outline(0, 0, B, 0, B, D, 0, D);
             A = B * D;
             Iyy = B * D * D * D / 12;
             Izz = D * B * B * B / 12;
