@@ -14,8 +14,7 @@ using ZenviNia.GGRhino;
 namespace ZenviNia.GH.Structure
 {
     /// <summary>
-    /// Hidden variant of the section property parameters component. Its inputs are the same, but
-    /// its read step differs.
+    /// Hidden variant of the section property parameters component, with the same inputs.
     /// </summary>
     public class drariVoSectionPropertyParametersSS_OBSOLETE : valroLixCompStructureAttributes
     {
@@ -74,8 +73,7 @@ namespace ZenviNia.GH.Structure
             DA.GetData(4, ref dFyHS);
             DA.GetData(5, ref dFyWHS);
             DA.GetData(6, ref dFuHS);
-            // The fabrication code passed on is always 0 here, whatever input 7 holds.
-            int iFC = 0;
+            int iFC = 0; DA.GetData(7, ref iFC);
             // Strength arguments follow the same constructor order as the newer variant. Swapping
             // them would change design values without any error.
             GH_StructPropSecParams ghssp = new GH_StructPropSecParams(new ZenviNia.Structure.Props.StructPropSec.Parameters(mShameless, label, sLib, bFlipped , sam  , dScale,

@@ -77,18 +77,18 @@ namespace ZenviNia.GH.Structure
             // The sign of the major-axis length sets the convention for the whole group: negative
             // means ratio, zero or positive means actual length. For example, -1 is a ratio and
             // 3.5 is a length.
-            DA.GetData(1, ref lcmaj); bool lcmMajLength = lcmaj < 0;
+            DA.GetData(1, ref lcmaj); bool lcmMajLength = lcmaj < 0; if (lcmaj > 0) lcmaj *= GGRhino.GGRhino.mScaleFromCAD;
             DA.GetData(2, ref lcMajBr);
             DA.GetData(3, ref lcm);
-            DA.GetData(4, ref lcmin);
+            DA.GetData(4, ref lcmin); if (lcmin > 0) lcmin *= GGRhino.GGRhino.mScaleFromCAD;
             // Each later length is checked against the major-axis sign. A mismatch only raises a
-            // warning and is still passed through unchanged.
+            // warning and is still passed on.
             if (lcmMajLength != (lcmin < 0)) AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Length units are not consistant. Ensure consistant use of ratio or length units");
             DA.GetData(5, ref lcMinBr);
             DA.GetData(6, ref lcMinor);
-            DA.GetData(7, ref lbp);
+            DA.GetData(7, ref lbp); if (lbp > 0) lbp *= GGRhino.GGRhino.mScaleFromCAD;
             if (lcmMajLength != (lbp < 0)) AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Length units are not consistant. Ensure consistant use of ratio or length units");
-            DA.GetData(8, ref lbn);
+            DA.GetData(8, ref lbn); if (lbn > 0) lbn *= GGRhino.GGRhino.mScaleFromCAD;
             if (lcmMajLength != (lbn < 0)) AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Length units are not consistant. Ensure consistant use of ratio or length units");
             DA.GetData(9, ref loadTop);
             DA.GetData(10, ref lT);
