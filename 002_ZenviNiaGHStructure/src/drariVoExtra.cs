@@ -331,8 +331,8 @@ namespace ZenviNia.GH.Structure
                 // Folders are tried in descending name order, so a later-named install folder is
                 // searched before an earlier one. Program Files is searched before Program Files
                 // (x86).
-                folders.AddRange(Directory.GetDirectories(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)).OrderByDescending(x => x));
-                folders.AddRange(Directory.GetDirectories(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86)).OrderByDescending(x => x));
+                folders.AddRange((Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) is var pf && Directory.Exists(pf) ? Directory.GetDirectories(pf) : new String[0]).OrderByDescending(x => x));
+                folders.AddRange((Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) is var pf86 && Directory.Exists(pf86) ? Directory.GetDirectories(pf86) : new String[0]).OrderByDescending(x => x));
                 // Only folders whose full path contains "SPACE GASS" in exactly this case are
                 // searched. The first one holding the library file wins.
                 foreach (String folder in folders.Where(x => x.Contains("SPACE GASS")).ToList())

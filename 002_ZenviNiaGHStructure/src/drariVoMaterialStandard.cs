@@ -52,7 +52,7 @@ namespace ZenviNia.GH.Structure
 		        // LIBRARY_MATERIAL_Metric.slm.
 		        string filename = string.Format("LIBRARY_MATERIAL_{0}.slm", libraryname);
 		        // Try to find the material library of an installed SPACE GASS
-		        foreach (var dir in System.IO.Directory.GetDirectories(Environment.ExpandEnvironmentVariables("%PROGRAMFILES(x86)%")).Select(x => x).Where(x => x.Contains("SPACE GASS")))
+		        foreach (var dir in (Environment.ExpandEnvironmentVariables("%PROGRAMFILES(x86)%") is var pf && System.IO.Directory.Exists(pf) ? System.IO.Directory.GetDirectories(pf) : new string[0]).Select(x => x).Where(x => x.Contains("SPACE GASS")))
 		        {
 			        // The first matching install folder wins. That depends on the enumeration
 			        // order of the directory listing, not on version.
