@@ -106,5 +106,25 @@ namespace ZenviNia.Tests
             Assert.Empty(c.Nodes[1].memberIds);
             Assert.Null(c.Members[7]);
         }
+
+        [Fact]
+        public void NodeStaysWhileAnotherUserHoldsIt()
+        {
+            Host.Init();
+            valroLixUtil.ActiveModel = new StructureAnalysisModel();
+            ModelCollections c = valroLixUtil.ActiveModel.Collections;
+            var atts = new StructNodeAttributes { Restraint = new StructNodeRestraint(true, true, true, false, false, false) };
+            StructNode fixedNode = valroLixUtil.allocateNode(new Point3d(0, 0, 0), atts, 1, 0, true);
+            // What allocateBeam does after its licence check: a node at each end, counted, then the member.
+            StructNode a = valroLixUtil.allocateNode(new Point3d(0, 0, 0), null, 1, 0, true), b = valroLixUtil.allocateNode(new Point3d(5000, 0, 0), null, 1, 0, true);
+            Assert.Same(fixedNode, a);
+            c.AddMember(new Member(7, 1, a.ID, b.ID));
+            valroLixUtil.releaseElement(7);
+            Assert.Same(fixedNode, c.Nodes[1]);
+            Assert.True(c.Nodes[1].IsRestrained());
+            Assert.Null(c.Nodes[b.ID]);
+            valroLixUtil.releaseNode(1);
+            Assert.Equal(0, c.Nodes.Count);
+        }
     }
 }

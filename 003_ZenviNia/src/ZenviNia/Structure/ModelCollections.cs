@@ -110,7 +110,7 @@ namespace ZenviNia.Structure
         }
         internal void AddNode(StructNode n) { Nodes.Add(n); }
         internal void AddPoint(StructNode n) { Points.Add(n); }
-        internal void RemoveNode(StructNode n) { Nodes.Release(n.mID, false); }
+        internal void RemoveNode(StructNode n) { if (--n.Sequence <= 0) Nodes.Release(n.mID, false); }
         internal void RemovePoint(StructNode n, bool deleteObj) { Points.Release(n.mID, deleteObj); }
         /// <summary>Calls f on each node of ids that exists.</summary>
         void OnNodes(int[] ids, Action<StructNode> f)
