@@ -138,5 +138,29 @@ namespace ZenviNia.Tests
             c.AddMember(zero);
             Assert.False(zero.OrientationPlane().IsValid);
         }
+
+        [Fact]
+        public void BrepMeshTakesThePointsEdgeLengthAndOptions()
+        {
+            Host.Init();
+            var ex = Assert.Throws<Exception>(() => valroLixUtil.MeshFacetedBrep(1, null, new StructElem.StructFiniteElemAtts(), new List<Point3d>(), 500, out _, true));
+            Assert.EndsWith(StringTable.GetString(24561) + ProductInfo.ProductName, ex.Message);
+            // What MeshFacetedBrep does after its licence check: a 2000 mm square, size 500, a point off the
+            // grid and one 10 mm from the grid vertex at the centre.
+            Brep square = Brep.CreatePlanarBreps(new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(2000, 0, 0), new Point3d(2000, 2000, 0), new Point3d(0, 2000, 0), new Point3d(0, 0, 0) }), 0.01)[0];
+            var points = new List<Point3d> { new Point3d(900, 1150, 0), new Point3d(1010, 1000, 0) };
+            foreach (bool meshDominant in new[] { true, false })
+            {
+                string log = "";
+                Mesh m = MeshUtility.CreateMeshFromFacetedBrep(square, points, 500, new MeshUtility.MeshOptions(0.01) { EdgeCoincidenceTolerance = 50, AllowNewVertices = true, MeshDominantOverPoints = meshDominant }, ref log);
+                Func<Point3d, bool> vertexAt = p => m.Vertices.Any(v => ((Point3d)v).DistanceTo(p) < 1e-6);
+                // 16 along the sides, 9 inside and the point off the grid; 2 x 26 - 16 - 2 triangles.
+                Assert.Equal(26, m.Vertices.Count);
+                Assert.True(vertexAt(points[0]));
+                Assert.Equal(meshDominant, vertexAt(new Point3d(1000, 1000, 0)));
+                Assert.Equal(!meshDominant, vertexAt(points[1]));
+                Assert.Equal(34, m.Faces.Count);
+            }
+        }
     }
 }
