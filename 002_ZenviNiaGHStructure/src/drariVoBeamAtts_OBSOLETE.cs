@@ -96,8 +96,8 @@ namespace ZenviNia.GH.Structure
             // Offsets and tolerance are lengths, so they are scaled from model units. If
             // mScaleFromCAD were 0.001, an offset of (250,0,0) would become (0.25,0,0).
             double dScale =ZenviNia.GGRhino.GGRhino.mScaleFromCAD;
-            StructElementRelease hre = new StructElementRelease(hrelease.Value.x, hrelease.Value.z, hrelease.Value.y, hrelease.Value.xx, hrelease.Value.zz, hrelease.Value.zz);
-            StructElementRelease ere = new StructElementRelease(erelease.Value.x, erelease.Value.z, erelease.Value.y, erelease.Value.xx, erelease.Value.zz, erelease.Value.zz);
+            StructElementRelease hre = new StructElementRelease(hrelease.Value.x, hrelease.Value.z, hrelease.Value.y, hrelease.Value.xx, hrelease.Value.zz, hrelease.Value.yy);
+            StructElementRelease ere = new StructElementRelease(erelease.Value.x, erelease.Value.z, erelease.Value.y, erelease.Value.xx, erelease.Value.zz, erelease.Value.yy);
             GH_BeamAtts ggb = new GH_BeamAtts(new StructElem.StructCurveElemAtts(iLID, label, 1, ghc.Value, bOrphanIncluded, ct, iNID, hre, ere, ho * dScale, eo * dScale, dTol*dScale));
             // Output 0 is the only output.
             DA.SetData(0, ggb);

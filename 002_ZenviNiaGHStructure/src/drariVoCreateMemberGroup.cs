@@ -60,7 +60,7 @@ namespace ZenviNia.GH.Structure
                     {
                         // JoinCurves returning more than one curve means the centre lines have a
                         // gap or a branch, so the beams cannot form a single design member.
-                        if (Curve.JoinCurves(beams.Select(x => x.mCentLineRep).ToList()).Length > 1)
+                        if (Curve.JoinCurves(beams.Select(x => x.Value.Curve).ToList()).Length > 1)
                         {
                             AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "List of Beams are not Continuous therefore a member group cannot be created");
                             return;

@@ -51,9 +51,8 @@ namespace ZenviNia.GH.Structure
                 }
                 // Lowest ID starts at 1 when the input is absent.
                 GH_Integer iLowID = new GH_Integer(1);
-                // When an ID is supplied and attributes exist, the attributes' mLowID replaces the
-                // supplied value.
-                if (DA.GetData(2, ref iLowID) && atts != null)
+                // When no ID is supplied but attributes exist, the attributes' mLowID is used.
+                if (!DA.GetData(2, ref iLowID) && atts != null)
                     iLowID.Value = atts.mLowID;
                 GH_Number tol = null;
                 DA.GetData(3, ref tol);

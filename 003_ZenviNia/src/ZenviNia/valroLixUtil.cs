@@ -973,9 +973,7 @@ namespace ZenviNia
             List<Vector3d> orientCAD = new List<Vector3d>();
             if(orientations != null)
                 orientCAD = orientations;
-            // Math.Min caps the starting node id at 1, so a larger requested low id is ignored
-            // here.
-            int loID = Math.Min(1,atts.mLowNodeID);
+            int loID = Math.Max(1,atts.mLowNodeID);
             int NodeCount = mesh.Vertices.Count;
             int propID = propIDs[0];
             int[] nIDs = new int[NodeCount];
@@ -1010,7 +1008,7 @@ namespace ZenviNia
                 // fourth id and builds a triangle.
                 int na = mf.A, nb = mf.B, nc = mf.C, nd = mf.D;
                 extraTri = null;
-                FEs.Add(allocateFE(propID, nIDs[na], nIDs[nb], nIDs[nc], nIDs[nd], Point3d.Unset, Point3d.Unset, Point3d.Unset, Point3d.Unset, orientNode, orientationVector, 0, ref extraTri, atts, triangulate));
+                FEs.Add(allocateFE(propID, nIDs[na], nIDs[nb], nIDs[nc], nIDs[nd], Point3d.Unset, Point3d.Unset, Point3d.Unset, Point3d.Unset, orientNode, orientationVector, atts.mAngle, ref extraTri, atts, triangulate));
                 if (extraTri != null)
                 {
                     FEs.Add(extraTri);
@@ -1168,7 +1166,7 @@ namespace ZenviNia
                 {
                     if (nodeOneID == nodeTwoID || nodeOneID == nodeThreeID || nodeTwoID == nodeThreeID)
                         return null;
-                    newFE =  new AreaElement(ActiveModel.Collections.AreaElements.NextId(1), SP2D, new int[3] { nodeOneID, nodeTwoID, nodeThreeID });
+                    newFE =  new AreaElement(ActiveModel.Collections.AreaElements.NextId(loPropID), SP2D, new int[3] { nodeOneID, nodeTwoID, nodeThreeID });
                     ActiveModel.Collections.AddArea(newFE);
                     if (orientNode != null)
                     {
@@ -2355,7 +2353,7 @@ namespace ZenviNia
         {
             PrimaryMethodCheck();
             int id = ActiveModel.Collections.Filters.NextId(loId);
-            SGSubFilter sgsf = new SGSubFilter(loId, name, true, list, 0, 0, filterType);
+            SGSubFilter sgsf = new SGSubFilter(id, name, true, list, 0, 0, filterType);
             sgsf.Exclusion = exclusion;
             SGFilter ret = new SGFilter(id, name, sgsf);
             ActiveModel.Collections.Filters.Add(ret);

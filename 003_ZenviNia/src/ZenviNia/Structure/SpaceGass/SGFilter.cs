@@ -102,13 +102,13 @@ namespace ZenviNia.Structure.SpaceGass
             bool nodes = false, subparents = false, plate = false;
             Member item = null;
             List<int> members = new List<int>();
-            List<int> areas = new List<int>(), sects;
+            List<int> areas = new List<int>(), sects, nodeIds = new List<int>();
             foreach (SGSubFilter sgsf in Subfilters)
             {
                 if (sgsf.SubFilterType == SGSubFilter.FilterType.Node && sgsf.Enabled)
                 {
                     nodes = true;
-                    SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.cnc.cph.Last);
+                    nodeIds = SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.cnc.cph.Last);
                 }
                 if (sgsf.SubFilterType == SGSubFilter.FilterType.Members && sgsf.Enabled)
                 {
@@ -181,7 +181,7 @@ namespace ZenviNia.Structure.SpaceGass
             }
             if (nodes)
             {
-                StructList sl = new StructList(ID, Name, StructListType.NODE, members);
+                StructList sl = new StructList(ID, Name, StructListType.NODE, nodeIds);
                 result.Add(sl);
             }
             // An element list is produced only when no node subfilter was enabled.
