@@ -50,10 +50,8 @@ namespace ZenviNia.Structure.Results
                 if (r != null)
                 {
                     Vector3d disp = r.Displacement;
-                    // While fewer than two vectors are stored, both trackers are overwritten with
-                    // the current vector. From the third vector on they are only compared. For
-                    // lengths 3, 5, 1 this gives long_vector 5 and max 1.
-                    if (displacements.Count < 2)
+                    // Both trackers are seeded from the first vector; later vectors are compared.
+                    if (max == Vector3d.Unset)
                         long_vector = max = disp;
                     nodeIDs.Add(r.mID);
                     displacements.Add(disp);

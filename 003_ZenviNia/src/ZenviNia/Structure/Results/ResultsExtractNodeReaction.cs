@@ -98,9 +98,8 @@ namespace ZenviNia.Structure.Results
                     continue;
                 }
                 Vector3d force = r.ReactionForce;
-                // The count includes zero placeholders, so a zero entry at index 0 or 1 shortens
-                // the window in which the trackers are simply overwritten.
-                if (displacements.Count < 2)
+                // Both trackers are seeded from the first stored force; later forces are compared.
+                if (max == Vector3d.Unset)
                     long_vector = max = force;
                 displacements.Add(force);
                 if (force.Length < max.Length)
@@ -155,7 +154,7 @@ namespace ZenviNia.Structure.Results
                 if (r != null)
                 {
                     Vector3d moment = r.ReactionMoment;
-                    if (displacements.Count < 2)
+                    if (max == Vector3d.Unset)
                         long_vector = max = moment;
                     nodeIDs.Add(r.mID);
                     displacements.Add(moment);

@@ -359,11 +359,10 @@ namespace ZenviNia.Structure.Results
 					{
 						// A row counts as passing when field 1 differs from one marker text, and
 						// it carries a warning flag only when field 1 equals a second marker.
-						// Field 0 is used for both the member ID and the case ID, and field 7 is
-						// skipped.
+						// Field 0 is the design group ID and field 7 the governing case ID.
 						bool warning = strs[1] != StringTable.GetString(22663);
 						bool ws = strs[1] == StringTable.GetString(22661) ? true : false;
-						SteelMemberDesigns.Add(new SteelMemberDesignResult(int.Parse(strs[0]), int.Parse(strs[0]), warning, strs[2], int.Parse(strs[3]), double.Parse(strs[4], ggBasic.niDOT), double.Parse(strs[5], ggBasic.niDOT), strs[6], double.Parse(strs[8], ggBasic.niDOT), ws));
+						SteelMemberDesigns.Add(new SteelMemberDesignResult(int.Parse(strs[0]), int.Parse(strs[7]), warning, strs[2], int.Parse(strs[3]), double.Parse(strs[4], ggBasic.niDOT), double.Parse(strs[5], ggBasic.niDOT), strs[6], double.Parse(strs[8], ggBasic.niDOT), ws));
 					}
 					line = r.ReadLine();
 					if (line == null)

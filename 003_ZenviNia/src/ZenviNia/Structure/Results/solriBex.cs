@@ -623,7 +623,7 @@ namespace ZenviNia.Structure.Results
 
                 // The force components share one unit label string and the moment components share
                 // another.
-                list.Add(new ResultSet1dElements(ElementIds, text, StringTable.GetString(22658), StringTable.GetString(22667), list3, list4, num3, num2));
+                list.Add(new ResultSet1dElements(list2, text, StringTable.GetString(22658), StringTable.GetString(22667), list3, list4, num3, num2));
 
 
             }
@@ -641,7 +641,7 @@ namespace ZenviNia.Structure.Results
                 num3 = list5.SelectMany((List<double> x) => x).Max();
 
 
-                list.Add(new ResultSet1dElements(ElementIds, text, StringTable.GetString(22664), StringTable.GetString(22667), list3, list5, num3, num2));
+                list.Add(new ResultSet1dElements(list2, text, StringTable.GetString(22664), StringTable.GetString(22667), list3, list5, num3, num2));
 
 
             }
@@ -659,7 +659,7 @@ namespace ZenviNia.Structure.Results
                 num3 = list6.SelectMany((List<double> x) => x).Max();
 
 
-                list.Add(new ResultSet1dElements(ElementIds, text, StringTable.GetString(22669), StringTable.GetString(22667), list3, list6, num3, num2));
+                list.Add(new ResultSet1dElements(list2, text, StringTable.GetString(22669), StringTable.GetString(22667), list3, list6, num3, num2));
 
 
             }
@@ -677,7 +677,7 @@ namespace ZenviNia.Structure.Results
                 num3 = list7.SelectMany((List<double> x) => x).Max();
 
 
-                list.Add(new ResultSet1dElements(ElementIds, text, StringTable.GetString(22674), StringTable.GetString(22679), list3, list7, num3, num2));
+                list.Add(new ResultSet1dElements(list2, text, StringTable.GetString(22674), StringTable.GetString(22679), list3, list7, num3, num2));
 
 
             }
@@ -695,7 +695,7 @@ namespace ZenviNia.Structure.Results
                 num3 = list8.SelectMany((List<double> x) => x).Max();
 
 
-                list.Add(new ResultSet1dElements(ElementIds, text, StringTable.GetString(22683), StringTable.GetString(22679), list3, list8, num3, num2));
+                list.Add(new ResultSet1dElements(list2, text, StringTable.GetString(22683), StringTable.GetString(22679), list3, list8, num3, num2));
 
 
             }
@@ -713,7 +713,7 @@ namespace ZenviNia.Structure.Results
                 num3 = list9.SelectMany((List<double> x) => x).Max();
 
 
-                list.Add(new ResultSet1dElements(ElementIds, text, StringTable.GetString(22680), StringTable.GetString(22679), list3, list9, num3, num2));
+                list.Add(new ResultSet1dElements(list2, text, StringTable.GetString(22680), StringTable.GetString(22679), list3, list9, num3, num2));
 
 
             }
