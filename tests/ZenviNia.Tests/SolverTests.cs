@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text;
+using Rhino.Geometry;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
 using ZenviNia.Structure.Props;
@@ -46,6 +49,21 @@ namespace ZenviNia.Tests
             Assert.True(File.Exists(save));
             Assert.Equal(script, log);
             Assert.Single(results);
+        }
+
+        [Fact]
+        public void VersionChosenForTheBakeReachesTheRestraintRows()
+        {
+            Host.Init();
+            var model = new StructureAnalysisModel(0.001);
+            var node = new StructNode(1, new Point3d(0, 0, 0)) { Restraint = new StructNodeRestraint(true, true, true, false, false, false) };
+            model.cModelSG.arrNodeSG.Add(node);
+            // The bake component sets the version on the document's options; bake and solve work on a copy.
+            var chosen = new StructureAnalysisModel.BakeOptions { Version = SPACEGASSVersion._2018, output = new StringBuilder() };
+            var copy = new StructureAnalysisModel.BakeOptions(chosen);
+            // The node section that BakeToFile writes after its licence check.
+            typeof(StructureAnalysisModel).GetMethod("bakeNodes", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(model, new object[] { copy });
+            Assert.EndsWith(StringTable.GetString(32420) + node.DirectionCode + StringTable.GetString(9306), copy.output.ToString());
         }
 
         [Fact]

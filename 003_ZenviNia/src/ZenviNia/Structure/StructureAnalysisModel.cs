@@ -2805,7 +2805,7 @@ namespace ZenviNia.Structure
             if (options.output == null)
                 options.output = new StringBuilder();
             // A separate options object collects the output so the caller's summary is not reused.
-            BakeOptions optComBake = new BakeOptions(options.ComBake, options.NewFile, options.output != null || options.PlaceInClipboard || !options.ComBake && !string.IsNullOrEmpty(path), options.BakeAll);
+            BakeOptions optComBake = new BakeOptions(options.ComBake, options.NewFile, options.output != null || options.PlaceInClipboard || !options.ComBake && !string.IsNullOrEmpty(path), options.BakeAll) { Version = options.Version };
             string warning = "";
             if (Licensing.LicenseManager.CheckStatus(ref warning) != Licensing.LicenseStatus.Licensed)
             {
@@ -3321,6 +3321,7 @@ namespace ZenviNia.Structure
                 TemplatePath = options.TemplatePath;
                 mMovingLoadSettings = options.mMovingLoadSettings;
                 ApplicationPath = options.ApplicationPath;
+                Version = options.Version;
             }
         }
         public class BakeFactory
