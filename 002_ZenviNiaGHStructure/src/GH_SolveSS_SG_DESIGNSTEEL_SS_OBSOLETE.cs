@@ -109,9 +109,8 @@ namespace ZenviNia.GH.Structure
                     DA.GetDataList<GH_SolverTask>(8, oAnalysisOptions);
 
                     GH_SteelDesignOptions sdOption = new GH_SteelDesignOptions();
-                    // Input 4 is the cases list, not design options; this read result is not used
-                    // further.
-                    DA.GetData<GH_SteelDesignOptions>(4, ref sdOption);
+                    // Input 7, the design options; this read result is not used further.
+                    DA.GetData<GH_SteelDesignOptions>(7, ref sdOption);
 
                     // The filter holds only the case IDs from input 4; an empty case list produces
                     // a filter with no IDs.
@@ -130,7 +129,7 @@ namespace ZenviNia.GH.Structure
                     // The log comes back as the return value, while design and analysis results
                     // are added to the two result lists passed in. Warnings collected by the call
                     // are not shown.
-                    sLog = valroLixUtil.design(sepath, spath, exO, oAnalysisOptions.ConvertAll<SGAnalysisTask>(x => x.Value), new List<SGSteelDesignTask>() { dtask }, designQueries, resultsDesign, analQueries, resultsAnalysis, ref sWarnings);
+                    sLog = valroLixUtil.design(sepath, spath, exO, oAnalysisOptions.ConvertAll<SGAnalysisTask>(x => x.Value), new List<SGSteelDesignTask>() { dtask }, designQueries, resultsAnalysis, analQueries, resultsDesign, ref sWarnings);
                 }
             }
             catch (Exception ex)
