@@ -49,7 +49,7 @@ namespace ZenviNia.Structure.SpaceGass
 		{
 			string s = "";
 			if (version>SGScriptBuilder.SGVERSION.v12)
-				s += "LST " + base.ToString(version) + " 0 " + TensionCompEffects.ToString().Replace('_', ' ') + (TensionCompEffects == SGAnalysisTask.SGTENSIONCOMPEFFECTS.No_Reversal || TensionCompEffects == SGAnalysisTask.SGTENSIONCOMPEFFECTS.No_Reversal ?  " 0 " + TensionIterations.ToString() : "")+ " 0 LOAD_STEP_INC_ITERATIONS " + LoadStepIterations.ToString() + " ";
+				s += "LST " + base.ToString(version) + " 0 " + TensionCompEffects.ToString().Replace('_', ' ') + (TensionCompEffects == SGAnalysisTask.SGTENSIONCOMPEFFECTS.No_Reversal || TensionCompEffects == SGAnalysisTask.SGTENSIONCOMPEFFECTS.Gradually_Activated || TensionCompEffects == SGAnalysisTask.SGTENSIONCOMPEFFECTS.REVERSAL_AFTER || TensionCompEffects == SGAnalysisTask.SGTENSIONCOMPEFFECTS.RevOpt ?  " 0 " + TensionIterations.ToString() : "")+ " 0 LOAD_STEP_INC_ITERATIONS " + LoadStepIterations.ToString() + " ";
 			else
 			{
 				s += "ASM \"Static Analysis\" ";

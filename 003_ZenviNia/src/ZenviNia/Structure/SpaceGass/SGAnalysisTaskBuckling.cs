@@ -36,8 +36,8 @@ namespace ZenviNia.Structure.SpaceGass
                 default:
                     // Tolerance, the load factor bounds and StabilizeNodes are stored on the task
                     // but do not appear in this text. The tension iteration count is appended only
-                    // for No_Reversal.
-                    ans += "    ST_ADD_CASE TYPE = BUCKLING DESC = {" + base.ToString() + StringTable.GetString(13885) + TensionCompEffects.ToString().Replace('_', ' ') + (TensionCompEffects == SGTENSIONCOMPEFFECTS.No_Reversal || TensionCompEffects == SGTENSIONCOMPEFFECTS.No_Reversal ? StringTable.GetString(13843) + TensionIterations.ToString() : "") + StringTable.GetString(13841) + NumModes.ToString() + StringTable.GetString(13855) + EigenTheory.ToString() + StringTable.GetString(13935) + (AxialNonlinear ? "NONLIN" : StringTable.GetString(13945)) + "}";
+                    // for No_Reversal, Gradually_Activated, REVERSAL_AFTER and RevOpt.
+                    ans += "    ST_ADD_CASE TYPE = BUCKLING DESC = {" + base.ToString() + StringTable.GetString(13885) + TensionCompEffects.ToString().Replace('_', ' ') + (TensionCompEffects == SGTENSIONCOMPEFFECTS.No_Reversal || TensionCompEffects == SGTENSIONCOMPEFFECTS.Gradually_Activated || TensionCompEffects == SGTENSIONCOMPEFFECTS.REVERSAL_AFTER || TensionCompEffects == SGTENSIONCOMPEFFECTS.RevOpt ? StringTable.GetString(13843) + TensionIterations.ToString() : "") + StringTable.GetString(13841) + NumModes.ToString() + StringTable.GetString(13855) + EigenTheory.ToString() + StringTable.GetString(13935) + (AxialNonlinear ? "NONLIN" : StringTable.GetString(13945)) + "}";
                     break;
             }
             // The return value is discarded, so solver options add nothing to the output.

@@ -57,7 +57,7 @@ namespace ZenviNia.Structure.SpaceGass
                      // Convergence is stored as a fraction and written as a percentage, so 0.99
                      // becomes 99. Formatting goes through ggBasic.ni here, while the v12_85
                      // branch uses the current culture.
-                     ans = StringTable.GetString(14700) + base.ToString() + StringTable.GetString(14671) + TensionCompEffects.ToString().Replace('_', ' ') + (TensionCompEffects == SGTENSIONCOMPEFFECTS.No_Reversal || TensionCompEffects == SGTENSIONCOMPEFFECTS.No_Reversal ? StringTable.GetString(13978) + TensionIterations.ToString() : "") + "_NONLINEAR_" + LoadSteps.ToString() + "*" + StepMethod.ToString() + "/" + LoadStepIterations.ToString() + "_SOL=" + SolverTheory.ToString() + "_MAT=" + Matrix.ToString() + "_LOAD=" + Loading.ToString() + "_CONV=" + (Convergence * 100).ToString(ggBasic.ni) + "}" + "\n";
+                     ans = StringTable.GetString(14700) + base.ToString() + StringTable.GetString(14671) + TensionCompEffects.ToString().Replace('_', ' ') + (TensionCompEffects == SGTENSIONCOMPEFFECTS.No_Reversal || TensionCompEffects == SGTENSIONCOMPEFFECTS.Gradually_Activated || TensionCompEffects == SGTENSIONCOMPEFFECTS.REVERSAL_AFTER || TensionCompEffects == SGTENSIONCOMPEFFECTS.RevOpt ? StringTable.GetString(13978) + TensionIterations.ToString() : "") + "_NONLINEAR_" + LoadSteps.ToString() + "*" + StepMethod.ToString() + "/" + LoadStepIterations.ToString() + "_SOL=" + SolverTheory.ToString() + "_MAT=" + Matrix.ToString() + "_LOAD=" + Loading.ToString() + "_CONV=" + (Convergence * 100).ToString(ggBasic.ni) + "}" + "\n";
                     break;
             }
             // The returned string is discarded. Solver options are not part of the output.
