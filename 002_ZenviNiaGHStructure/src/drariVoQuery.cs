@@ -47,8 +47,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddBooleanParameter("Close At End", "C", "No longer effictive, always set to true", GH_ParamAccess.item, true);
             pManager.AddGenericParameter("Result Queries", "Q", "Result Queries", GH_ParamAccess.list);
             pManager.AddGenericParameter("Result Options", "A", "Space Gass Result Options", GH_ParamAccess.item);
-            // Input 5 shares nickname "E" with Enabled; its value is never read, so excel stays
-            // empty.
+            // Input 5 shares nickname "E" with Enabled.
             pManager.AddTextParameter("Export Excel", "E", "Optional path to folder to export the model to an excel file with Results", GH_ParamAccess.item, "");
             pManager.AddTextParameter("Save Report", "R", "Optional path to save .txt report file to", GH_ParamAccess.item, "");
             pManager.AddTextParameter("Path", "P", "Path to SpaceGass Application folder", GH_ParamAccess.item, @"C:\Program Files (x86)\SPACE GASS 12.85\sgwin.exe");
@@ -98,8 +97,8 @@ namespace ZenviNia.GH.Structure
                         results.Add(queries[i].Value);
                     string localFolder = "";
                     DA.GetData(7, ref localFolder);
-                    // Excel and report paths are always empty here, since inputs 5 and 6 are never
-                    // read.
+                    DA.GetData(5, ref excel);
+                    DA.GetData(6, ref report);
                     SGSolveExportOptions options = new SGSolveExportOptions(excel, report, resultOptions.Value, true);
                     // Appends query results into objs and returns the run log text.
                     log = valroLixUtil.query(localFolder, path, options, results, objs);
