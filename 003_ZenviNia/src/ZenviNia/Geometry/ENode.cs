@@ -7,7 +7,7 @@ namespace ZenviNia.Geometry
 {
     /// <summary>
     /// Node of the member graph the surface modeller traces faces in; edges run to the neighbour
-    /// nodes, in turning order round mPlane when inserted with InsertEdge.
+    /// nodes, in anticlockwise order round mPlane (world Z when unset).
     /// </summary>
     internal class ENode
     {
@@ -30,7 +30,7 @@ namespace ZenviNia.Geometry
 
         internal ENode(int index, Point3d pos) { mIndex = index; RhinoPosition = pos; }
 
-        internal void AddEdge(ENode other, int memberIndex) { mEdge.Add(new Edge(other, memberIndex)); Resize(); }
+        internal void AddEdge(ENode other, int memberIndex) { InsertEdge(other, memberIndex); }
         /// <summary>Inserts the edge in anticlockwise order of its direction round mPlane's normal.</summary>
         internal void InsertEdge(ENode other, int memberIndex)
         {
@@ -47,10 +47,9 @@ namespace ZenviNia.Geometry
             return Math.Atan2(v * p.YAxis, v * p.XAxis);
         }
         void Resize() { Array.Resize(ref mDirection, mEdge.Count + 1); Array.Resize(ref mPoints, mEdge.Count + 1); }
-        /// <summary>Edge running to the node of that index, -1 when none.</summary>
-        internal int FindEdge(int nodeIndex) { return mEdge.FindIndex(e => e.mNode.mIndex == nodeIndex); }
-        /// <summary>Edge following, in turning order, the edge back to the node arrived from.</summary>
-        internal int FindNextEdge(int prevIndex) { return (FindEdge(prevIndex) + 1) % mEdge.Count; }
+        /// <summary>Next edge of a face walk: the edge before (clockwise after) the one back to the node arrived from.</summary>
+        internal int FindEdge(int prevIndex) { return (mEdge.FindIndex(e => e.mNode.mIndex == prevIndex) + mEdge.Count - 1) % mEdge.Count; }
+        internal int FindNextEdge(int prevIndex) { return FindEdge(prevIndex); }
         /// <summary>Marks the node as crossed and gives the indices of its neighbours, for a cluster walk.</summary>
         internal List<int> GetIntersections()
         {
