@@ -15,6 +15,12 @@ namespace ZenviNia.GH.Structure
             for (int i = 0; i < names.Length; i++)
                 p.AddNamedValue(names[i], i);
         }
+        /// <summary>An enum input sends each name's enum value, so names spelled two ways send the same value.</summary>
+        public static void setIntParameterWithEnum<T>(ggEnumParam<T> p, string[] names) where T : struct
+        {
+            for (int i = 0; i < names.Length; i++)
+                p.AddNamedValue(names[i], Convert.ToInt32(Enum.Parse(typeof(T), names[i])));
+        }
         public static string summarizeEnum(string[] names)
         {
             string s = "";

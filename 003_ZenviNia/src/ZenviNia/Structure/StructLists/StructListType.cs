@@ -8,7 +8,8 @@ using ZenviNia.Structure.StructLists;
 namespace ZenviNia.Structure.StructLists
 {
     /// <summary>
-    /// NODE is first, so a default list kind is NODE.
+    /// NODE is first, so a default list kind is NODE. Member, the kind the thermal loads take beside
+    /// Element, is the plate kind AREA.
     /// </summary>
-    public enum StructListType { NODE, ELEMENT, MEMBER, CASE, LINE, AREA, REGION, SECTION, MATERIAL, Element = ELEMENT, Node = NODE, Member = MEMBER, GlobalMember = ELEMENT, FiniteElement = AREA, LoadCombination = CASE, DesignGroup = MEMBER, Section = SECTION, Beam = ELEMENT }
+    public enum StructListType { NODE, ELEMENT, MEMBER, CASE, LINE, AREA, REGION, SECTION, MATERIAL, Element = ELEMENT, Node = NODE, Member = AREA, GlobalMember = ELEMENT, FiniteElement = AREA, LoadCombination = CASE, DesignGroup = MEMBER, Section = SECTION, Beam = ELEMENT }
 }
