@@ -99,9 +99,9 @@ namespace ZenviNia.GH.Structure
                         {
                             try { fpl = (Units.ForcePerLength)axIntRef; }
                             catch (Exception) { }
-                            // kN/m is left at factor 1.0 and every other unit takes the library
+                            // N/m is left at factor 1.0 and every other unit takes the library
                             // factor, which multiplies the vectors below.
-                            if (fpl != Units.ForcePerLength.kN_m)
+                            if (fpl != Units.ForcePerLength.N_m)
                                 forceFactor = Units.getForcePerLengthUnitFactor(fpl);
                         }
                         if (goo is GH_List)

@@ -100,10 +100,10 @@ namespace ZenviNia.GH.Structure
                     catch (Exception) { }
                 }
                 double forceFactor = 1.0, lengthFactor = mScaleFromCAD;
-                // kN leaves both vectors unscaled. Otherwise force is divided by the unit factor,
+                // N leaves both vectors unscaled. Otherwise force is divided by the unit factor,
                 // and moment is also multiplied by mScaleFromCAD to bring its lever-arm length
                 // into model units.
-                if(fc!=Units.Force.kN)
+                if(fc!=Units.Force.N)
                 {
                     forceFactor = Units.getForceUnitFactor(fc);
                     if (force.IsValid)

@@ -15,6 +15,15 @@ namespace ZenviNia.Tests
     public class LoadTests
     {
         [Fact]
+        public void TorsionInKilonewtonMetresPerMetreIsStoredInNewtonMetresPerMetre()
+        {
+            // drariVoLoadBeamTorsion divides the input by the unit factor; allocateLoadBeamTorsion stores it.
+            double perUnit = Units.getMomentPerLengthUnitFactor(Units.MomentPerLength.kN_m);
+            var torsion = new BeamUdlSubLoad(1, 1, true, 0, 1, 1 / perUnit, 1 / perUnit, new SGLoadAttributes());
+            Assert.Equal(1000, torsion.LoadVector.X, 9);
+        }
+
+        [Fact]
         public void TwoWayTributaryAreasOfA2x2GridGiveTriangularLoadsOnEveryMember()
         {
             Host.Init();

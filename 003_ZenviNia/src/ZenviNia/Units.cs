@@ -23,12 +23,12 @@ namespace ZenviNia
         public static readonly double[] factor_from_pascal = { 1, 0.001, 1e-6, 0.001, 1 / 6894.757, 1 / 47.880259, 1 / 6894757.0, 1, 0.001, 1 };
         /// <summary>Newtons per metre in one unit.</summary>
         static readonly double[] n_per_m = { 1, 1000, 1000, 4.4482216 / 0.0254, 4448.2216 / 0.3048 };
-        /// <summary>Newton metres per metre in one unit.</summary>
-        static readonly double[] nm_per_m = { 1, 1000, 4448.2216 * 0.3048 };
+        static readonly double[] nm_per_m = { 1, 0.001, 1 / (4448.2216 * 0.3048) };
         static readonly double[] per_newton_weight = { 1, 1 / 9.80665, 1 / 9806.65 };
 
         public static double getLengthUnitFactor(Length u) { return factor_to_metre[(int)u]; }
-        public static double getForceUnitFactor(Force u) { return factor_from_newtons[(int)u]; }
+        /// <summary>1 for a value that is no force unit (a stress unit cast to Force), as for None.</summary>
+        public static double getForceUnitFactor(Force u) { return (int)u < factor_from_newtons.Length ? factor_from_newtons[(int)u] : 1; }
         public static double GetPressureUnitFactor(Stress u) { return factor_from_pascal[(int)u]; }
         public static double getForcePerLengthUnitFactor(ForcePerLength u) { return n_per_m[(int)u]; }
         public static double getMomentPerLengthUnitFactor(MomentPerLength u) { return nm_per_m[(int)u]; }
