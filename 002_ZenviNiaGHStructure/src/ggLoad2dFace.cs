@@ -60,8 +60,8 @@ namespace ZenviNia.GH.Structure
             if (!DA.GetData(2, ref ghv))
                 return;
             bool local = false, proj = false;
-            DA.GetData(3, ref proj);
-            DA.GetData(4, ref local);
+            DA.GetData(3, ref local);
+            DA.GetData(4, ref proj);
             // Projected takes priority over local. When both flags are true, the axis reference is
             // Project, and Global is used only when both are false.
             Structure.StructLoads.AxisReference ax = proj ? Structure.StructLoads.AxisReference.Project : local ? Structure.StructLoads.AxisReference.Local : 

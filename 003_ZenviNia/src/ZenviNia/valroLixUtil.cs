@@ -1916,8 +1916,8 @@ namespace ZenviNia
             {
                 NodeDisplacementLoad newLn = new NodeDisplacementLoad(lc.mID, ids[i], dir, rot);
                 newLn.mID = id;
-                id = ActiveModel.Collections.Loads.NextId(id);
                 ActiveModel.Collections.Loads.Add(newLn);
+                id = ActiveModel.Collections.Loads.NextId(id);
                 ret.Add(newLn);
             }
             return ret;
@@ -2519,8 +2519,8 @@ namespace ZenviNia
             {
                 TemperatureLoad newLt = new TemperatureLoad(ids[i], isArea, lc.mID, tempChange, plGradY, plGradZ);
                 newLt.mID = loadID;
-                loadID = ActiveModel.Collections.Loads.NextId(loadID);
                 ActiveModel.Collections.Loads.Add(newLt);
+                loadID = ActiveModel.Collections.Loads.NextId(loadID);
                 ret.Add(newLt);
             }
             return ret;
