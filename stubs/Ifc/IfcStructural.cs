@@ -41,6 +41,8 @@ namespace ZenviNia.Ifc
         public IfcStructuralCurveMemberTypeEnum PredefinedType;
         public IfcStructuralPointConnection Start, End;
         public List<double> Axis;
+        /// <summary>The section's profile (in IFC associated through the member's material profile set).</summary>
+        public IfcProfileDef Profile;
         public IfcStructuralCurveMember(IfcStructuralAnalysisModel model, IfcStructuralPointConnection start, IfcStructuralPointConnection end, IfcStructuralCurveMemberTypeEnum type, Vector3d axis, IfcMaterial material) : base(model, material)
         {
             Start = start;

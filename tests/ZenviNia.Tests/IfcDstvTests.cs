@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Rhino.Geometry;
@@ -38,11 +39,25 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
-        public void IfcFileWrittenFromTheModelReadsBackToTheSameNodesMembersRestraintAndCase()
+        public void IfcFileWrittenFromTheModelReadsBackToTheSameModel()
         {
             StructureAnalysisModel model = Frame();
+            ModelCollections c = model.Collections;
+            // A second material and section on the second member, a live case, self weight, a
+            // combination and a mass, stored where the allocations behind the licence check store them.
+            var timber = new StructMaterial(c.Materials.NextId(1), "Timber");
+            c.Materials.Add(timber);
+            var joist = new SGSect(c.Sections.NextSectionId(1), "300x90", timber, new StructPropSec.Parameters());
+            c.Sections.Add(joist);
+            c.Members[2].mPropertyIndex = joist.ID;
+            c.LoadCases.Add(new StructLoadCase(c.LoadCases.NextId(1), "Live", StructLoadCase.TYPE.IMPOSED, false));
+            c.Loads.Add(new GravityLoad(1, new Vector3d(0, 0, -1)));
+            c.LoadCases.Add(new StructLoadCaseCombination(c.LoadCases.NextId(1), "ULS", new List<int> { 1, 2 }, new List<double> { 1.2, 1.5 }));
+            c.Loads.Add(new LumpedMassLoad(3, 1, 0, new Vector3d(100, 100, 100), Vector3d.Zero));
             string path = Path.Combine(Path.GetTempPath(), "ifc-test.ifc");
-            Assert.True(model.ConvertToIfc(ModelView.Ifc4DesignTransfer, new StructureAnalysisModel.ConvertToIfcOptions()).WriteFile(path));
+            DatabaseIfc db = model.ConvertToIfc(ModelView.Ifc4DesignTransfer, new StructureAnalysisModel.ConvertToIfcOptions());
+            Assert.Single(db.OfType<IfcPropertySet>(), p => p.RelatedObject == c.Nodes[3].IfcConnection);
+            Assert.True(db.WriteFile(path));
 
             // What ConvertFromIFC does after its licence check.
             var back = new StructureAnalysisModel();
@@ -55,8 +70,16 @@ namespace ZenviNia.Tests
             StructNodeRestraint fixedEnd = back.Collections.Nodes.Single(n => n.RhinoPosition == Point3d.Origin).Restraint;
             Assert.True(fixedEnd.X && fixedEnd.Y && fixedEnd.Z && fixedEnd.XX && fixedEnd.YY && fixedEnd.ZZ);
             Assert.Single(back.Collections.Nodes, n => n.Restraint != null);
-            StructLoadCase dead = Assert.Single(back.Collections.LoadCases);
-            Assert.Equal(new object[] { "Dead", StructLoadCase.TYPE.DEAD }, new object[] { dead.Name, dead.mType });
+            Assert.Equal(new[] { "Steel", "Timber" }, back.Collections.Materials.Select(m => m.mName));
+            string[] Sections(StructureAnalysisModel m) => m.Collections.Members.Select(x => m.Collections.Sections[x.mPropertyIndex]).Select(s => s.mName + "/" + m.Collections.Materials[s.mMatIndex].mName).ToArray();
+            Assert.Equal(new[] { "200UB/Steel", "300x90/Timber" }, Sections(back));
+            string[] Cases(StructureAnalysisModel m) => m.Collections.LoadCases.Select(x => x.mID + x.GetType().Name + x.mName + x.mType).ToArray();
+            Assert.Equal(Cases(model), Cases(back));
+            StructLoadCaseCombination uls = Assert.Single(back.cModelSG.hmLoadCombination);
+            Assert.Equal(new[] { 1, 2 }, uls.CaseIds);
+            Assert.Equal(new[] { 1.2, 1.5 }, uls.Factors);
+            string[] Loads(StructureAnalysisModel m) => m.Collections.Loads.Where(l => !(l is LumpedMassLoad)).Select(l => l.GetType().Name + l).OrderBy(s => s).ToArray();
+            Assert.Equal(Loads(model), Loads(back));
         }
 
         [Fact]

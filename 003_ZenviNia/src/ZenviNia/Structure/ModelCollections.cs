@@ -57,6 +57,9 @@ namespace ZenviNia.Structure
             NodeTolerance = tol;
             foreach (var f in Arrays())
                 f.SetValue(this, Activator.CreateInstance(f.FieldType, owner, 0));
+            // Combinations are load cases and lumped masses are loads: one storage under both names.
+            CaseCombinations = new StructureArray<StructLoadCaseCombination>(owner, LoadCases.mItems);
+            MassLoads = new StructureArray<LumpedMassLoad>(owner, Loads.mItems);
         }
         System.Collections.Generic.IEnumerable<System.Reflection.FieldInfo> Arrays()
         {

@@ -7,21 +7,27 @@ using ZenviNia.Structure.StructLists;
 namespace ZenviNia.Structure
 {
     /// <summary>
-    /// Array of model objects indexed by their number; free numbers are null slots.
+    /// Array of model objects indexed by their number; free numbers are null slots. A view over
+    /// another array's storage sees the objects of type T there and shares its numbers.
     /// </summary>
     public class StructureArray<T> : IEnumerable<T> where T : class
     {
         internal StructureAnalysisModel mOwner;
-        List<T> mItems;
+        internal List<object> mItems;
 
         public StructureArray(StructureAnalysisModel owner, int size)
         {
             mOwner = owner;
-            mItems = new List<T>(new T[Math.Max(0, size)]);
+            mItems = new List<object>(new object[Math.Max(0, size)]);
+        }
+        internal StructureArray(StructureAnalysisModel owner, List<object> storage)
+        {
+            mOwner = owner;
+            mItems = storage;
         }
         public T this[int id]
         {
-            get { return id >= 0 && id < mItems.Count ? mItems[id] : null; }
+            get { return id >= 0 && id < mItems.Count ? mItems[id] as T : null; }
             set
             {
                 if (id < 0) return;
@@ -35,16 +41,16 @@ namespace ZenviNia.Structure
             get
             {
                 for (int i = mItems.Count - 1; i > 0; i--)
-                    if (mItems[i] != null) return i;
+                    if (mItems[i] is T) return i;
                 return 0;
             }
         }
-        public int Count { get { return mItems.Count(x => x != null); } }
+        public int Count { get { return mItems.OfType<T>().Count(); } }
         /// <summary>Lowest free number not below low.</summary>
         public int NextId(int low)
         {
             int i = Math.Max(0, low);
-            while (this[i] != null) i++;
+            while (i < mItems.Count && mItems[i] != null) i++;
             return i;
         }
         public int NextIndex(int low) { return NextId(low); }
@@ -74,12 +80,12 @@ namespace ZenviNia.Structure
             mItems[mItems.IndexOf(item)] = null;
         }
         public void Clear() { mItems.Clear(); }
-        public void CopyFrom(StructureArray<T> src) { for (int i = 0; i < src.mItems.Count; i++) if (src.mItems[i] != null) this[i] = src.mItems[i]; }
+        public void CopyFrom(StructureArray<T> src) { for (int i = 0; i < src.mItems.Count; i++) if (src[i] != null) this[i] = src[i]; }
         public T getByID(int id) { return this[id]; }
         public T getByName(string name) { return this.FirstOrDefault(x => string.Compare((x as StructObj)?.mName, name, true) == 0); }
         public T getByMark(string mark) { return this.FirstOrDefault(x => string.Compare((x as SpaceGass.SGSect)?.Comment, mark, true) == 0); }
         public string[] getListNames(StructListType typ) { return this.OfType<StructList>().Where(x => x.Type == typ).Select(x => x.mName).ToArray(); }
-        public IEnumerator<T> GetEnumerator() { return mItems.Where(x => x != null).ToList().GetEnumerator(); }
+        public IEnumerator<T> GetEnumerator() { return mItems.OfType<T>().ToList().GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 }

@@ -67,6 +67,7 @@ namespace ZenviNia.Structure
         public class IfcCache
         {
             internal Dictionary<int, IfcSlabType> SlabTypes = new Dictionary<int, IfcSlabType>();
+            internal Dictionary<int, IfcProfileDef> Profiles = new Dictionary<int, IfcProfileDef>();
         }
         public class IfcConversionCache : IfcCache { }
     }

@@ -327,7 +327,8 @@ namespace ZenviNia.Structure.Elements
         internal virtual IfcStructuralCurveMemberTypeEnum getIFCType(ref string name) { return IfcStructuralCurveMemberTypeEnum.RIGID_JOINED_MEMBER; }
         /// <summary>
         /// Analysis curve member between the end nodes' IFC connections (made before), with local z
-        /// as axis and the section's material, else the element's.
+        /// as axis, the section's profile (one per section, named as the section where it has no
+        /// outline) and the section's material, else the element's.
         /// </summary>
         internal virtual IfcStructuralMember ToIfcStructuralMember(IfcStructuralAnalysisModel m, StructureAnalysisModel.ConvertToIfcOptions options, StructureModel.IfcCache cache)
         {
@@ -341,7 +342,10 @@ namespace ZenviNia.Structure.Elements
             Vector3d z = OrientationPlane().ZAxis;
             if (options.YAxisVertical)
                 z = new Vector3d(z.X, -z.Z, z.Y);
-            mIfcAnalysisMember = new IfcStructuralCurveMember(m, a.IfcConnection, b.IfcConnection, type, z, mat == null ? null : mat.ToIfcMaterial(m.Database, cache)) { Name = name };
+            IfcProfileDef profile = null;
+            if (s != null && !cache.Profiles.TryGetValue(s.ID, out profile))
+                cache.Profiles[s.ID] = profile = s.GetIFC(m.Database, 1) ?? new IfcProfileDef(m.Database, s.Name, new List<Point3d>());
+            mIfcAnalysisMember = new IfcStructuralCurveMember(m, a.IfcConnection, b.IfcConnection, type, z, mat == null ? null : mat.ToIfcMaterial(m.Database, cache)) { Name = name, Profile = profile };
             return mIfcAnalysisMember;
         }
         /// <summary>
