@@ -17,8 +17,8 @@ namespace ZenviNia
         protected override Result RunCommand(RhinoDoc doc, RunMode mode)
         {
             GetOption go = new GetOption();
-            // True means Clipboard and false means File; this value goes to openModel as its
-            // clipboard flag.
+            // True means File and false means Clipboard; this value goes to openModel as its
+            // from-file flag.
             OptionToggle optClipboard = new OptionToggle(true, "Clipboard", "File");
             int gsIndex = go.AddOptionToggle("Input", ref optClipboard);
             Rhino.Input.GetResult res = go.Get();

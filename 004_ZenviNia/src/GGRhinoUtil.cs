@@ -35,6 +35,9 @@ namespace ZenviNia
             RhinoDoc.DeleteRhinoObject += OnDeleteObject;
             RhinoDoc.ActiveDocumentChanged += OnActiveDocument;
             RhinoDoc.CloseDocument += OnCloseDocument;
+            // A document already open when the plug-in loads gets its model as document events give one.
+            if (RhinoDoc.ActiveDoc != null)
+                valroLixUtil.changeDatabase(RhinoDoc.ActiveDoc.RuntimeSerialNumber);
         }
         public void unload()
         {
@@ -79,13 +82,13 @@ namespace ZenviNia
             ext = ggPluginAssembly.mExt.TrimStart('.');
             return ggPluginAssembly.fileDesc;
         }
-        public bool openModel(RhinoDoc doc, string file, bool clipboard, bool dialogs)
+        public bool openModel(RhinoDoc doc, string file, bool fromFile, bool dialogs)
         {
             bool sdisp = EventWatcher.IsEnabled();
             EventWatcher.Disable();
             try
             {
-                return valroLixUtil.ActiveModel.ImportFromSource(doc, !clipboard || !string.IsNullOrEmpty(file), dialogs, file ?? "");
+                return valroLixUtil.ActiveModel.ImportFromSource(doc, fromFile || !string.IsNullOrEmpty(file), dialogs, file ?? "");
             }
             catch (Exception e)
             {

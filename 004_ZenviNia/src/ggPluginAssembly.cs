@@ -110,7 +110,7 @@ namespace ZenviNia
 
         protected override bool ReadFile(string filename, int index, RhinoDoc doc, FileReadOptions options)
         {
-            // Opening from a file always passes the clipboard flag as true and disables dialogs.
+            // Opening from a file always passes the from-file flag as true and disables dialogs.
             return GGRhinoUtil.Instance.openModel(doc, filename, true, false);
         }
 

@@ -272,7 +272,7 @@ namespace ZenviNia
             p.extractStructureAnalysis(structureAnalysisModel, options);
             structureAnalysisModel.modelInformation.Title = p.Name;
             structureAnalysisModel.modelInformation.SubTitle = p.LongName;
-            StructureAnalysisModel.BakeOptions bakeOptions = new StructureAnalysisModel.BakeOptions();
+            StructureAnalysisModel.BakeOptions bakeOptions = new StructureAnalysisModel.BakeOptions() { DocumentPath = filePath };
             return structureAnalysisModel.BakeToFile(bakeOptions, ref errorMessage);
         }
         public static bool bakeVirtual(StructureAnalysisModel.BakeOptions options, ref string errorMessage)
