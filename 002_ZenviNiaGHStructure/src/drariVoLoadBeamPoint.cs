@@ -100,17 +100,13 @@ namespace ZenviNia.GH.Structure
                     catch (Exception) { }
                 }
                 double forceFactor = 1.0, lengthFactor = mScaleFromCAD;
-                // N leaves both vectors unscaled. Otherwise force is divided by the unit factor,
-                // and moment is also multiplied by mScaleFromCAD to bring its lever-arm length
-                // into model units.
-                if(fc!=Units.Force.N)
-                {
-                    forceFactor = Units.getForceUnitFactor(fc);
-                    if (force.IsValid)
-                        force = force / forceFactor;
-                    if (moment.IsValid)
-                        moment = moment / forceFactor * lengthFactor;
-                }
+                // Force is divided by the unit factor (1 for N), and moment is also multiplied by
+                // mScaleFromCAD to bring its lever-arm length into model units.
+                forceFactor = Units.getForceUnitFactor(fc);
+                if (force.IsValid)
+                    force = force / forceFactor;
+                if (moment.IsValid)
+                    moment = moment / forceFactor * lengthFactor;
                 GH_List list = goo as GH_List;
                 if(list!=null && list.Value is StructList)
                 {

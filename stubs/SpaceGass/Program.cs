@@ -1,8 +1,8 @@
 // Stand-in for the SPACE GASS program that ZenviNia starts with a script (StructureAnalysisModel.ExecuteSpaceGass).
 // It runs no analysis: it takes the script path from its command line (the longest tail that names an
 // existing file), appends the script to the log file the script names (#SAVE), creates each output file
-// the script names (the rooted path of each line that is not an import or open command) that does not
-// exist yet, so that the product's wait ends, and exits.
+// the script names (the rooted path of each line that is not an import or open command) that is not yet
+// a file or a folder, so that the product's wait ends, and exits.
 using System;
 using System.IO;
 using System.Linq;
@@ -28,7 +28,7 @@ static class Program
             {
                 int f = l.IndexOf("FILE = ");
                 string path = FilePath(f < 0 ? l : l.Substring(f + 7));
-                if (Path.IsPathRooted(path) && Directory.Exists(Path.GetDirectoryName(path)) && !File.Exists(path))
+                if (Path.IsPathRooted(path) && Directory.Exists(Path.GetDirectoryName(path)) && !File.Exists(path) && !Directory.Exists(path))
                     File.WriteAllText(path, "");
             }
         }

@@ -54,6 +54,14 @@ namespace ZenviNia.Tests
             c.Loads.Add(new GravityLoad(1, new Vector3d(0, 0, -1)));
             c.LoadCases.Add(new StructLoadCaseCombination(c.LoadCases.NextId(1), "ULS", new List<int> { 1, 2 }, new List<double> { 1.2, 1.5 }));
             c.Loads.Add(new LumpedMassLoad(3, 1, 0, new Vector3d(100, 100, 100), Vector3d.Zero));
+            // A plate; a local varying UDL, a global point load, a prestress and a temperature load on
+            // members, and a pressure on the plate.
+            c.AddArea(new AreaElement(1, null, new[] { 1, 2, 3 }) { mMatIndex = 1 });
+            c.Loads.Add(new BeamUdlLoad(2, 1, 1, AxisReference.LOCAL, false, 0.5, 2.5, new Vector3d(0, -2000, 0), new Vector3d(0, -3000, 1000)));
+            c.Loads.Add(new BeamPointLoad(1, 2, false, false, 1.5, new Vector3d(1000, 0, -5000), Vector3d.Zero, new SGLoadBeamPointAttributes()));
+            c.Loads.Add(new BeamPrestressLoad(2, 1, 40000));
+            c.Loads.Add(new TemperatureLoad(1, false, 2, 20, 0, 5));
+            c.Loads.Add(new PlanarFaceLoad(2, 1, AxisReference.GLOBAL, new Vector3d(0, 0, -3000)));
             string path = Path.Combine(Path.GetTempPath(), "ifc-test.ifc");
             DatabaseIfc db = model.ConvertToIfc(ModelView.Ifc4DesignTransfer, new StructureAnalysisModel.ConvertToIfcOptions());
             Assert.Single(db.OfType<IfcPropertySet>(), p => p.RelatedObject == c.Nodes[3].IfcConnection);

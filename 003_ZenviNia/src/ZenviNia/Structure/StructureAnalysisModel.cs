@@ -601,8 +601,8 @@ namespace ZenviNia.Structure
                         else if (!TextFields.LineIsData(line))
                             break;
                         LumpedMassLoad load = LumpedMassLoad.Parse(StringTable.GetString(31754) + line, sf);
-                        // Lumped masses are numbered in their own table, separate from the other
-                        // loads.
+                        // Lumped masses take the next free number of the load table that they
+                        // share with the other loads.
                         load.mIndex = cModelSG.arrMassLoadSG.NextIndex(startIndex);
                         startIndex = load.mIndex;
                         cModelSG.arrMassLoadSG.Add(load);
