@@ -104,7 +104,7 @@ internal class BeamUdlLoad : StructLoadBeamUDL
 		IfcStructuralLoadLinearForce linearLoad = new IfcStructuralLoadLinearForce(a.ety) { Name = cui, LinearForce = forceV };
 		// A percent load that covers the whole span with equal end vectors goes out as a single
 		// constant action across the member's curves.
-		if (IsPercent && Math.Abs(StartValue) < 0.1 && Math.Abs(EndValue - 100) < 0.1 && Math.Abs(LoadVector.X - SecondaryVector.X) < tolerance && Math.Abs(LoadVector.Y - SecondaryVector.Y) < tolerance && Math.Abs(LoadVector.Z - SecondaryVector.Z) < tolerance)
+		if (IsPercent && Math.Abs(StartValue) < 0.001 && Math.Abs(EndValue - 1) < 0.001 && Math.Abs(LoadVector.X - SecondaryVector.X) < tolerance && Math.Abs(LoadVector.Y - SecondaryVector.Y) < tolerance && Math.Abs(LoadVector.Z - SecondaryVector.Z) < tolerance)
 		{
 			b.jjl(cui, GetCurveMembers(), linearLoad, FLAG, mProjected, new List<int>());
 			return;
@@ -124,9 +124,9 @@ internal class BeamUdlLoad : StructLoadBeamUDL
 			else
 				secondLoad = new IfcStructuralLoadLinearForce(a.ety, SecondaryVector.X, -SecondaryVector.Z, SecondaryVector.Y, 0, 0, 0);
 		}
-		// Percent positions are converted to lengths along the member, so 20 on a 5 m member gives
+		// Fraction positions are converted to lengths along the member, so 0.2 on a 5 m member gives
 		// 1 m.
-		IfcStructuralLoadConfiguration slc = new IfcStructuralLoadConfiguration(linearLoad, IsPercent ? StartValue / 100 * length : StartValue, secondLoad, IsPercent ? EndValue / 100 * length : EndValue);
+		IfcStructuralLoadConfiguration slc = new IfcStructuralLoadConfiguration(linearLoad, IsPercent ? StartValue * length : StartValue, secondLoad, IsPercent ? EndValue * length : EndValue);
 		new IfcStructuralCurveAction(b, element.dnr as IfcStructuralCurveMember, slc, mAxisRef != AxisReference.LOCAL, mProjected, IfcStructuralCurveActivityTypeEnum.LINEAR);
 	}
 

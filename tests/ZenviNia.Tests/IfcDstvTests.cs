@@ -58,6 +58,8 @@ namespace ZenviNia.Tests
             // members, and a pressure on the plate.
             c.AddArea(new AreaElement(1, null, new[] { 1, 2, 3 }) { mMatIndex = 1 });
             c.Loads.Add(new BeamUdlLoad(2, 1, 1, AxisReference.LOCAL, false, 0.5, 2.5, new Vector3d(0, -2000, 0), new Vector3d(0, -3000, 1000)));
+            // A whole-span UDL as the UDL component passes it: a fraction from 0 to 1.
+            c.Loads.Add(new BeamUdlLoad(1, 2, 1, AxisReference.GLOBAL, true, 0, 1, new Vector3d(0, 0, -5000), Vector3d.Unset));
             c.Loads.Add(new BeamPointLoad(1, 2, false, false, 1.5, new Vector3d(1000, 0, -5000), Vector3d.Zero, new SGLoadBeamPointAttributes()));
             c.Loads.Add(new BeamPrestressLoad(2, 1, 40000));
             c.Loads.Add(new TemperatureLoad(1, false, 2, 20, 0, 5));
