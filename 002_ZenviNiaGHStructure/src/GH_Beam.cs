@@ -154,12 +154,13 @@ namespace ZenviNia.GH.Structure
         }
 
         /// <summary>
-        /// Clears the wrapped beam itself, after which IsValid is false. The cached mesh and curve
-        /// are kept because mInit stays set.
+        /// Clears the cached mesh and curve, which are read again from the beam on next use.
         /// </summary>
         public override void ClearCaches()
         {
-            Value = null;
+            mInit = false;
+            mMeshRep = null;
+            mCentLineRep = null;
         }
 
         public override bool IsGeometryLoaded

@@ -72,11 +72,10 @@ namespace ZenviNia.GH.Structure
       }
     }
     /// <summary>
-    /// Clearing drops the mesh, after which IsValid is false and nothing is drawn or baked.
+    /// Not referenced geometry; nothing to clear.
     /// </summary>
     public override void ClearCaches()
     {
-      Value = null;
     }
     public override bool IsGeometryLoaded
     {

@@ -72,11 +72,10 @@ namespace ZenviNia.GH.Structure
             }
         }
         /// <summary>
-        /// Clears the story, but the cached plane is kept and is still drawn.
+        /// Not referenced geometry; nothing to clear.
         /// </summary>
         public override void ClearCaches()
         {
-            Value = null;
         }
         public override bool IsGeometryLoaded
         {
