@@ -20,7 +20,7 @@ namespace ZenviNia.GH.Structure
     internal int mID;
     internal GH_LoadIntensity() {}
     internal GH_LoadIntensity(int id, Mesh m):base(m) { mID = id;}
-    internal GH_LoadIntensity(GH_LoadIntensity li) : this (li.mID, li.Value) { }
+    internal GH_LoadIntensity(GH_LoadIntensity li) : this (li.mID, li.Value?.DuplicateMesh()) { }
     public override BoundingBox GetBoundingBox(Transform xform)
     {
       if (Value != null)
