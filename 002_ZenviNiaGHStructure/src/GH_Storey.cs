@@ -145,7 +145,7 @@ namespace ZenviNia.GH.Structure
             {
                 Plane p = Value.getPlane();
                 PlaneSurface ps = new PlaneSurface(p, new Interval(0, 500), new Interval(0, 500));
-                obj_guid = doc.Objects.Add(ps);
+                obj_guid = doc.Objects.Add(ps, att);
                 return true;
             }
             obj_guid = Guid.Empty;
