@@ -66,7 +66,7 @@ namespace ZenviNia.GH.Structure
         public override bool Write(GH_IO.Serialization.GH_IWriter writer)
         {
             GH_IO.Serialization.GH_IWriter chunk = writer.CreateChunk("ReferenceData");
-            chunk.SetString("StructMaterial", ToString());
+            chunk.SetString("StructMaterial", Value == null ? string.Empty : ToString());
             return true;
         }
     }
