@@ -58,8 +58,9 @@ namespace ZenviNia.GH.Structure
 
     protected override void SolveInstance(IGH_DataAccess DA)
     {
-      // Template Path input is registered but never read; the template passed on is always empty.
+      // Template Path input is optional; when left unconnected the template passed on is empty.
       string templatePath = "";
+      DA.GetData(0, ref templatePath);
       valroLixSettingsDocObject ds = valroLixSettingsDocObject.EnsureSettings(this);
       string savePath = "";
       DA.GetData(1, ref savePath);
@@ -165,6 +166,7 @@ namespace ZenviNia.GH.Structure
     protected override void SolveInstance(IGH_DataAccess DA)
     {
       string templatePath = "";
+      DA.GetData(0, ref templatePath);
       valroLixSettingsDocObject ds = valroLixSettingsDocObject.EnsureSettings(this);
       string savePath = "";
       DA.GetData(1, ref savePath);

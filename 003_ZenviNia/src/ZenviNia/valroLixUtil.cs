@@ -1949,6 +1949,7 @@ namespace ZenviNia
             bakeOptions.DocumentPath = sgsb.mImportTxtFilePath;
             sgsb.mCloseAtEnd = closeAtEnd;
             sgsb.mTemplateFilePath = bakeOptions.TemplatePath;
+            sgsb.mOpenTemplate = !string.IsNullOrEmpty(bakeOptions.TemplatePath);
             sgsb.mMergeModel = false;
             if (!string.IsNullOrEmpty(savePath))
             {
