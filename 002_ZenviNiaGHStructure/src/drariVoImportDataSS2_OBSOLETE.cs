@@ -107,9 +107,9 @@ namespace ZenviNia.GH.Structure
                 mAppendDatabase = false;
                 valroLixUtil.resetDatabase();
                 GH_Document document = OnPingDocument();
-                // During an active solution, a full new solution is requested so other components
-                // pick up the emptied database.
-                if (document != null && document.SolutionState == GH_ProcessStep.Process)
+                // A new solution is started only after the current one has finished, because
+                // starting one during a solve would re-enter it.
+                if (document != null && document.SolutionState == GH_ProcessStep.PostProcess)
                     document.NewSolution(true);
             }
             base.ClearData();

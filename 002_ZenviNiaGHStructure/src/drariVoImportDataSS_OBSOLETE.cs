@@ -102,9 +102,9 @@ namespace ZenviNia.GH.Structure
                 mAppendDatabase = false;
                 valroLixUtil.resetDatabase();
                 GH_Document document = OnPingDocument();
-                // Only during an active solution is a new full solution started, so other
-                // components see the emptied database.
-                if (document != null && document.SolutionState == GH_ProcessStep.Process)
+                // A new solution is started only after the current one has finished, because
+                // starting one during a solve would re-enter it.
+                if (document != null && document.SolutionState == GH_ProcessStep.PostProcess)
                     document.NewSolution(true);
             }
             base.ClearData();
