@@ -72,15 +72,17 @@ namespace ZenviNia.GH.Structure
                 Units.Mass DMass = Units.Mass.Newton;
                 try { DMass = (Units.Mass)mass; }
                 catch (Exception) { }
-                // Newton is treated as the base unit, so no conversion is applied for it.
+                // Newton is treated as the base unit, so no mass conversion is applied for it.
                 if (DMass != Units.Mass.Newton)
                 {
                     double dFactor = Units.getMassFactor(DMass);
                     if (vForce.IsValid)
                         vForce /= dFactor;
                     if (vMoment.IsValid)
-                        vMoment = (vMoment / dFactor) * dScale * dScale;
+                        vMoment = vMoment / dFactor;
                 }
+                if (vMoment.IsValid)
+                    vMoment = vMoment * dScale * dScale;
                 // A GH_List holding something other than a StructList falls through to the error
                 // below.
                 if (nodes is GH_List)
