@@ -15,10 +15,9 @@ namespace ZenviNia.GH.Structure
         internal GH_SolverTask(SGAnalysisTask r) : base(r) { }
         internal GH_SolverTask(GH_SolverTask restr) : base(restr.Value) { }
         /// <summary>
-        /// ToString calls Value directly, so on a default-constructed task it throws because Value
-        /// is null.
+        /// ToString returns an empty string when Value is null, as on a default-constructed task.
         /// </summary>
-        public override string ToString() { return Value.ToString(); }
+        public override string ToString() { return Value == null ? string.Empty : Value.ToString(); }
         public override IGH_Goo Duplicate() { return new GH_SolverTask(this); }
         public override bool IsValid { get { return true; } }
         public override string TypeDescription { get { return "Solver Options"; } }

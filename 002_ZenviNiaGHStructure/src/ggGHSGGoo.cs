@@ -74,8 +74,7 @@ namespace ZenviNia.GH.Structure
     {
         #region IGH_Goo stuff
         /// <summary>
-        /// No Value is assigned here, so ToString throws on an instance created by this constructor
-        /// until a value is set.
+        /// No Value is assigned here; ToString returns an empty string until a value is set.
         /// </summary>
         public GH_DesignCode() : base() { }
         
@@ -86,7 +85,7 @@ namespace ZenviNia.GH.Structure
         internal GH_DesignCode(GH_DesignCode task) : base(task.Value) { }
         public override string ToString()
         {
-            return Value.ToString();
+            return Value == null ? string.Empty : Value.ToString();
         }
         public override IGH_Goo Duplicate()
         {
@@ -127,7 +126,7 @@ namespace ZenviNia.GH.Structure
     {
         #region IGH_Goo stuff
         /// <summary>
-        /// Value stays null with this constructor, and ToString would then throw.
+        /// Value stays null with this constructor, and ToString then returns an empty string.
         /// </summary>
         public GH_DesignTask() : base() { }
         
@@ -139,7 +138,7 @@ namespace ZenviNia.GH.Structure
         internal GH_DesignTask(GH_DesignTask task) : base(task.Value) { }
         public override string ToString()
         {
-            return Value.ToString();
+            return Value == null ? string.Empty : Value.ToString();
         }
         public override IGH_Goo Duplicate()
         {
@@ -243,7 +242,7 @@ namespace ZenviNia.GH.Structure
         }
         public override string ToString()
         {
-            return Value.ToString();
+            return Value == null ? string.Empty : Value.ToString();
         }
         public override IGH_Goo Duplicate()
         {
@@ -297,7 +296,7 @@ namespace ZenviNia.GH.Structure
         }
         public override string ToString()
         {
-            return Value.ToString();
+            return Value == null ? string.Empty : Value.ToString();
         }
         public override IGH_Goo Duplicate()
         {
@@ -354,7 +353,7 @@ namespace ZenviNia.GH.Structure
         }
         public override string ToString()
         {
-            return Value.ToString();
+            return Value == null ? string.Empty : Value.ToString();
         }
         public override IGH_Goo Duplicate()
         {
@@ -407,7 +406,7 @@ namespace ZenviNia.GH.Structure
         }
         public override string ToString()
         {
-            return Value.ToString();
+            return Value == null ? string.Empty : Value.ToString();
         }
         public override IGH_Goo Duplicate()
         {
