@@ -169,12 +169,12 @@ namespace ZenviNia.GH.Structure
                             else
                             {
                                 // Point conversions are tried before the integer conversion; when
-                                // only the integer succeeds, ptO takes ptIn, which may hold a
-                                // point from an earlier input.
-                                if (!GH_Convert.ToPoint3d_Primary(oOr, ref ptIn) && !GH_Convert.ToPoint3d_Secondary(oOr, ref ptIn) && !GH_Convert.ToInt32(oOr, out iNd3, GH_Conversion.Both))
-                                    return;
-                                else
+                                // only the integer succeeds, it is taken as the orientation node
+                                // id and ptO stays Unset.
+                                if (GH_Convert.ToPoint3d_Primary(oOr, ref ptIn) || GH_Convert.ToPoint3d_Secondary(oOr, ref ptIn))
                                     ptO = ptIn;
+                                else if (!GH_Convert.ToInt32(oOr, out iNd3, GH_Conversion.Both))
+                                    return;
                             }
                         }
                     }
@@ -326,10 +326,10 @@ namespace ZenviNia.GH.Structure
                             }
                             else
                             {
-                                if (!GH_Convert.ToPoint3d_Primary(oOr, ref ptIn) && !GH_Convert.ToPoint3d_Secondary(oOr, ref ptIn) && !GH_Convert.ToInt32(oOr, out iNd3, GH_Conversion.Both))
-                                    return;
-                                else
+                                if (GH_Convert.ToPoint3d_Primary(oOr, ref ptIn) || GH_Convert.ToPoint3d_Secondary(oOr, ref ptIn))
                                     ptO = ptIn;
+                                else if (!GH_Convert.ToInt32(oOr, out iNd3, GH_Conversion.Both))
+                                    return;
                             }
                         }
                     }
