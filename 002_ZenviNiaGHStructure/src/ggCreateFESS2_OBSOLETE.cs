@@ -36,7 +36,9 @@ namespace ZenviNia.GH.Structure
             pManager.AddGenericParameter("Node 2", "N2", "Second Node or Point", GH_ParamAccess.item);
             pManager.AddGenericParameter("Node 3", "N3", "Third Node or Point", GH_ParamAccess.item);
             pManager.AddGenericParameter("Node 4", "N4", "Fourth Node or Point", GH_ParamAccess.item);
+            pManager[4].Optional = true;
             pManager.AddNumberParameter("Angle", "A", "Axis orientation Angle (Degrees)", GH_ParamAccess.item);
+            pManager[5].Optional = true;
         }
 
         protected override void RegisterOutputParams(GH_OutputParamManager pManager)
