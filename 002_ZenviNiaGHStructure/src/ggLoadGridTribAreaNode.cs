@@ -121,9 +121,9 @@ namespace ZenviNia.GH.Structure
             }
             DA.SetDataList(0, temp);
             List<GH_Curve> crvs = new List<GH_Curve>(tdlCurves.Count);
-            // This loop starts at index 1, so the first perimeter curve is not output. Null curves
+            // This loop starts at index 0, so every perimeter curve is output. Null curves
             // are kept as null entries so the remaining items keep their positions.
-            for (int i = 1; i < tdlCurves.Count; i++)
+            for (int i = 0; i < tdlCurves.Count; i++)
             {
                 Curve c = tdlCurves[i];
                 if (c == null)
