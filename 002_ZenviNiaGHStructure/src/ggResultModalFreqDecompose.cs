@@ -77,8 +77,8 @@ namespace ZenviNia.GH.Structure
 
                 for (int i = 0; i < rs.mModeShapeRotations.Count; i++)
                 {
-                    // Rotations are multiplied by the same scale as translations.
-                    List<GH_Vector> values = new List<GH_Vector>(rs.mModeShapeRotations[i].ConvertAll(x => new GH_Vector(x * scale)));
+                    // Rotations carry no length unit, so the length scale is not applied.
+                    List<GH_Vector> values = new List<GH_Vector>(rs.mModeShapeRotations[i].ConvertAll(x => new GH_Vector(x)));
                     rotTree.AppendRange(values, rotPath.AppendElement(i));
                 }
                 DA.SetDataTree(8, rotTree);

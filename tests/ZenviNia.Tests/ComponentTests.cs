@@ -205,6 +205,8 @@ namespace ZenviNia.Tests
             IGH_Structure shapes = d.Params.Output[7].VolatileData;
             Assert.Equal(new[] { new GH_Path(0, 0), new GH_Path(0, 1) }, shapes.Paths);
             Assert.Equal(new Vector3d(0, 2, 0), ((GH_Vector)shapes.get_Branch(new GH_Path(0, 1))[0]).Value);
+            // Rotations carry no length unit: they come out as read.
+            Assert.Equal(new Vector3d(0, 0.002, 0), ((GH_Vector)d.Params.Output[8].VolatileData.get_Branch(new GH_Path(0, 1))[0]).Value);
         }
 
         [Fact]
