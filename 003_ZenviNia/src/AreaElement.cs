@@ -182,9 +182,9 @@ internal class AreaElement : StructElem, IStructFiniteElement
         pts.Add(n2.IfcConnection.Vertex);
         pts.Add(n3.IfcConnection.Vertex);
         StructMaterial mat = ModelContext.mStructureModel.mMaterials[mMatIndex];
-        // The fourth vertex is added only for a positive fourth node, giving a triangular face
-        // otherwise; n4 is still looked up at index zero beforehand.
-        if (NodeD > 0)
+        // The fourth vertex is added only for a positive fourth node that differs from the third
+        // and first nodes, giving a triangular face otherwise; n4 is still looked up beforehand.
+        if (NodeD > 0 && NodeD != NodeC && NodeD != NodeA)
             pts.Add(n4.IfcConnection.Vertex);
         Ifc.IfcFace face = new Ifc.IfcFace(pts, new List<int>());
         Ifc.IfcMaterial material = mat.ToIfcMaterial(m.Database, cache);
