@@ -28,8 +28,8 @@ internal class PlanarFaceLoad : StructLoad2DFace
 				break;
 		}
 		string separator = StringTable.GetString(10978);
-		// Components are divided by 1000 on output, yet the parser applies no scale factor, so a
-		// round trip changes the magnitude.
+		// Components are divided by 1000 on output (kN and m); the parser scales them by the file's
+		// force over length squared, so a round trip keeps the magnitude.
 		return LoadCaseId + separator + mAppliedTo + separator + rst + separator + (LoadVector.X / 1000).ToString(valleBex.niDOT) + separator + (LoadVector.Y / 1000).ToString(valleBex.niDOT) + separator + (LoadVector.Z / 1000).ToString(valleBex.niDOT) + StringTable.GetString(10976);
 	}
 
@@ -51,7 +51,7 @@ internal class PlanarFaceLoad : StructLoad2DFace
 						axis = AxisReference.GLOBAL;
 						break;
 				}
-				return new PlanarFaceLoad(int.Parse(a[1].Trim()), int.Parse(a[2].Trim()), axis, new Vector3d(double.Parse(a[4].Trim(), valleBex.ni), double.Parse(a[5].Trim(), valleBex.ni), double.Parse(a[6].Trim(), valleBex.ni)));
+				return new PlanarFaceLoad(int.Parse(a[1].Trim()), int.Parse(a[2].Trim()), axis, b.rlk / (b.rli * b.rli) * new Vector3d(double.Parse(a[4].Trim(), valleBex.ni), double.Parse(a[5].Trim(), valleBex.ni), double.Parse(a[6].Trim(), valleBex.ni)));
 			}
 		}
 		return null;
