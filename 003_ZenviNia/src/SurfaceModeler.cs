@@ -98,15 +98,19 @@ internal class SurfaceModeler{
             getObject.SetCommandPrompt(StringTable.GetString(23140));
             getObject.GeometryFilter = ObjectType.Point;
             getObject.Get();
-            string userString = getObject.Object(0).Object().Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
-            StructNode node = StructNode.Parse(Model, userString);
-            faceSeedNode.Add(node.mIndex);
-            getObject.DisablePreSelect();
-            getObject.SetCommandPrompt(StringTable.GetString(23106));
-            getObject.Get();
-            userString = getObject.Object(0).Object().Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
-            node = StructNode.Parse(Model, userString);
-            faceSeedNode.Add(node.mIndex);
+            if (getObject.CommandResult() == Rhino.Commands.Result.Success){
+                string userString = getObject.Object(0).Object().Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
+                StructNode node = StructNode.Parse(Model, userString);
+                faceSeedNode.Add(node.mIndex);
+                getObject.DisablePreSelect();
+                getObject.SetCommandPrompt(StringTable.GetString(23106));
+                getObject.Get();
+                if (getObject.CommandResult() == Rhino.Commands.Result.Success){
+                    userString = getObject.Object(0).Object().Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
+                    node = StructNode.Parse(Model, userString);
+                    faceSeedNode.Add(node.mIndex);
+                }
+            }
         } 
         Compute(); 
     }
@@ -1115,16 +1119,16 @@ internal class SurfaceModeler{
                     // The angles between the ridge line and the loop sides decide which pair of
                     // opposite sides gets the trapezoid: the pair whose summed angles is smaller.
                     double a1 = Vector3d.VectorAngle(-lp1, ip1ip3), a2 = Vector3d.VectorAngle(-l21, ip1ip3), a3 = Vector3d.VectorAngle(-l34, ip1ip3), a4 = Vector3d.VectorAngle(-l23, ip1ip3);
-                    double ang1 = a2 + a4, ang2 = a1 + a3;
+                    double ang1 = Math.Min(a2, Math.PI - a2) + Math.Min(a3, Math.PI - a3), ang2 = Math.Min(a1, Math.PI - a1) + Math.Min(a4, Math.PI - a4);
                     if (ang1 < ang2){
                         loads.AddRange(GetAtCorner(magnitude, numLoads, dir, axis, cp1, ip1, cp21, ip2, i1, trib[0].Reversed == true ? p2 : p1, l1.Length, mloads));
-                        loads.AddRange(GetAtCorner(magnitude, numLoads, dir, axis, cp2, ip2, i2, trib[1].Reversed == true ? p3 : p2, l2.Length, mloads));
+                        loads.AddRange(GetAtCorner(magnitude, numLoads, dir, axis, cp22, ip2, i2, trib[1].Reversed == true ? p3 : p2, l2.Length, mloads));
                         loads.AddRange(GetAtCorner(magnitude, numLoads, dir, axis, cp3, ip1, cp23, ip2, i3, trib[2].Reversed == true ? p4 : p3, l3.Length, mloads));
                         loads.AddRange(GetAtCorner(magnitude, numLoads, dir, axis, cp4, ip1, i4, trib[3].Reversed == true ? p1 : p4, l4.Length, mloads));
                     }else{
                         loads.AddRange(GetAtCorner(magnitude, numLoads, dir, axis, cp1, ip1, i1, trib[0].Reversed == true ? p2 : p1, l1.Length, mloads));
                         loads.AddRange(GetAtCorner(magnitude, numLoads, dir, axis, cp2, ip1, cp22, ip2, i2, trib[1].Reversed == true ? p3 : p2, l2.Length, mloads));
-                        loads.AddRange(GetAtCorner(magnitude, numLoads, dir, axis, cp3, ip2, i3, trib[2].Reversed == true ? p4 : p3, l3.Length, mloads));
+                        loads.AddRange(GetAtCorner(magnitude, numLoads, dir, axis, cp23, ip2, i3, trib[2].Reversed == true ? p4 : p3, l3.Length, mloads));
                         loads.AddRange(GetAtCorner(magnitude, numLoads, dir, axis, cp4, ip1, cp24, ip2, i4, trib[3].Reversed == true ? p1 : p4, l4.Length, mloads));
                     }
                 }

@@ -43,5 +43,29 @@ namespace ZenviNia.Tests
             Assert.All(loads, l => Assert.Equal(-5000, l.StartValue == 0 ? l.SecondaryVector.Z : l.LoadVector.Z, 6));
             Assert.Equal(-2000 * 100, loads.Sum(l => (l.LoadVector.Z + l.SecondaryVector.Z) / 2 * (l.EndValue - l.StartValue)), 6);
         }
+
+        [Fact]
+        public void TributaryLoadsOfTwoUnevenQuadsSumToTheirArea()
+        {
+            Host.Init();
+            var model = new StructureAnalysisModel();
+            var pts = new[] { new Point3d(0, 0, 0), new Point3d(12, 0, 0), new Point3d(11, 6, 0), new Point3d(0, 5, 0), new Point3d(20, 0.5, 0), new Point3d(18, 5.5, 0) };
+            for (int i = 0; i < 6; i++)
+                model.cModelSG.addNode(new StructNode(i + 1, pts[i]));
+            int[][] ends = { new[] { 1, 2 }, new[] { 2, 3 }, new[] { 3, 4 }, new[] { 4, 1 }, new[] { 2, 5 }, new[] { 5, 6 }, new[] { 6, 3 } };
+            for (int i = 0; i < ends.Length; i++)
+                model.cModelSG.addMember(new Member(i + 1, 0, ends[i][0], ends[i][1]));
+            List<BeamUdlLoad> loads = new SurfaceModeler(model.Collections.Members.OfType<IStructBeam>().ToList(), model, false, true, true, 4).CreateTribLoads(1000, 1, -Vector3d.ZAxis, 0.0001).Cast<BeamUdlLoad>().ToList();
+            // Shoelace areas of the two panels: 1000 N/m2 over 63.5 m2 and 41.25 m2.
+            Assert.Equal(-1000 * (63.5 + 41.25), loads.Sum(l => (l.LoadVector.Z + l.SecondaryVector.Z) / 2 * (l.EndValue - l.StartValue)), 6);
+        }
+
+        [Fact]
+        public void PlanarFaceLoadIsReadInTheFileForceAndLengthUnits()
+        {
+            string record = StringTable.GetString(10990) + ",3,7,A,0,0,-2.5";
+            Assert.Equal(-2500, PlanarFaceLoad.Parse(record, new StructureModel.ScaleFactors { modelToNewtonsFactor = 1000 }).LoadVector.Z, 9);
+            Assert.Equal(-2.5, PlanarFaceLoad.Parse(record, new StructureModel.ScaleFactors()).LoadVector.Z, 9);
+        }
     }
 }
