@@ -87,9 +87,9 @@ internal class BeamPointLoad : StructLoadBeamPoint
 					lpAttr.MemberNumberIncrement = int.Parse(a[15].Trim());
 					lpAttr.NumberLoadsToBeGenerated = int.Parse(a[16].Trim());
 					lpAttr.SubLoadIncrementNumber = int.Parse(a[17].Trim());
-					// The position increment is parsed as an integer, so a fractional value in the
-					// record throws.
-					lpAttr.LoadPositionIncrement = int.Parse(a[18].Trim());
+					// The position increment is parsed as a real number, so a fractional value in the
+					// record is read.
+					lpAttr.LoadPositionIncrement = double.Parse(a[18].Trim(), valleBex.ni);
 				}
 				// The first vector is scaled as a force, the second as force over length.
 				return new BeamPointLoad(int.Parse(a[1].Trim()), int.Parse(a[2].Trim()), char.ToUpper(a[4].TrimStart()[0]) == 'L', a[5].TrimStart()[0] == '%', double.Parse(a[6].Trim(), valleBex.ni), scale.rlk * new Vector3d(double.Parse(a[7].Trim(), valleBex.ni), double.Parse(a[8].Trim(), valleBex.ni), double.Parse(a[9].Trim(), valleBex.ni)), scale.rlk / scale.rli * new Vector3d(double.Parse(a[10].Trim(), valleBex.ni), double.Parse(a[11].Trim(), valleBex.ni), double.Parse(a[12].Trim(), valleBex.ni)), lpAttr);
