@@ -63,10 +63,10 @@ internal class BeamUdlSubLoad : BeamUdlLoad
 		var attributes = new SGLoadAttributes();
 		attributes.SubLoad = int.Parse(a[3].Trim());
 		attributes.LoadCategory = int.Parse(a[9].Trim());
-		// A leading percent sign marks positions as relative, left unscaled here unlike the base
-		// parser.
+		// A leading percent sign marks positions as relative, converted from percent to a fraction
+		// here.
 		bool isPercent = a[4].TrimStart()[0] == '%';
-		double val = isPercent ? 1 : scale.rlk;
+		double val = isPercent ? 0.01 : scale.rli;
 		// Intensities are scaled by the force factor over the length factor, giving force per
 		// length.
 		return new BeamUdlSubLoad(int.Parse(a[1].Trim()), int.Parse(a[2].Trim()), isPercent, double.Parse(a[5].Trim(), valleBex.ni) * val, double.Parse(a[6].Trim(), valleBex.ni) * val, double.Parse(a[7].Trim(), valleBex.ni) * (scale.rlk / scale.rli), double.Parse(a[8].Trim(), valleBex.ni) * (scale.rlk / scale.rli), attributes);
