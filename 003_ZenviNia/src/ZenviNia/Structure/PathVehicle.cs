@@ -34,18 +34,19 @@ namespace ZenviNia.Structure
             // Offsets in the world XY plane with no corner fill, so the offset rail keeps one
             // segment per alignment segment and segment i still pairs with alignment points i and
             // i+1.
-            PolyCurve offsetRail = rail.Offset(Plane.WorldXY, distance, 0.01, CurveOffsetCornerStyle.None)[0] as PolyCurve;
+            Curve offsetCurve = rail.Offset(Plane.WorldXY, distance, 0.01, CurveOffsetCornerStyle.None)[0];
+            PolyCurve offsetRail = offsetCurve as PolyCurve;
             if (offsetRail == null)
             {
                 offsetRail = new PolyCurve();
-                if (GGE.ConvertToLinesArcs(offsetRail, 0.001))
+                if (GGE.ConvertToLinesArcs(offsetCurve, 0.001))
                 {
-                    offsetRail.Append(new Line(offsetRail.PointAtStart, offsetRail.PointAtEnd));
+                    offsetRail.Append(new Line(offsetCurve.PointAtStart, offsetCurve.PointAtEnd));
                 }
                 else
                 {
                     Arc a2;
-                    if (GGE.ConvertToArcs(offsetRail, 0.001, out a2))
+                    if (GGE.ConvertToArcs(offsetCurve, 0.001, out a2))
                         offsetRail.Append(a2);
                     else
                         throw new Exception(StringTable.GetString(29691));
