@@ -252,11 +252,14 @@ namespace ZenviNia.Structure.Results
 						continue;
 					// The first and last subdivisions repeat the end stations already stored, so
 					// they are removed and the rest are inserted between those two. For example,
-					// stations [0, 1, 2, 3] become start, 1, 2, end. Member numbers below 1 add
-					// nothing, which leaves too few items to remove.
-					accent.RemoveAt(0);
-					accent.RemoveAt(accent.Count - 1);
-					MemberActionsByCase[lc].Where(x => x.mID == member).FirstOrDefault().MemberActions.InsertRange(1, accent);
+					// stations [0, 1, 2, 3] become start, 1, 2, end. Rows that add nothing (member
+					// numbers below 1, or member actions not imported) leave nothing to insert.
+					if (accent.Count > 1)
+					{
+						accent.RemoveAt(0);
+						accent.RemoveAt(accent.Count - 1);
+						MemberActionsByCase[lc].Where(x => x.mID == member).FirstOrDefault().MemberActions.InsertRange(1, accent);
+					}
 					sameMember = false;
 				}
 			}
