@@ -90,7 +90,7 @@ internal class AreaElement : StructElem, IStructFiniteElement
         if (strs.Count < 1 || string.Compare(strs[0], StringTable.GetString(11686), true) != 0)
             return null;
         int ID = int.Parse(strs[1]);
-        double ang = double.Parse(strs[2]);
+        double ang = double.Parse(strs[2], ZenviNia.valleBex.ni);
         int index = int.Parse(strs[3]);
         StructElem.OrientationAxis axis = new StructElem.OrientationAxis(strs[4]);
         bool b = true;

@@ -30,7 +30,7 @@ namespace ZenviNia.Structure.SpaceGass {
     public override string ToString() {
       // Fields are written in this fixed order: scenario, scenario factor, load case, load case
       // factor, starting combination case.
-      return ScenarioIndex.ToString() + StringTable.GetString(11330) + ScenarioFactor.ToString(valleBex.niDOT) + StringTable.GetString(11330) + LoadCaseToCombineWith.ToString() + StringTable.GetString(11330) + LoadCaseFactor.ToString() + StringTable.GetString(11330) + StartingCombinationCase.ToString();
+      return ScenarioIndex.ToString() + StringTable.GetString(11330) + ScenarioFactor.ToString(valleBex.niDOT) + StringTable.GetString(11330) + LoadCaseToCombineWith.ToString() + StringTable.GetString(11330) + LoadCaseFactor.ToString(valleBex.niDOT) + StringTable.GetString(11330) + StartingCombinationCase.ToString();
     }
   }
   public class SGMovingLoadFileGenerator {
@@ -285,10 +285,10 @@ namespace ZenviNia.Structure.SpaceGass {
         return null;
       if (string.Compare(li[0], StringTable.GetString(4536), true) != 0)
         return null;
-      // Fields 1 to 3 and 6 to 9 are parsed with the current culture, unlike the trailing values,
-      // which use valleBex.ni.
+      // Fields 1, 3 and 6 to 9 are parsed with the current culture, unlike the rotation and the
+      // trailing values, which use valleBex.ni.
       int index = int.Parse(li[1]);
-      double d = double.Parse(li[2]);
+      double d = double.Parse(li[2], valleBex.ni);
       int orientationNode = int.Parse(li[3]);
       // If the axis token matches none of the six cases, the normal stays Unset. ToString then
       // writes the invalid-normal text for this member.
@@ -424,7 +424,7 @@ namespace ZenviNia.Structure.SpaceGass {
       }
       // All five trailing values are always written, including zeros, so a line written here
       // always has the optional fields FromFields looks for.
-      sb.Append(StringTable.GetString(7889) + mForce1 + StringTable.GetString(7889) + mForce2 + StringTable.GetString(7889) + mMoment1 + StringTable.GetString(7889) + mMoment2 + StringTable.GetString(7889) + mRefTemp);
+      sb.Append(StringTable.GetString(7889) + mForce1.ToString(valleBex.niDOT) + StringTable.GetString(7889) + mForce2.ToString(valleBex.niDOT) + StringTable.GetString(7889) + mMoment1.ToString(valleBex.niDOT) + StringTable.GetString(7889) + mMoment2.ToString(valleBex.niDOT) + StringTable.GetString(7889) + mRefTemp.ToString(valleBex.niDOT));
       return sb.ToString();
     }
     internal override void setAtts(StructElem.StructCurveElemAtts atts) {
