@@ -217,7 +217,7 @@ namespace ZenviNia.Structure.SpaceGass
                 if (version >= SGVERSION.v14 && HasMovingLoadPath && !string.IsNullOrEmpty(MovingLoadFilePath))
                 {
                     string movingLoad = MovingLoadSettings.ToString();
-                    contents += StringTable.GetString(1652) + ToFileString(MovingLoadFilePath, version) + " FILE = " + movingLoad + '\n';
+                    contents += StringTable.GetString(1652) + movingLoad + " FILE = " + ToFileString(MovingLoadFilePath, version) + '\n';
                 }
                 // Order matters: linear, nonlinear, buckling, frequency, spectral, design.
                 // Spectral must follow the frequency case it depends on.
