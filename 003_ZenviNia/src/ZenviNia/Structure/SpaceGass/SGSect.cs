@@ -152,12 +152,12 @@ namespace ZenviNia.Structure.SpaceGass
                     UltimateStrength = p.det == 0 ? section.Shapes[0].Strengths[0].Fu : p.det;
                 }
                 // The second strength set only exists when the first shape lists more than one;
-                // its override tests look at the first-set parameters p.der, p.des and p.det.
+                // its override tests look at the second-set parameters p.deu, p.dev and p.dew.
                 if (section.Shapes[0].Strengths.Count > 1)
                 {
-                    SecondYieldStrength = p.der == 0 ? section.Shapes[0].Strengths[1].Fy : p.deu;
-                    SecondWebYieldStrength = p.des == 0 ? section.Shapes[0].Strengths[1].Fyw : p.dev;
-                    SecondUltimateStrength = p.det == 0 ? section.Shapes[0].Strengths[1].Fu : p.dew;
+                    SecondYieldStrength = p.deu == 0 ? section.Shapes[0].Strengths[1].Fy : p.deu;
+                    SecondWebYieldStrength = p.dev == 0 ? section.Shapes[0].Strengths[1].Fyw : p.dev;
+                    SecondUltimateStrength = p.dew == 0 ? section.Shapes[0].Strengths[1].Fu : p.dew;
                 }
                 // When the fabrication text does not name a FabricationCode member, TryParse
                 // leaves Fabrication at the default value of that enum.
@@ -259,9 +259,8 @@ namespace ZenviNia.Structure.SpaceGass
             else if (lines.Count > 1)
             {
                 List<string> vals = TextFields.cic(lines[1]);
-                // The shape path reads lines[3] directly, so a record with two or three lines
-                // throws here.
-                List<string> charParams = TextFields.cic(lines[3]);
+                // The shape path reads lines[3] when present; shorter records give an empty list.
+                List<string> charParams = lines.Count > 3 ? TextFields.cic(lines[3]) : new List<string>();
                 int spCode = 0;
                 if (int.TryParse(vals[0], out spCode) && spCode > 0)
                 {
@@ -323,9 +322,10 @@ namespace ZenviNia.Structure.SpaceGass
                 prop.Asy = double.Parse(defaultProps[9], ggBasic.ni) * scale * scale;
             if (l1 > 10)
                 prop.Asz = double.Parse(defaultProps[10], ggBasic.ni) * scale * scale;
-            // Field 11 is parsed but not stored, so a malformed value there still throws.
+            // Field 11 holds the section alpha; a malformed value there throws.
+            double alpha = 0;
             if (l1 > 11)
-                double.Parse(defaultProps[11], ggBasic.ni);
+                alpha = double.Parse(defaultProps[11], ggBasic.ni);
             StructPropSec.Section_Analysis an = new StructPropSec.Section_Analysis();
             if (l1 > 12)
                 an.dfb = double.Parse(defaultProps[12], ggBasic.ni);
@@ -339,7 +339,7 @@ namespace ZenviNia.Structure.SpaceGass
 
 
             // The comment parsed from field 4 replaces the one the constructor set.
-            return new SGSect(index, name, prop, p) { Comment = opPar };
+            return new SGSect(index, name, prop, p) { Comment = opPar, SectionAlpha = alpha };
         }
         internal static SGSect Parse(string strDef)
         {
