@@ -28,7 +28,10 @@ namespace ZenviNia.Structure.SpaceGass
 			// drilling factor and plate method.
 			if(version < SGScriptBuilder.SGVERSION.v13 )
                 return mSolverType.ToString() + " " + mOptimisationMethod.ToString();
-            return "OP " + this.mSolverType.ToString() + " " + mPlateDrillingStiffFactor.ToString() + " " + this.mPlateShellMethod.ToString() + " " + OptimisationNames[mOptimisationMethod] + " 0 1 0" ;
+            string optName;
+            if(!OptimisationNames.TryGetValue(mOptimisationMethod, out optName))
+                optName = mOptimisationMethod.ToString();
+            return "OP " + this.mSolverType.ToString() + " " + mPlateDrillingStiffFactor.ToString(ggBasic.niDOT) + " " + this.mPlateShellMethod.ToString() + " " + optName + " 0 1 0" ;
 		}
 	}
 }
