@@ -30,10 +30,10 @@ namespace ZenviNia.Structure.SpaceGass
 		}
 		internal override string ToString(SGScriptBuilder.SGVERSION version)
 		{
-			// Only formats newer than v12 carry a code line; older ones get "0". The last three
-			// flags are always written as 1, and only Design changes the line.
+			// Only formats newer than v12 carry a code line; older ones get "0". Each of the four
+			// flags is written from its stored setting.
 			if(version > SGScriptBuilder.SGVERSION.v12)
-   			    return "41 1 " + (Design ? "1 1 1 1" : "0 1 1 1");
+   			    return "41 1 " + (Design ? "1" : "0") + " " + (ConsiderEccentric ? "1" : "0") + " " + (ConvertCompToPrincipal ? "1" : "0") + " " + (KtForTensionMembers ? "1" : "0");
     		return "0";
 		}
 	}
