@@ -15,12 +15,23 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void SubFilterLineReadsBackWhatItWrites()
+        {
+            var filter = new SGSubFilter(2, "Beams", true, "", 1.5, 4, SGSubFilter.FilterType.Members) { Exclusion = true };
+            SGSubFilter back = SGSubFilter.ParseLine(filter.ToString());
+            Assert.Equal(new object[] { 2, SGSubFilter.FilterType.Members, "Beams", true, "", 1.5, 4.0, true }, new object[] { back.ID, back.SubFilterType, back.Name, back.Enabled, back.ValueList, back.StartLimitValue, back.FinishLimitValue, back.Exclusion });
+            Assert.Equal("1,3-5", SGSubFilter.ParseLine(new SGSubFilter(3, "Cols", true, "1,3-5", 0, 0, SGSubFilter.FilterType.Node).ToString()).ValueList);
+        }
+
+        [Fact]
         public void StaticLinearTaskWritesTheScriptLineOfEachVersion()
         {
             var filter = new SGTaskFilter(new List<int> { 1, 2, 3 });
             var task = new SGAnalysisTaskStaticLinear(filter, SGAnalysisTask.SGTENSIONCOMPEFFECTS.Activated, 0, 30, new SGSolverOptions());
             Assert.Equal("LST " + filter.CaseText(SGScriptBuilder.SGVERSION.v14) + " 0 Activated 0 LOAD_STEP_INC_ITERATIONS 30 OP PARADISE 1 BC AUTO 0 1 0", task.ToString());
             Assert.Equal("ASM \"Static Analysis\" " + filter.CaseText(SGScriptBuilder.SGVERSION.v12) + "-1 0 PARADISE AUTO", task.ToString(SGScriptBuilder.SGVERSION.v12));
+            // A method without a newer-format name is written by its own name.
+            Assert.Equal("OP PARADISE 1 BC GEN 0 1 0", new SGSolverOptions { mOptimisationMethod = SGSolverOptions.SGSOLVEROPTIMIZATIONMETHOD.GEN }.ToString());
         }
     }
 }

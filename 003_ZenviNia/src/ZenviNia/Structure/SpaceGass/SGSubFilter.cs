@@ -27,12 +27,12 @@ namespace ZenviNia.Structure.SpaceGass
 		}
 		internal static SGSubFilter ParseLine(string a)
 		{
-			// Splits on both quotes and tabs and drops empty pieces, so quoted values come out as
+			// Splits on tabs and drops empty pieces, then strips quotes, so quoted values come out as
 			// bare fields.
-			string[] strArray1 = a.Split("\"\t".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+			string[] strArray1 = a.Split("\t".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 			List<string> strList = new List<string>();
             foreach (string s in strArray1)
-                strList.Add(s.Trim());
+                strList.Add(s.Trim().Trim('"'));
 			return FromFields(strList);
 		}
 		internal static SGSubFilter Parse(string strDef)
@@ -40,7 +40,7 @@ namespace ZenviNia.Structure.SpaceGass
 			return FromFields(TextFields.cic(strDef));
 		}
 		/// <summary>
-		/// Field order is ID, type, name, enabled, value list, start limit, finish limit. At least
+		/// Field order is ID, type, name, enabled, value list, start limit, finish limit, exclusion. At least
 		/// three fields are required. Once a sixth field is present, a seventh must be present too.
 		/// </summary>
 		internal static SGSubFilter FromFields(List<string> fields)
@@ -59,8 +59,10 @@ namespace ZenviNia.Structure.SpaceGass
 						(sgSubfilter).ValueList = fields[4];
 						if (fields.Count > 5)
 						{
-							(sgSubfilter).StartLimitValue = double.Parse(fields[5]);
-							(sgSubfilter).FinishLimitValue = double.Parse(fields[6]);
+							(sgSubfilter).StartLimitValue = double.Parse(fields[5], ggBasic.ni);
+							(sgSubfilter).FinishLimitValue = double.Parse(fields[6], ggBasic.ni);
+							if (fields.Count > 7)
+								(sgSubfilter).Exclusion = int.Parse(fields[7]) == 1;
 						}
 					}
 				}
@@ -71,7 +73,7 @@ namespace ZenviNia.Structure.SpaceGass
 		public override string ToString()
 		{
 			int num = (int)SubFilterType;
-			string str = ID.ToString() + "\t" + num.ToString() + "\t" + Name + (Enabled ? "\t1" : "\t0") + (string.IsNullOrEmpty(ValueList) ? "\t\"\"" : "\t\"" + ValueList + "\"") + StartLimitValue.ToString(ggBasic.niDOT) + "\t" + FinishLimitValue.ToString(ggBasic.niDOT) + (Exclusion ? "\t1" : "\t0");
+			string str = ID.ToString() + "\t" + num.ToString() + "\t" + Name + (Enabled ? "\t1" : "\t0") + (string.IsNullOrEmpty(ValueList) ? "\t\"\"" : "\t\"" + ValueList + "\"") + "\t" + StartLimitValue.ToString(ggBasic.niDOT) + "\t" + FinishLimitValue.ToString(ggBasic.niDOT) + (Exclusion ? "\t1" : "\t0");
 			return str;
 		}
 		/// <summary>
