@@ -105,7 +105,7 @@ namespace ZenviNia.Structure.StructLoads
       {
          if (string.Compare(s, StringTable.GetString(11811), true) == 0)
             return AxisReference.GLOBAL_INCLINED;
-         if (string.Compare(s, " Global projected", true) == 0)
+         if (string.Compare(s, "Global projected", true) == 0)
             return AxisReference.GLOBAL_PROJECTED;
          if (string.Compare(s, "Local", true) == 0)
             return AxisReference.LOCAL;
@@ -113,12 +113,14 @@ namespace ZenviNia.Structure.StructLoads
       }
       public StructLoadDist() : base() { }
       /// <summary>
-      /// Copies vector and projection only; axis reference and axis index keep their defaults.
+      /// Copies vector, projection, axis reference and axis index.
       /// </summary>
       protected StructLoadDist(StructLoadDist ld) : base(ld)
       {
          LoadVector = ld.LoadVector;
          mProjected = ld.mProjected;
+         mAxisRef = ld.mAxisRef;
+         AxisIndex = ld.AxisIndex;
       }
       /// <summary>
       /// Sets the axis reference after the private constructor has stored vector and projection.
