@@ -18,7 +18,7 @@ namespace ZenviNia.Structure.StructLoads
 		{
 			// Single quotes are stripped from the name before it is written, so a name such as
 			// O'Neil appears as ONeil.
-			return mNum.ToString() + ";;" + mName.Replace("'", "") + "';" + getInts().Replace(StringTable.GetString(9126), StringTable.GetString(9124));
+			return mNum.ToString() + ";;'" + mName.Replace("'", "") + "';" + getInts().Replace(StringTable.GetString(9126), StringTable.GetString(9124));
 		}
 	}
 	public class StructLoadCase : StructLoadAggregate
