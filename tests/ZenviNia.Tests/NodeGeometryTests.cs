@@ -68,7 +68,7 @@ namespace ZenviNia.Tests
         {
             Host.Init();
             var m = new StructureAnalysisModel(0.001) { pendingRecalc = true };
-            m.cModelSG.addNode(new StructNode(1, new Point3d(1, 2, 3)) { Restraint = new StructNodeRestraint(false, true, false, false, true, false) });
+            m.cModelSG.addNode(new StructNode(1, new Point3d(1, 2, 3)) { Restraint = new StructNodeRestraint(false, true, false, false, true, false), Support = new StructNodeSupport(1, 2, 3, 4, 5, 6) });
             m.cModelSG.addNode(new StructNode(2, new Point3d(1, 5, 3)));
             var mem = new Member(1, 1, 1, 2) { OrientationVector = Vector3d.ZAxis };
             m.cModelSG.addMember(mem);
@@ -77,6 +77,7 @@ namespace ZenviNia.Tests
             StructNode n = m.Collections.Nodes[1];
             Assert.Equal(new Point3d(1, -3, 2), n.RhinoPosition);
             Assert.Equal("RRFRRF", n.Restraint.ToString());
+            Assert.Equal(new[] { 1.0, 3, 2, 4, 6, 5 }, new[] { n.Support.X, n.Support.Y, n.Support.Z, n.Support.XX, n.Support.YY, n.Support.ZZ });
             Assert.Equal(new Vector3d(0, -1, 0), mem.OrientationVector);
             Assert.Equal(new Vector3d(0, 0, 3), mem.AxisLine().Direction);
         }

@@ -118,8 +118,13 @@ namespace ZenviNia.Structure
             {
                 StructNodeRestraint r = Restraint;
             // Restraint flags carry no sign, so only the Y and Z pairs are swapped. Support
-            // stiffness is left as it is.
+            // stiffness is swapped the same way below.
             Restraint = new StructNodeRestraint(r.X, r.Z, r.Y, r.XX, r.ZZ, r.YY);  
+            }
+            if (Support != null)
+            {
+                StructNodeSupport s = Support;
+                Support = new StructNodeSupport(s.X, s.Z, s.Y, s.XX, s.ZZ, s.YY);
             }
         }
         internal StructLine FindLine(int l)
