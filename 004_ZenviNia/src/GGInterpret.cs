@@ -21,12 +21,15 @@ namespace ZenviNia
             // from-file flag.
             OptionToggle optClipboard = new OptionToggle(true, "Clipboard", "File");
             int gsIndex = go.AddOptionToggle("Input", ref optClipboard);
+            go.AcceptNothing(true);
             Rhino.Input.GetResult res = go.Get();
             // Keeps prompting while the user only toggles the option, so a press of Enter or
             // Escape ends the loop.
             while (res == Rhino.Input.GetResult.Option)
                 res = go.Get();
-            // Any non-option result, including cancel, still runs openModel, with an empty file
+            if (res == Rhino.Input.GetResult.Cancel)
+                return Rhino.Commands.Result.Cancel;
+            // Any other non-option result runs openModel, with an empty file
             // name and dialogs allowed only in interactive mode.
             return GGRhinoUtil.Instance.openModel(doc, "", optClipboard.CurrentValue, RunMode.Interactive == mode) ? Rhino.Commands.Result.Success : Rhino.Commands.Result.Failure ;
         }

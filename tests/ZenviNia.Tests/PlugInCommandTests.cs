@@ -70,6 +70,8 @@ namespace ZenviNia.Tests
             RhinoGet.Answers.Enqueue("");
             Assert.Equal(Result.Failure, new GGInterpret().Run(doc));
             Assert.Empty(RhinoGet.Answers);
+            // With no answer left the prompt is escaped: the import is cancelled, not run.
+            Assert.Equal(Result.Cancel, new GGInterpret().Run(doc));
             Assert.False(plugin.Import(file, 0, doc, new FileReadOptions()));
             Assert.True(GGRhinoUtil.Instance.EventWatcher.IsEnabled());
             Result r = 0;
