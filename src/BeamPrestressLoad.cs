@@ -31,7 +31,7 @@ internal class BeamPrestressLoad : StructLoadBeamPrestress
 			// Assumes the field list is not empty even though only null is checked.
 			if (string.Compare(a[0], StringTable.GetString(8973), true) == 0)
 			{
-				var val = scale.rlk * double.Parse(a[3].Trim(), valleBex.niDOT);
+				var val = scale.modelToNewtonsFactor * double.Parse(a[3].Trim(), valleBex.niDOT);
 				// Field 1 is the load case and field 2 the member, passed in that order to the
 				// base.
 				return new BeamPrestressLoad(int.Parse(a[2].Trim()), int.Parse(a[1].Trim()), val);

@@ -71,12 +71,12 @@ internal class BeamUdlLoad : StructLoadBeamUDL
 				bool isPercent = a[5].TrimStart()[0] == '%';
 				// A percent field is turned into a fraction, so 50 becomes 0.5; other positions
 				// are multiplied by the length scale factor.
-				double startValue = (isPercent ? 0.01 : b.rli) * double.Parse(a[6].Trim(), valleBex.ni);
-				double endValue = (isPercent ? 0.01 : b.rli) * double.Parse(a[7].Trim(), valleBex.ni);
+				double startValue = (isPercent ? 0.01 : b.modelToMetreFactor) * double.Parse(a[6].Trim(), valleBex.ni);
+				double endValue = (isPercent ? 0.01 : b.modelToMetreFactor) * double.Parse(a[7].Trim(), valleBex.ni);
 				// Fields alternate start and end value per axis: 8, 10 and 12 give the start
 				// vector, 9, 11 and 13 the end vector.
-				Vector3d firstVector = b.rlk * new Vector3d(double.Parse(a[8].Trim(), valleBex.ni), double.Parse(a[10].Trim(), valleBex.ni), double.Parse(a[12].Trim(), valleBex.ni));
-				Vector3d secondVector = b.rlk * new Vector3d(double.Parse(a[9].Trim(), valleBex.ni), double.Parse(a[11].Trim(), valleBex.ni), double.Parse(a[13].Trim(), valleBex.ni));
+				Vector3d firstVector = b.modelToNewtonsFactor * new Vector3d(double.Parse(a[8].Trim(), valleBex.ni), double.Parse(a[10].Trim(), valleBex.ni), double.Parse(a[12].Trim(), valleBex.ni));
+				Vector3d secondVector = b.modelToNewtonsFactor * new Vector3d(double.Parse(a[9].Trim(), valleBex.ni), double.Parse(a[11].Trim(), valleBex.ni), double.Parse(a[13].Trim(), valleBex.ni));
 				// Throws on a record with fewer than 14 fields or with text that does not parse as
 				// numbers.
 				return new BeamUdlLoad(int.Parse(a[1].Trim()), int.Parse(a[2].Trim()), int.Parse(a[3].Trim()), axis, isPercent, startValue, endValue, firstVector, secondVector);
@@ -86,7 +86,7 @@ internal class BeamUdlLoad : StructLoadBeamUDL
 	}
 	internal static BeamUdlLoad Parse(string strDef, StructureModel.ScaleFactors scale)
 	{
-		return ParseBeamUdl(TextFields.cic(strDef), scale);
+		return ParseBeamUdl(TextFields.commaDelimitedSplit(strDef), scale);
 	}
 	internal override void ApplyToModel(IfcStructuralAnalysisModel a, IfcStructuralLoadCase b)
 	{
@@ -101,20 +101,20 @@ internal class BeamUdlLoad : StructLoadBeamUDL
 				forceV = new Vector3d(LoadVector.X, -LoadVector.Z, LoadVector.Y);
 				break;
 		}
-		IfcStructuralLoadLinearForce linearLoad = new IfcStructuralLoadLinearForce(a.ety) { Name = cui, LinearForce = forceV };
+		IfcStructuralLoadLinearForce linearLoad = new IfcStructuralLoadLinearForce(a.ety) { Name = mName, LinearForce = forceV };
 		// A percent load that covers the whole span with equal end vectors goes out as a single
 		// constant action across the member's curves.
 		if (IsPercent && Math.Abs(StartValue) < 0.001 && Math.Abs(EndValue - 1) < 0.001 && Math.Abs(LoadVector.X - SecondaryVector.X) < tolerance && Math.Abs(LoadVector.Y - SecondaryVector.Y) < tolerance && Math.Abs(LoadVector.Z - SecondaryVector.Z) < tolerance)
 		{
-			b.jjl(cui, GetCurveMembers(), linearLoad, FLAG, mProjected, new List<int>());
+			b.jjl(mName, GetCurveMembers(), linearLoad, FLAG, mProjected, new List<int>());
 			return;
 		}
 
-		ZenviNia.Structure.Elements.StructElem element = ModelContext.cnc.cpd[mAppliedTo];
+		ZenviNia.Structure.Elements.StructElem element = ModelContext.Collections.Members[mAppliedTo];
 		// Varying loads need the element to be a curve member, otherwise nothing is added.
-		if (!(element != null && element.dnr is IfcStructuralCurveMember))
+		if (!(element != null && element.mIfcAnalysisMember is IfcStructuralCurveMember))
 			return;
-		double length = element.dom().Length;
+		double length = element.AxisLine().Length;
 		IfcStructuralLoadLinearForce secondLoad = linearLoad;
 		bool ssp = (Math.Abs(LoadVector.X - SecondaryVector.X) < tolerance) && (Math.Abs(LoadVector.Y - SecondaryVector.Y) < tolerance) && (Math.Abs(LoadVector.Z - SecondaryVector.Z) < tolerance);
 		if (!ssp)
@@ -127,7 +127,7 @@ internal class BeamUdlLoad : StructLoadBeamUDL
 		// Fraction positions are converted to lengths along the member, so 0.2 on a 5 m member gives
 		// 1 m.
 		IfcStructuralLoadConfiguration slc = new IfcStructuralLoadConfiguration(linearLoad, IsPercent ? StartValue * length : StartValue, secondLoad, IsPercent ? EndValue * length : EndValue);
-		new IfcStructuralCurveAction(b, element.dnr as IfcStructuralCurveMember, slc, mAxisRef != AxisReference.LOCAL, mProjected, IfcStructuralCurveActivityTypeEnum.LINEAR);
+		new IfcStructuralCurveAction(b, element.mIfcAnalysisMember as IfcStructuralCurveMember, slc, mAxisRef != AxisReference.LOCAL, mProjected, IfcStructuralCurveActivityTypeEnum.LINEAR);
 	}
 
 }

@@ -51,7 +51,7 @@ internal class PlanarFaceLoad : StructLoad2DFace
 						axis = AxisReference.GLOBAL;
 						break;
 				}
-				return new PlanarFaceLoad(int.Parse(a[1].Trim()), int.Parse(a[2].Trim()), axis, b.rlk / (b.rli * b.rli) * new Vector3d(double.Parse(a[4].Trim(), valleBex.ni), double.Parse(a[5].Trim(), valleBex.ni), double.Parse(a[6].Trim(), valleBex.ni)));
+				return new PlanarFaceLoad(int.Parse(a[1].Trim()), int.Parse(a[2].Trim()), axis, b.modelToNewtonsFactor / (b.modelToMetreFactor * b.modelToMetreFactor) * new Vector3d(double.Parse(a[4].Trim(), valleBex.ni), double.Parse(a[5].Trim(), valleBex.ni), double.Parse(a[6].Trim(), valleBex.ni)));
 			}
 		}
 		return null;
@@ -59,12 +59,12 @@ internal class PlanarFaceLoad : StructLoad2DFace
 
 	internal static PlanarFaceLoad Parse(string strDef, StructureModel.ScaleFactors scale)
 	{
-		return ParsePlanarFace(TextFields.cic(strDef), scale);
+		return ParsePlanarFace(TextFields.commaDelimitedSplit(strDef), scale);
 	}
 	internal override void ApplyToModel(IfcStructuralAnalysisModel a, IfcStructuralLoadCase b)
 	{
-		IfcStructuralLoadPlanarForce plf = new IfcStructuralLoadPlanarForce(a.ety) { Name = cui, PlanarForce = LoadVector };
+		IfcStructuralLoadPlanarForce plf = new IfcStructuralLoadPlanarForce(a.ety) { Name = mName, PlanarForce = LoadVector };
 		// Any axis other than local is handed on as global.
-		b.jjn(cui, GetSurfaceMembers(), plf, mAxisRef != AxisReference.LOCAL, mProjected, new System.Collections.Generic.List<int>());
+		b.jjn(mName, GetSurfaceMembers(), plf, mAxisRef != AxisReference.LOCAL, mProjected, new System.Collections.Generic.List<int>());
 	}
 }

@@ -43,7 +43,7 @@ internal class TemperatureLoad : StructLoad
 
 	internal static TemperatureLoad Parse(string strDef)
 	{
-		return ParseTemperature(TextFields.cic(strDef));
+		return ParseTemperature(TextFields.commaDelimitedSplit(strDef));
 	}
 
 	internal override void ApplyToModel(IfcStructuralAnalysisModel a, IfcStructuralLoadCase b)
@@ -52,8 +52,8 @@ internal class TemperatureLoad : StructLoad
 		// here.
 		if (IsConstant == false)
 		{
-			var slu = new IfcStructuralLoadTemperature(a.ety, LoadValue, 0, TemperatureBottom) { Name = cui };
-			b.jjm(cui, GetCurveMembers(), slu, true, false, IfcStructuralCurveActivityTypeEnum.CONST, new System.Collections.Generic.List<int>());
+			var slu = new IfcStructuralLoadTemperature(a.ety, LoadValue, 0, TemperatureBottom) { Name = mName };
+			b.jjm(mName, GetCurveMembers(), slu, true, false, IfcStructuralCurveActivityTypeEnum.CONST, new System.Collections.Generic.List<int>());
 		}
 	}
 }

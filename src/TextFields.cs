@@ -20,7 +20,6 @@ internal static class TextFields
     }
     /// <summary>Splits at commas that are not inside a quoted field; fields are trimmed, quotes kept.</summary>
     internal static List<string> commaDelimitedSplit(string line) { return Split(line, ',', false); }
-    internal static List<string> cic(string line) { return commaDelimitedSplit(line); }
     internal static List<string> GetFields(string line) { return commaDelimitedSplit(line); }
     internal static List<string> SplitFields(string line) { return commaDelimitedSplit(line); }
     internal static List<string> splitIntoStrings(string line) { return commaDelimitedSplit(line); }
@@ -55,13 +54,11 @@ internal static class TextFields
             s = s.Substring(1, s.Length - 2);
         return s;
     }
-    internal static string cie(string s) { return dequoted(s); }
     internal static string Clean(string s) { return dequoted(s).Trim(Quotes).Trim(); }
     /// <summary>Words separated by white space.</summary>
     internal static List<string> SplitWords(string s) { return s.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries).ToList(); }
     /// <summary>Lines of a text, whatever its line ends.</summary>
     internal static List<string> SplitLines(string text) { return text.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n').ToList(); }
-    internal static List<string> cil(string text) { return SplitLines(text); }
     internal static List<string> ToStringList(string[] lines) { return new List<string>(lines); }
     internal static List<string> readLines(string path) { return File.ReadAllLines(path).ToList(); }
     /// <summary>Lines of a file picked in an open dialog; null (and an empty path) when cancelled.</summary>

@@ -68,7 +68,7 @@ internal class BeamPointLoad : StructLoadBeamPoint
 
 	internal static BeamPointLoad Parse(string strDef, StructureModel.ScaleFactors scale)
 	{
-		return ParseBeamPoint2(TextFields.cic(strDef), scale);
+		return ParseBeamPoint2(TextFields.commaDelimitedSplit(strDef), scale);
 	}
 
 	internal static BeamPointLoad ParseBeamPoint2(List<string> a, StructureModel.ScaleFactors scale)
@@ -92,7 +92,7 @@ internal class BeamPointLoad : StructLoadBeamPoint
 					lpAttr.LoadPositionIncrement = double.Parse(a[18].Trim(), valleBex.ni);
 				}
 				// The first vector is scaled as a force, the second as force over length.
-				return new BeamPointLoad(int.Parse(a[1].Trim()), int.Parse(a[2].Trim()), char.ToUpper(a[4].TrimStart()[0]) == 'L', a[5].TrimStart()[0] == '%', double.Parse(a[6].Trim(), valleBex.ni), scale.rlk * new Vector3d(double.Parse(a[7].Trim(), valleBex.ni), double.Parse(a[8].Trim(), valleBex.ni), double.Parse(a[9].Trim(), valleBex.ni)), scale.rlk / scale.rli * new Vector3d(double.Parse(a[10].Trim(), valleBex.ni), double.Parse(a[11].Trim(), valleBex.ni), double.Parse(a[12].Trim(), valleBex.ni)), lpAttr);
+				return new BeamPointLoad(int.Parse(a[1].Trim()), int.Parse(a[2].Trim()), char.ToUpper(a[4].TrimStart()[0]) == 'L', a[5].TrimStart()[0] == '%', double.Parse(a[6].Trim(), valleBex.ni), scale.modelToNewtonsFactor * new Vector3d(double.Parse(a[7].Trim(), valleBex.ni), double.Parse(a[8].Trim(), valleBex.ni), double.Parse(a[9].Trim(), valleBex.ni)), scale.modelToNewtonsFactor / scale.modelToMetreFactor * new Vector3d(double.Parse(a[10].Trim(), valleBex.ni), double.Parse(a[11].Trim(), valleBex.ni), double.Parse(a[12].Trim(), valleBex.ni)), lpAttr);
 			}
 		}
 		return null;

@@ -51,7 +51,7 @@ internal class BeamUdlSubLoad : BeamUdlLoad
 
 	internal static BeamUdlSubLoad Parse(string strDef, StructureModel.ScaleFactors scale)
 	{
-		return ParseBeamUdlSub(TextFields.cic(strDef), scale);
+		return ParseBeamUdlSub(TextFields.commaDelimitedSplit(strDef), scale);
 	}
 
 	internal static BeamUdlSubLoad ParseBeamUdlSub(List<string> a, StructureModel.ScaleFactors scale)
@@ -66,9 +66,9 @@ internal class BeamUdlSubLoad : BeamUdlLoad
 		// A leading percent sign marks positions as relative, converted from percent to a fraction
 		// here.
 		bool isPercent = a[4].TrimStart()[0] == '%';
-		double val = isPercent ? 0.01 : scale.rli;
+		double val = isPercent ? 0.01 : scale.modelToMetreFactor;
 		// Intensities are scaled by the force factor over the length factor, giving force per
 		// length.
-		return new BeamUdlSubLoad(int.Parse(a[1].Trim()), int.Parse(a[2].Trim()), isPercent, double.Parse(a[5].Trim(), valleBex.ni) * val, double.Parse(a[6].Trim(), valleBex.ni) * val, double.Parse(a[7].Trim(), valleBex.ni) * (scale.rlk / scale.rli), double.Parse(a[8].Trim(), valleBex.ni) * (scale.rlk / scale.rli), attributes);
+		return new BeamUdlSubLoad(int.Parse(a[1].Trim()), int.Parse(a[2].Trim()), isPercent, double.Parse(a[5].Trim(), valleBex.ni) * val, double.Parse(a[6].Trim(), valleBex.ni) * val, double.Parse(a[7].Trim(), valleBex.ni) * (scale.modelToNewtonsFactor / scale.modelToMetreFactor), double.Parse(a[8].Trim(), valleBex.ni) * (scale.modelToNewtonsFactor / scale.modelToMetreFactor), attributes);
 	}
 }

@@ -12,7 +12,7 @@ namespace ZenviNia.Structure
 {
     /// <summary>
     /// The registry of one model: every numbered collection, node merging within tolerance, and the
-    /// other names (cnc, ModelContext.mModel, mCollections, mSpaceGassInterface, ...) it is seen under.
+    /// other names (Collections, ModelContext.mModel, mCollections, mSpaceGassInterface, ...) it is seen under.
     /// </summary>
     public class ModelCollections
     {
@@ -174,15 +174,8 @@ namespace ZenviNia.Structure
                 }
         }
 
-        // cnc: the same collections under short names.
-        internal StructureArray<Member> cpd { get { return Members; } }
+        // Collections: the same collections under short names.
         internal StructureArray<StructNode> cph { get { return Nodes; } }
-        internal StructureArray<StructLoadCase> cpz { get { return LoadCases; } }
-        internal StructureArray<StructLoadCaseCombination> cqb { get { return CaseCombinations; } }
-        internal StructureArray<AreaElement> cqh { get { return AreaElements; } }
-        internal StructureArray<SGSect> coy { get { return Sections; } }
-        internal StructureArray<StructMaterial> cpo { get { return Materials; } }
-        internal bool crk(int id, bool deleteObj) { return Nodes.Release(id, deleteObj); }
         // ModelContext.mModel / mStructureModel / mAnalysisModel / mSpaceGassInterface names.
         internal StructureArray<StructNode> mNodes { get { return Nodes; } }
         internal StructureArray<Member> mElements { get { return Members; } }

@@ -37,7 +37,7 @@ namespace ZenviNia.Structure
         internal static StructNode Parse(StructureAnalysisModel m, string strDef) { return Parse(m, strDef, 1); }
         internal static StructNode Parse(StructureAnalysisModel m, string strDef, double scaleModel)
         {
-            List<string> Items = TextFields.cic(strDef);
+            List<string> Items = TextFields.commaDelimitedSplit(strDef);
             return ParseScaled(m, Items, scaleModel, 1);
         }
         internal static StructNode ParseDefault(StructureAnalysisModel m, List<string> Items) {  return ParseScaled(m, Items, 1,1);}
@@ -78,7 +78,7 @@ namespace ZenviNia.Structure
         public override string ToString()
         {
             Point3d pt = RhinoPosition;
-            return cug.ToString() + StringTable.GetString(29054) + string.Format(StringTable.GetString(29003), pt.X) + StringTable.GetString(29054) + string.Format(StringTable.GetString(29003), pt.Y) + StringTable.GetString(29054) + string.Format(StringTable.GetString(29003), pt.Z);
+            return mID.ToString() + StringTable.GetString(29054) + string.Format(StringTable.GetString(29003), pt.X) + StringTable.GetString(29054) + string.Format(StringTable.GetString(29003), pt.Y) + StringTable.GetString(29054) + string.Format(StringTable.GetString(29003), pt.Z);
         }
         internal string FormatSpaceGass(SPACEGASSVersion version)
         {
@@ -98,7 +98,7 @@ namespace ZenviNia.Structure
                 // Each of the six freedoms gets one code: a restraint wins over a spring, and a
                 // spring counts only when its stiffness magnitude exceeds tol. The six stiffness
                 // values follow, always written with a dot as the decimal separator.
-                string ans = cug.ToString() + separator + (release.X ? fixedCode : (Math.Abs(support.X) > tol) ? springCode : freeCode) + (release.Y ? fixedCode : (Math.Abs(support.Y) > tol) ? springCode : freeCode) + (release.Z ? fixedCode : (Math.Abs(support.Z) > tol) ? springCode : freeCode) +
+                string ans = mID.ToString() + separator + (release.X ? fixedCode : (Math.Abs(support.X) > tol) ? springCode : freeCode) + (release.Y ? fixedCode : (Math.Abs(support.Y) > tol) ? springCode : freeCode) + (release.Z ? fixedCode : (Math.Abs(support.Z) > tol) ? springCode : freeCode) +
                     (release.XX ? fixedCode : (Math.Abs(support.XX) > tol) ? springCode : freeCode) + (release.YY ? fixedCode : (Math.Abs(support.YY) > tol) ? springCode : freeCode) + (release.ZZ ? fixedCode : (Math.Abs(support.ZZ) > tol) ? springCode : freeCode) +
                     StringTable.GetString(32405) + support.X.ToString(ggBasic.niDOT) + separator + support.Y.ToString(ggBasic.niDOT) + separator + support.Z.ToString(ggBasic.niDOT) + separator + support.XX.ToString(ggBasic.niDOT) + separator + support.YY.ToString(ggBasic.niDOT) + separator + support.ZZ.ToString(ggBasic.niDOT);
                 // Only the 2018 format and later carry a trailing direction code; older versions
@@ -190,11 +190,11 @@ namespace ZenviNia.Structure
         internal StructNode(StructNode n) : base(n) { position = new Point3d(n.position.X, n.position.Y, n.position.Z); if (n.Restraint != null) Restraint = n.Restraint.Duplicate(); if (n.Support != null) Support = n.Support.Duplicate(); }
         public StructNode() : base() { directionCode = StringTable.GetString(20203); lines = new HashSet<StructLine>(); memberIds = new List<int>(); elementIds = new List<int>(); loadIds = new List<int>(); }
         internal StructNode(int number, Point3d insert) : base(number) { directionCode = StringTable.GetString(21497); lines = new HashSet<StructLine>(); memberIds = new List<int>(); elementIds = new List<int>(); loadIds = new List<int>(); RhinoPosition = new Point3d(insert.X, insert.Y, insert.Z); }
-        internal StructNode(int number, string name, Point3d insert) : this(number, insert) { cui = name; }
+        internal StructNode(int number, string name, Point3d insert) : this(number, insert) { mName = name; }
         internal StructNode(int number) : this(number, new Point3d()) {}
         internal StructNode(int number, Point3d pt, int axisDirection, StructNodeRestraint release, StructNodeSupport support)
         {
-            directionCode = StringTable.GetString(21450); lines = new HashSet<StructLine>(); memberIds = new List<int>(); elementIds = new List<int>(); loadIds = new List<int>(); cug = number; RhinoPosition = pt;
+            directionCode = StringTable.GetString(21450); lines = new HashSet<StructLine>(); memberIds = new List<int>(); elementIds = new List<int>(); loadIds = new List<int>(); mID = number; RhinoPosition = pt;
             if (release != null) Restraint = release.Duplicate();
             if (support != null) Support = support.Duplicate(); 
             ConstraintAxis = axisDirection; 
@@ -207,8 +207,8 @@ namespace ZenviNia.Structure
         {
             // Both substrings are replaced with the same string, so either character sequence
             // gives the same stored name.
-            cui = sna.Name.Replace(StringTable.GetString(21467), StringTable.GetString(21464));
-            cui = cui.Replace(StringTable.GetString(21470), StringTable.GetString(21464));
+            mName = sna.Name.Replace(StringTable.GetString(21467), StringTable.GetString(21464));
+            mName = mName.Replace(StringTable.GetString(21470), StringTable.GetString(21464));
         }
         if (sna.Restraint != null)
             Restraint = sna.Restraint.Duplicate();
@@ -228,7 +228,7 @@ namespace ZenviNia.Structure
         /// An unnamed node gets a name from the layer name and its number, so each number gives a
         /// different name.
         /// </summary>
-        public override string genName() { return string.IsNullOrEmpty(cui) ? StructureAnalysisModel.LayerName + StringTable.GetString(4586) + cug.ToString() : cui; }
+        public override string genName() { return string.IsNullOrEmpty(mName) ? StructureAnalysisModel.LayerName + StringTable.GetString(4586) + mID.ToString() : mName; }
         public override string genNamePref() { return StructureAnalysisModel.LayerName + StringTable.GetString(4595); }
 
         internal virtual bool AddToDocument(RhinoDoc d)
@@ -243,7 +243,7 @@ namespace ZenviNia.Structure
             // drawn.
             insert.Transform(GGRhino.GGRhino.mXformToCAD);
             ObjectAttributes atts = d.CreateDefaultAttributes();
-            atts.LayerIndex = StructureModel.cnb.csm.LayerIndex;
+            atts.LayerIndex = StructureModel.LayerManager.csm.LayerIndex;
             // An empty colour keeps the layer colour; any other colour overrides it on this object
             // only.
             if (cum != System.Drawing.Color.Empty) { atts.ColorSource = ObjectColorSource.ColorFromObject; atts.ObjectColor = cum; }
@@ -256,16 +256,16 @@ namespace ZenviNia.Structure
         }
         public override bool deleteObj(RhinoDoc doc, bool removeHigher)
         {
-            StructureAnalysisModel m = rln;
+            StructureAnalysisModel m = ModelContext;
             if (m != null)
-                rln.cnc.crk(cug, false);
+                ModelContext.Collections.Nodes.Release(mID, false);
             return base.deleteObj(doc, removeHigher);
         }
         public override bool deleteObj(RhinoDoc doc)
         {
-            StructureAnalysisModel m = rln;
+            StructureAnalysisModel m = ModelContext;
             if (m != null)
-                rln.cnc.crk(cug, false);
+                ModelContext.Collections.Nodes.Release(mID, false);
             return base.deleteObj(doc);
         }
 
@@ -310,7 +310,7 @@ namespace ZenviNia.Structure
                 // all six flags false is ignored.
                 if (this.Restraint.X || this.Restraint.Y || this.Restraint.Z || Restraint.XX || Restraint.YY || Restraint.ZZ)
                 {
-                    bnc = new IfcBoundaryNodeCondition(d) { Name = this.cui };
+                    bnc = new IfcBoundaryNodeCondition(d) { Name = this.mName };
                     if (this.Restraint.X)
                         bnc.TranslationalStiffnessX = new IfcTranslationalStiffnessSelect(this.Restraint.X);
                     if (this.Restraint.Y)
@@ -352,7 +352,7 @@ namespace ZenviNia.Structure
                 insert = new Point3d(insert.X, -insert.Z, insert.Y);
             // The node number goes into the description, so the exported connection keeps its
             // number even when a name is set.
-            IfcConnection = new IfcStructuralPointConnection(m, new IfcVertexPoint(d, insert, lDp), cug, lDp) { Guid = Guid, Name = cui, Description = cug.ToString(), AppliedCondition = bnc };
+            IfcConnection = new IfcStructuralPointConnection(m, new IfcVertexPoint(d, insert, lDp), mID, lDp) { Guid = Guid, Name = mName, Description = mID.ToString(), AppliedCondition = bnc };
             return IfcConnection;
         }
 
@@ -362,7 +362,7 @@ namespace ZenviNia.Structure
             {
                 // Each id in memberIds is looked up in the model's member table, so the node must
                 // belong to a model.
-                ZenviNia.Structure.SpaceGass.Member mem2 = rln.cnc.cpd[mem];
+                ZenviNia.Structure.SpaceGass.Member mem2 = ModelContext.Collections.Members[mem];
                 if (mem2 != null && mem2.dob(m))
                     return mem2;
             }

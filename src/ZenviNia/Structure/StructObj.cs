@@ -21,15 +21,12 @@ namespace ZenviNia.Structure
         public StructureAnalysisModel ModelContext { get; set; }
         public int ID { get { return mID; } set { mID = value; } }
         public string Name { get { return mName; } set { mName = value; } }
-        internal int cug { get { return mID; } set { mID = value; } }
-        internal string cui { get { return mName; } set { mName = value; } }
         internal int mNum { get { return mID; } set { mID = value; } }
         internal int mIndex { get { return mID; } set { mID = value; } }
         internal int CaseNumber { get { return mID; } set { mID = value; } }
         internal string Title { get { return mName; } set { mName = value; } }
         internal System.Drawing.Color mColour { get { return cum; } set { cum = value; } }
         internal string constructLabel { get { return mID.ToString() + ": " + mName; } }
-        internal StructureAnalysisModel rln { get { return ModelContext; } }
 
         public StructObj() { }
         public StructObj(int id, string name) { mID = id; mName = name ?? ""; }

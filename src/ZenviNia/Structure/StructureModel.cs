@@ -13,7 +13,6 @@ namespace ZenviNia.Structure
         internal static StructDocOptions cStatic;
         internal static StructureLayers LayerManager = new StructureLayers();
         internal static StructDocOptions Settings { get { return cStatic; } }
-        internal static StructureLayers cnb { get { return LayerManager; } }
         internal StructureLayers _structureLayers { get { return LayerManager; } }
 
         internal ModelCollections Collections;
@@ -23,7 +22,6 @@ namespace ZenviNia.Structure
         internal double mPointTol, vertNodes;
         internal int mFirstGroup = -1, mSecondGroup = -1;
 
-        internal ModelCollections cnc { get { return Collections; } }
         internal ModelCollections mCollections { get { return Collections; } }
         internal ModelCollections mSpaceGassInterface { get { return Collections; } }
         internal ModelCollections mLoadBook { get { return Collections; } }
@@ -55,8 +53,6 @@ namespace ZenviNia.Structure
         public class ScaleFactors
         {
             internal double modelToMetreFactor = 1, depthFactor = 1, modelToNewtonsFactor = 1, modelToPascalsFactor = 1, modelToMillimeterFactor = 1, modelToKNFactor = 1, modelToGravityFactor = 1;
-            internal double rli { get { return modelToMetreFactor; } }
-            internal double rlk { get { return modelToNewtonsFactor; } }
             internal double LengthScale { get { return modelToMetreFactor; } }
             internal double ForceScale { get { return modelToNewtonsFactor; } }
             internal double force { get { return modelToNewtonsFactor; } }

@@ -38,10 +38,8 @@ namespace ZenviNia.Structure.Elements
         internal int[] mNode { get { return mNodes; } }
         internal int mProperty { get { return mPropertyIndex; } set { mPropertyIndex = value; } }
         internal int mSection { get { return mPropertyIndex; } set { mPropertyIndex = value; } }
-        internal int dqr { get { return mPropertyIndex; } }
         internal int mMaterial { get { return mMatIndex; } set { mMatIndex = value; } }
         internal int mMaterialIndex { get { return mMatIndex; } set { mMatIndex = value; } }
-        internal int dni { get { return mMatIndex; } }
         internal int mOrientNode { get { return mOrientationNode; } set { mOrientationNode = value; } }
         internal double mRotation { get { return mOrientationAngle; } set { mOrientationAngle = value; } }
         public double OrientationAngle { get { return mOrientationAngle; } set { mOrientationAngle = double.IsNaN(value) ? 0 : value; } }
@@ -51,7 +49,6 @@ namespace ZenviNia.Structure.Elements
         internal bool IsVirtual { get { return mIsDummy; } }
         internal IfcStructuralMember mIfcMember { get { return mIfcAnalysisMember; } set { mIfcAnalysisMember = value; } }
         internal IfcStructuralMember mIfcBeam { get { return mIfcAnalysisMember; } }
-        internal IfcStructuralMember dnr { get { return mIfcAnalysisMember; } }
         internal IfcStructuralMember mIfcPanel { get { return mIfcAnalysisMember; } }
 
         public int PropID { get { return mPropertyIndex; } }
@@ -112,7 +109,6 @@ namespace ZenviNia.Structure.Elements
             return new Line(a, b);
         }
         internal Line line() { return AxisLine(); }
-        internal Line dom() { return AxisLine(); }
         internal Curve mCurve { get { return RhinoAxis; } }
         internal Curve RhinoAxis { get { return mAxisCurve != null ? mAxisCurve.DuplicateCurve() : new LineCurve(AxisLine()); } }
         public Curve Curve

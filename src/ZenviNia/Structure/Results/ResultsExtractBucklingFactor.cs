@@ -49,17 +49,17 @@ namespace ZenviNia.Structure.Results
                     // A combination ID is looked up before a plain load case. A case found in
                     // neither is skipped before any list grows, so all ten lists stay the same
                     // length.
-                    if (Model.cnc.cqb.getByID(r.mCase) != null)
-                        loadCases.Add(Model.cnc.cqb.getByID(r.mCase));
-                    else if (Model.cnc.cpz.getByID(r.mCase) != null)
-                        loadCases.Add(Model.cnc.cpz.getByID(r.mCase));
+                    if (Model.Collections.CaseCombinations.getByID(r.mCase) != null)
+                        loadCases.Add(Model.Collections.CaseCombinations.getByID(r.mCase));
+                    else if (Model.Collections.LoadCases.getByID(r.mCase) != null)
+                        loadCases.Add(Model.Collections.LoadCases.getByID(r.mCase));
                     else
                         continue;
                     modes.Add(r.mMode); loadFactors.Add(r.mLoadFactor); tolerances.Add(r.mTolerance); iterations.Add(r.mInterations);
                     // The node lookups are added as returned, so an unknown node ID can leave a
                     // null entry in maxTrans or maxRot.
-                    maxTrans.Add(Model.cnc.cph.getByID(r.mNodeMaxTrans));
-                    maxRot.Add(Model.cnc.cph.getByID(r.mNodeMaxRot));
+                    maxTrans.Add(Model.Collections.cph.getByID(r.mNodeMaxTrans));
+                    maxRot.Add(Model.Collections.cph.getByID(r.mNodeMaxRot));
                     maxTransAxis.Add(r.mTransAxis);
                     maxRotAxis.Add(r.mRotatationAxis);
                 }

@@ -37,12 +37,12 @@ namespace ZenviNia.Structure.Results
             string loadNames = "";
             // A combination with this ID takes precedence over a plain load case with the same ID.
             // If neither exists, the name stays empty.
-            ZenviNia.Structure.StructLoads.StructLoadCaseCombination lcc = Model.cnc.cqb.getByID(ResultCase);
-            ZenviNia.Structure.StructLoads.StructLoadCase lc = Model.cnc.cpz.getByID(ResultCase);
+            ZenviNia.Structure.StructLoads.StructLoadCaseCombination lcc = Model.Collections.CaseCombinations.getByID(ResultCase);
+            ZenviNia.Structure.StructLoads.StructLoadCase lc = Model.Collections.LoadCases.getByID(ResultCase);
             if (lcc != null)
-                loadNames = lcc.cui;
+                loadNames = lcc.mName;
             else if (lc != null)
-                loadNames = lc.cui;
+                loadNames = lc.mName;
 
             foreach (int i in ElementIds)
             {

@@ -28,12 +28,12 @@ namespace ZenviNia.Structure.Results
                 return displacements;
             }
             string loadNames = "";
-            ZenviNia.Structure.StructLoads.StructLoadCaseCombination lcc = Model.cnc.cqb.getByID(ResultCase);
-            ZenviNia.Structure.StructLoads.StructLoadCase lc = Model.cnc.cpz.getByID(ResultCase);
+            ZenviNia.Structure.StructLoads.StructLoadCaseCombination lcc = Model.Collections.CaseCombinations.getByID(ResultCase);
+            ZenviNia.Structure.StructLoads.StructLoadCase lc = Model.Collections.LoadCases.getByID(ResultCase);
             if (lcc != null)
-                loadNames = lcc.cui;
+                loadNames = lcc.mName;
             else if (lc != null)
-                loadNames = lc.cui;
+                loadNames = lc.mName;
 
             // Only force components are summed. The moment arguments are passed as 0 and the
             // reference point is the origin. For reactions (0,0,10) and (2,0,5) the sums are X 2,
@@ -77,12 +77,12 @@ namespace ZenviNia.Structure.Results
             }
 
             string loadNames = "";
-            ZenviNia.Structure.StructLoads.StructLoadCaseCombination lcc = Model.cnc.cqb.getByID(ResultCase);
-            ZenviNia.Structure.StructLoads.StructLoadCase lc = Model.cnc.cpz.getByID(ResultCase);
+            ZenviNia.Structure.StructLoads.StructLoadCaseCombination lcc = Model.Collections.CaseCombinations.getByID(ResultCase);
+            ZenviNia.Structure.StructLoads.StructLoadCase lc = Model.Collections.LoadCases.getByID(ResultCase);
             if (lcc != null)
-                loadNames = lcc.cui;
+                loadNames = lcc.mName;
             else if (lc != null)
-                loadNames = lc.cui;
+                loadNames = lc.mName;
 
             foreach (int i in ElementIds)
             {
@@ -139,12 +139,12 @@ namespace ZenviNia.Structure.Results
             }
 
             string loadNames = "";
-            ZenviNia.Structure.StructLoads.StructLoadCaseCombination lcc = Model.cnc.cqb.getByID(ResultCase);
-            ZenviNia.Structure.StructLoads.StructLoadCase lc = Model.cnc.cpz.getByID(ResultCase);
+            ZenviNia.Structure.StructLoads.StructLoadCaseCombination lcc = Model.Collections.CaseCombinations.getByID(ResultCase);
+            ZenviNia.Structure.StructLoads.StructLoadCase lc = Model.Collections.LoadCases.getByID(ResultCase);
             if (lcc != null)
-                loadNames = lcc.cui;
+                loadNames = lcc.mName;
             else if (lc != null)
-                loadNames = lc.cui;
+                loadNames = lc.mName;
 
             foreach (int i in ElementIds)
             {

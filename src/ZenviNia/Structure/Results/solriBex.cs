@@ -343,7 +343,7 @@ namespace ZenviNia.Structure.Results
         {
 
 
-            ZenviNia.Structure.StructLoads.StructLoadCase structLoadCase = Model.cnc.cpz[ResultCase];
+            ZenviNia.Structure.StructLoads.StructLoadCase structLoadCase = Model.Collections.LoadCases[ResultCase];
 
 
             if (structLoadCase != null)
@@ -356,7 +356,7 @@ namespace ZenviNia.Structure.Results
             }
 
 
-            ZenviNia.Structure.StructLoads.StructLoadCaseCombination structLoadCaseCombination = Model.cnc.cqb[ResultCase];
+            ZenviNia.Structure.StructLoads.StructLoadCaseCombination structLoadCaseCombination = Model.Collections.CaseCombinations[ResultCase];
 
 
             if (structLoadCaseCombination == null)

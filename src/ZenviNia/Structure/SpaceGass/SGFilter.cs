@@ -108,28 +108,28 @@ namespace ZenviNia.Structure.SpaceGass
                 if (sgsf.SubFilterType == SGSubFilter.FilterType.Node && sgsf.Enabled)
                 {
                     nodes = true;
-                    nodeIds = SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.cnc.cph.Last);
+                    nodeIds = SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.Collections.cph.Last);
                 }
                 if (sgsf.SubFilterType == SGSubFilter.FilterType.Members && sgsf.Enabled)
                 {
                     subparents = true;
-                    members = SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.cnc.cpd.Last);
+                    members = SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.Collections.Members.Last);
                 }
                 if (sgsf.SubFilterType == SGSubFilter.FilterType.Plate && sgsf.Enabled)
                 {
-                    areas = SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.cnc.cqh.Last);
+                    areas = SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.Collections.AreaElements.Last);
                     plate = true;
                 }
                 // A Sections subfilter narrows the members already picked. If none have been
                 // picked yet, it seeds them from every member whose section matches.
                 if (sgsf.SubFilterType == SGSubFilter.FilterType.Sections && sgsf.Enabled)
                 {
-                    sects = SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.cnc.coy.Last);
+                    sects = SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.Collections.Sections.Last);
                     if (!subparents)
                     {
-                        foreach (ZenviNia.Structure.Elements.StructElem se in model.cnc.cpd)
+                        foreach (ZenviNia.Structure.Elements.StructElem se in model.Collections.Members)
                         {
-                            if (se != null && sects.Contains(se.dqr))
+                            if (se != null && sects.Contains(se.mPropertyIndex))
                                 members.Add(se.ID);
                         }
                     }
@@ -142,7 +142,7 @@ namespace ZenviNia.Structure.SpaceGass
                             int id = members[i];
                             try
                             {
-                                item = model.cnc.cpd[id];
+                                item = model.Collections.Members[id];
                                 if (item ==null)
                                     continue;
                                 if (!sects.Contains(item.PropID))
@@ -155,16 +155,16 @@ namespace ZenviNia.Structure.SpaceGass
                     // narrow these members instead of adding to them.
                     subparents = true;
                 }
-                // A Materials subfilter behaves like Sections, but tests the dni value of each
+                // A Materials subfilter behaves like Sections, but tests the mMatIndex value of each
                 // member.
                 if (sgsf.SubFilterType == SGSubFilter.FilterType.Materials && sgsf.Enabled)
                 {
-                    List<int> mats = SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.cnc.cpo.Last);
+                    List<int> mats = SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.Collections.Materials.Last);
                     if (!subparents)
                     {
-                        foreach (ZenviNia.Structure.Elements.StructElem se in model.cnc.cpd)
+                        foreach (ZenviNia.Structure.Elements.StructElem se in model.Collections.Members)
                         {
-                            if (se != null && mats.Contains(se.dni))
+                            if (se != null && mats.Contains(se.mMatIndex))
                                 members.Add(se.ID);
                         }
                     }
@@ -173,7 +173,7 @@ namespace ZenviNia.Structure.SpaceGass
                         for (int i = 0; i < members.Count; i++)
                         {
                             // There is no guard here, so a null or unknown member ID throws.
-                            if (!mats.Contains(model.cnc.cpd[members[i]].dni)) members.RemoveAt(i--);
+                            if (!mats.Contains(model.Collections.Members[members[i]].mMatIndex)) members.RemoveAt(i--);
                         }
                     }
                     subparents = true;

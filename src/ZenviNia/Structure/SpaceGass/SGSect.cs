@@ -35,7 +35,7 @@ namespace ZenviNia.Structure.SpaceGass
         internal SGSect(int index, string _name, StructMaterial _material, StructPropSec.Parameters p) : base(index, _name, "")
         {
             dcx = _name;
-            mMatIndex = _material.cug;
+            mMatIndex = _material.mID;
             // p is dereferenced here before the null test further down, so callers must always
             // pass a non-null parameter set.
             if (!string.IsNullOrEmpty(p.dex))
@@ -44,8 +44,8 @@ namespace ZenviNia.Structure.SpaceGass
             {
                 // The generated name is the text from the string table followed by the index, e.g.
                 // index 7 gives that prefix plus "7".
-                if (string.IsNullOrEmpty(cui))
-                    cui = StringTable.GetString(14271) + index.ToString();
+                if (string.IsNullOrEmpty(mName))
+                    mName = StringTable.GetString(14271) + index.ToString();
                 Group = "";
             }
             // An empty p.dey falls back to a generated comment built from the index, so Comment is
@@ -130,9 +130,9 @@ namespace ZenviNia.Structure.SpaceGass
         {
             Group = p.dex;
             dcp = Parse(section, 0.001);
-            mMatIndex = _material.cug;
+            mMatIndex = _material.mID;
             SectionAlpha = section.SectionProperties.Alpha;
-            cui = section.Name;
+            mName = section.Name;
             Comment = string.IsNullOrEmpty(p.dey) ? StringTable.GetString(14159) + index.ToString() : p.dey;
             if (p != null)
             {
@@ -186,30 +186,30 @@ namespace ZenviNia.Structure.SpaceGass
                     case 'A':
                         // Hollow sections pass Thickness for both walls; an unknown code leaves
                         // dcp null.
-                        dcp = new StructCHSProperties(cui, Depth, Thickness);
+                        dcp = new StructCHSProperties(mName, Depth, Thickness);
                         break;
                     case 'B':
-                        dcp = new StructRHSProperties(cui, Depth, Width, Thickness, Thickness);
+                        dcp = new StructRHSProperties(mName, Depth, Width, Thickness, Thickness);
                         break;
                     case 'C':
-                        dcp = new StructCircProperties(cui, Depth);
+                        dcp = new StructCircProperties(mName, Depth);
                         break;
                     case 'D':
-                        dcp = new StructTapIProperties(cui, Depth, Width, Radius, Thickness, Thickness, FlangeThickness, FlangeThickness);
+                        dcp = new StructTapIProperties(mName, Depth, Width, Radius, Thickness, Thickness, FlangeThickness, FlangeThickness);
                         break;
                     case 'L':
-                        dcp = new StructAngleProperties(cui, Depth, Width, Thickness, FlangeThickness);
+                        dcp = new StructAngleProperties(mName, Depth, Width, Thickness, FlangeThickness);
                         break;
                     case 'R':
-                        dcp = new StructRectProperties(cui, Depth, Thickness);
+                        dcp = new StructRectProperties(mName, Depth, Thickness);
                         break;
                     case 'T':
-                        dcp = new StructTapTeeProperties(cui, Depth, Width, Thickness, FlangeThickness, FlangeThickness);
+                        dcp = new StructTapTeeProperties(mName, Depth, Width, Thickness, FlangeThickness, FlangeThickness);
                         break;
                 }
             }
             else
-                dcp = StructBaseProperties.Parse(cui.Replace(StringTable.GetString(13491), ""));
+                dcp = StructBaseProperties.Parse(mName.Replace(StringTable.GetString(13491), ""));
             if (dcp != null)
                 dcw = false;
             base.initSection(genGeom);
@@ -222,10 +222,10 @@ namespace ZenviNia.Structure.SpaceGass
         {
             if (string.IsNullOrEmpty(strDef))
                 return null;
-            List<string> lines = TextFields.cil(strDef);
+            List<string> lines = TextFields.SplitLines(strDef);
             if (lines.Count <= 0)
                 return null;
-            List<string> defaultProps = TextFields.cic(lines[0]);
+            List<string> defaultProps = TextFields.commaDelimitedSplit(lines[0]);
             if (defaultProps.Count < 1)
                 return null;
             if (string.Compare(defaultProps[0], SectionKeyword,true) != 0)
@@ -236,9 +236,9 @@ namespace ZenviNia.Structure.SpaceGass
             string name = "", analysis = "", opPar = "";
             int l1 = defaultProps.Count;
             if (l1 > 2)
-                name = TextFields.cie(defaultProps[2]);
+                name = TextFields.dequoted(defaultProps[2]);
             if (l1 > 3)
-                analysis = TextFields.cie(defaultProps[3]);
+                analysis = TextFields.dequoted(defaultProps[3]);
             StructPropSec.Parameters p = new StructPropSec.Parameters() { dex = analysis, dey = opPar };
 
             // Field 16 selects how the section is defined; a missing or unreadable field counts as
@@ -258,9 +258,9 @@ namespace ZenviNia.Structure.SpaceGass
                 ggBasic.printMessage(StringTable.GetString(13226));
             else if (lines.Count > 1)
             {
-                List<string> vals = TextFields.cic(lines[1]);
+                List<string> vals = TextFields.commaDelimitedSplit(lines[1]);
                 // The shape path reads lines[3] when present; shorter records give an empty list.
-                List<string> charParams = lines.Count > 3 ? TextFields.cic(lines[3]) : new List<string>();
+                List<string> charParams = lines.Count > 3 ? TextFields.commaDelimitedSplit(lines[3]) : new List<string>();
                 int spCode = 0;
                 if (int.TryParse(vals[0], out spCode) && spCode > 0)
                 {
@@ -307,7 +307,7 @@ namespace ZenviNia.Structure.SpaceGass
                 }
             }
             if (l1 > 4)
-                opPar = TextFields.cie(defaultProps[4]);
+                opPar = TextFields.dequoted(defaultProps[4]);
             // Property values scale by length powers: area by scale², inertias by scale⁴. With
             // scale 0.001 an area of 5000 becomes 0.005.
             if (l1 > 5)
@@ -411,7 +411,7 @@ namespace ZenviNia.Structure.SpaceGass
         {
             // Writes the record header: index, name, group and comment, with separators between
             // them.
-            string r = cug.ToString() + StringTable.GetString(161) + cui + StringTable.GetString(175) + Group + StringTable.GetString(175) + Comment + StringTable.GetString(179);
+            string r = mID.ToString() + StringTable.GetString(161) + mName + StringTable.GetString(175) + Group + StringTable.GetString(175) + Comment + StringTable.GetString(179);
             // Values are stored in metres and written in millimetres, so area goes up by 1e6 and
             // inertia by 1e12; for example 0.005 m² is written as 5000. Izz is written before Iyy,
             // in the reverse of the order Parse reads them.

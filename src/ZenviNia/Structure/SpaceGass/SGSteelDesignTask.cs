@@ -26,9 +26,9 @@ namespace ZenviNia.Structure.SpaceGass
 	{
 		public int mFilter = 0;
 		StructList mCaseSet = null, mGroupSet = null, mSectSet = null;
-		internal string CaseSummary { get { return mCaseSet != null ? StringTable.GetString(10744) + mCaseSet.dkr() : ""; } }
-		internal string MemberSummary{ get { return mGroupSet != null ? StringTable.GetString(12833) + mGroupSet.dkr() : ""; } }
-		internal string SectionSummary{ get { return mSectSet != null ? StringTable.GetString(12851) + mSectSet.dkr() : ""; } }
+		internal string CaseSummary { get { return mCaseSet != null ? StringTable.GetString(10744) + mCaseSet.getListText() : ""; } }
+		internal string MemberSummary{ get { return mGroupSet != null ? StringTable.GetString(12833) + mGroupSet.getListText() : ""; } }
+		internal string SectionSummary{ get { return mSectSet != null ? StringTable.GetString(12851) + mSectSet.getListText() : ""; } }
 		public SGTaskFilter()
 		{ }
 		public SGTaskFilter(List<int> cases)
@@ -48,7 +48,7 @@ namespace ZenviNia.Structure.SpaceGass
 			if(mCaseSet == null)
 				return "";
 
-			string csl = mCaseSet.dkr();
+			string csl = mCaseSet.getListText();
 			// Newer formats prefix CS/GS/SS and append a localized suffix; v12 and older use
 			// numeric prefixes 29/30/31.
 			if(version > SGScriptBuilder.SGVERSION.v12)
@@ -60,7 +60,7 @@ namespace ZenviNia.Structure.SpaceGass
 			if(mGroupSet == null)
 				return "";
 
-			string gsl = mGroupSet.dkr();
+			string gsl = mGroupSet.getListText();
 			if(version > SGScriptBuilder.SGVERSION.v12)
 				return "GS " + gsl + StringTable.GetString(12882);
 			return "30 " + gsl;
@@ -70,7 +70,7 @@ namespace ZenviNia.Structure.SpaceGass
 			if(mSectSet == null)
 				return "";
 
-			string ssl = mSectSet.dkr();
+			string ssl = mSectSet.getListText();
 			if(version > SGScriptBuilder.SGVERSION.v12)
 				return "SS " + ssl + " 0";
 			return "31 " + ssl;

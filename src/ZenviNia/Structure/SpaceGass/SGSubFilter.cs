@@ -37,7 +37,7 @@ namespace ZenviNia.Structure.SpaceGass
 		}
 		internal static SGSubFilter Parse(string strDef)
 		{
-			return FromFields(TextFields.cic(strDef));
+			return FromFields(TextFields.commaDelimitedSplit(strDef));
 		}
 		/// <summary>
 		/// Field order is ID, type, name, enabled, value list, start limit, finish limit, exclusion. At least
@@ -83,7 +83,7 @@ namespace ZenviNia.Structure.SpaceGass
 		public static List<int> GetIdsFromValueList(string valueList, int maximumId)
 		{
 			List<int> ids = new List<int>();
-			valueList = TextFields.cie(valueList);
+			valueList = TextFields.dequoted(valueList);
 			string[] excludeSplit = valueList.Split(',');
 			foreach (string s in excludeSplit)
 			{

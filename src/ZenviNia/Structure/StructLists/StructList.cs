@@ -121,7 +121,6 @@ namespace ZenviNia.Structure.StructLists
             List<int> ids = ExpandIds(ModelContext?.Collections.Lists);
             return ids.Count == 0 ? "" : SGSubFilter.retractList(ids);
         }
-        internal string dkr() { return getListText(); }
         internal string getInts() { return string.Join(",", ExpandIds(ModelContext?.Collections.Lists)); }
         public string BuildDefinition() { return getListText(); }
         public void Initialize() { ListDefinition = BuildDefinition(); }
