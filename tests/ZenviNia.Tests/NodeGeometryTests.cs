@@ -57,7 +57,7 @@ namespace ZenviNia.Tests
             n.AddToDocument(doc);
             var drawn = (PointObject)doc.Objects.Find(n.Guid);
             Near(new Point3d(1000, 2000, 3000), drawn.PointGeometry.Location);
-            Assert.Equal(StructureModel.LayerManager.csm.Index, drawn.Attributes.LayerIndex);
+            Assert.Equal(StructureModel.LayerManager.nodeLayer.Index, drawn.Attributes.LayerIndex);
             n.RhinoPosition = new Point3d(1, 2, 3) + new Vector3d(0.5, 0, -1);
             Near(new Point3d(1500, 2000, 2000), ((PointObject)doc.Objects.Find(n.Guid)).PointGeometry.Location);
             Assert.Single(doc.Objects.OfType<PointObject>());

@@ -20,7 +20,7 @@ namespace ZenviNia.Structure
         /// <summary>
         /// True when the line ends at node n.
         /// </summary>
-        internal bool clk(int n) { return System.Array.IndexOf(mNodeIds, n) >= 0; }
+        internal bool HasNode(int n) { return System.Array.IndexOf(mNodeIds, n) >= 0; }
         internal bool AddToDocument(RhinoDoc doc)
         {
             StructureAnalysisModel m = ModelContext ?? valroLixUtil.ActiveModel;
@@ -32,8 +32,8 @@ namespace ZenviNia.Structure
             l.Transform(GGRhino.GGRhino.mXformToCAD);
             ObjectAttributes atts = doc.CreateDefaultAttributes();
             atts.LayerIndex = StructureModel.LayerManager.centrelineLayer?.LayerIndex ?? 0;
-            if (cum != System.Drawing.Color.Empty) { atts.ColorSource = ObjectColorSource.ColorFromObject; atts.ObjectColor = cum; }
-            cuu(atts);
+            if (mObjectColour != System.Drawing.Color.Empty) { atts.ColorSource = ObjectColorSource.ColorFromObject; atts.ObjectColor = mObjectColour; }
+            TagAttributes(atts);
             Guid = doc.Objects.AddLine(l, atts);
             return true;
         }

@@ -130,7 +130,7 @@ namespace ZenviNia.Structure
         internal StructLine FindLine(int l)
         {
             foreach (StructLine ml in lines)
-                if (ml != null && ml.clk(l))
+                if (ml != null && ml.HasNode(l))
                     return ml;
             return null;
         }
@@ -216,7 +216,7 @@ namespace ZenviNia.Structure
             SpringProperty = sna.SpringProp;
         if (sna.SupportStiffness != null)
             Support = sna.SupportStiffness.Duplicate();
-        cum = sna.Color;
+        mObjectColour = sna.Color;
             // ConstraintAxis and colour are always taken from the attributes, even when they hold
             // default values, while name, spring property, restraint and stiffness change only
             // when given.
@@ -243,12 +243,12 @@ namespace ZenviNia.Structure
             // drawn.
             insert.Transform(GGRhino.GGRhino.mXformToCAD);
             ObjectAttributes atts = d.CreateDefaultAttributes();
-            atts.LayerIndex = StructureModel.LayerManager.csm.LayerIndex;
+            atts.LayerIndex = StructureModel.LayerManager.nodeLayer.LayerIndex;
             // An empty colour keeps the layer colour; any other colour overrides it on this object
             // only.
-            if (cum != System.Drawing.Color.Empty) { atts.ColorSource = ObjectColorSource.ColorFromObject; atts.ObjectColor = cum; }
-            cuu(atts);
-            atts.SetUserString(StructObj.cue, StringTable.GetString(4549));
+            if (mObjectColour != System.Drawing.Color.Empty) { atts.ColorSource = ObjectColorSource.ColorFromObject; atts.ObjectColor = mObjectColour; }
+            TagAttributes(atts);
+            atts.SetUserString(StructObj.ProductKey, StringTable.GetString(4549));
             // The new document id replaces Guid, so later RhinoPosition changes move this point.
             this.Guid = d.Objects.AddPoint(insert, atts);
             IsInDocument = true;
@@ -363,7 +363,7 @@ namespace ZenviNia.Structure
                 // Each id in memberIds is looked up in the model's member table, so the node must
                 // belong to a model.
                 ZenviNia.Structure.SpaceGass.Member mem2 = ModelContext.Collections.Members[mem];
-                if (mem2 != null && mem2.dob(m))
+                if (mem2 != null && mem2.HasNode(m))
                     return mem2;
             }
             return null;

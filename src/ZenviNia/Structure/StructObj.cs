@@ -11,11 +11,11 @@ namespace ZenviNia.Structure
     public class StructObj : IStructObj
     {
         public enum STATUS { ACTIVE, EXTERNAL, NONE }
-        internal static string cue;
+        internal static string ProductKey;
         public int mID;
         public string mName = "";
         internal bool mIsDummy;
-        internal System.Drawing.Color cum = System.Drawing.Color.Empty;
+        internal System.Drawing.Color mObjectColour = System.Drawing.Color.Empty;
         public STATUS Status { get; set; } = STATUS.ACTIVE;
         public Guid Guid { get; set; } = Guid.Empty;
         public StructureAnalysisModel ModelContext { get; set; }
@@ -25,7 +25,7 @@ namespace ZenviNia.Structure
         internal int mIndex { get { return mID; } set { mID = value; } }
         internal int CaseNumber { get { return mID; } set { mID = value; } }
         internal string Title { get { return mName; } set { mName = value; } }
-        internal System.Drawing.Color mColour { get { return cum; } set { cum = value; } }
+        internal System.Drawing.Color mColour { get { return mObjectColour; } set { mObjectColour = value; } }
         internal string constructLabel { get { return mID.ToString() + ": " + mName; } }
 
         public StructObj() { }
@@ -33,7 +33,7 @@ namespace ZenviNia.Structure
         public StructObj(StructObj o)
         {
             if (o == null) return;
-            mID = o.mID; mName = o.mName; mIsDummy = o.mIsDummy; cum = o.cum; Status = o.Status; ModelContext = o.ModelContext;
+            mID = o.mID; mName = o.mName; mIsDummy = o.mIsDummy; mObjectColour = o.mObjectColour; Status = o.Status; ModelContext = o.ModelContext;
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace ZenviNia.Structure
         /// <summary>
         /// Names the document object and tags it with the object's record text.
         /// </summary>
-        internal void cuu(ObjectAttributes atts)
+        internal void TagAttributes(ObjectAttributes atts)
         {
             atts.Name = genName();
             atts.SetUserString(StructureAnalysisModel.UserStringKey, ToString());
@@ -61,6 +61,6 @@ namespace ZenviNia.Structure
             Guid = Guid.Empty;
             return ok;
         }
-        static StructObj() { cue = ProductInfo.ProductName; }
+        static StructObj() { ProductKey = ProductInfo.ProductName; }
     }
 }

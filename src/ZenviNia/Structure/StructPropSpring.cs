@@ -17,7 +17,7 @@ namespace ZenviNia.Structure
         internal StructSpringMatrix mMatrix;
         StructPropSpring(int id, string name, Color colour, int axis, TYPE type, double damping) : base(id, name)
         {
-            cum = colour;
+            mObjectColour = colour;
             mAxis = axis;
             mType = type;
             mDamping = damping;

@@ -8,7 +8,7 @@ namespace ZenviNia.Structure
     /// </summary>
     public class StructureLayers
     {
-        internal Layer modelLayer, csm, ElementLayer, centrelineLayer, polyLineLayer, existingLayer;
+        internal Layer modelLayer, nodeLayer, ElementLayer, centrelineLayer, polyLineLayer, existingLayer;
         internal bool updated, IsInitialized;
 
         internal void Initialize(RhinoDoc doc, StructureAnalysisModel model, bool create, bool clear)
@@ -24,7 +24,7 @@ namespace ZenviNia.Structure
             if (doc == null) return;
             existingLayer = doc.Layers.FindName(StructureAnalysisModel.LayerName);
             modelLayer = add(doc, StructureAnalysisModel.LayerName, true);
-            csm = SolviFen.SolviFen.findLayer(doc, "Nodes", modelLayer, create);
+            nodeLayer = SolviFen.SolviFen.findLayer(doc, "Nodes", modelLayer, create);
             ElementLayer = SolviFen.SolviFen.findLayer(doc, "Elements", modelLayer, create);
             centrelineLayer = SolviFen.SolviFen.findLayer(doc, "Centrelines", modelLayer, create);
             polyLineLayer = SolviFen.SolviFen.findLayer(doc, "PolyLines", modelLayer, create);

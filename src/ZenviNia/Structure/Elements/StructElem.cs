@@ -128,7 +128,7 @@ namespace ZenviNia.Structure.Elements
         }
         internal bool isStraight() { return mAxisCurve == null || mAxisCurve.IsLinear(); }
         internal bool Is3D() { return mNodes.Length > 2; }
-        internal bool dob(int n) { return Array.IndexOf(mNodes, n) >= 0; }
+        internal bool HasNode(int n) { return Array.IndexOf(mNodes, n) >= 0; }
         internal List<int> GetConnectedNodes(int n)
         {
             List<int> res = new List<int>();
@@ -289,8 +289,8 @@ namespace ZenviNia.Structure.Elements
         {
             ObjectAttributes atts = doc.CreateDefaultAttributes();
             atts.LayerIndex = layerIndex;
-            if (cum != Color.Empty) { atts.ColorSource = ObjectColorSource.ColorFromObject; atts.ObjectColor = cum; }
-            cuu(atts);
+            if (mObjectColour != Color.Empty) { atts.ColorSource = ObjectColorSource.ColorFromObject; atts.ObjectColor = mObjectColour; }
+            TagAttributes(atts);
             return atts;
         }
         /// <summary>
@@ -377,7 +377,7 @@ namespace ZenviNia.Structure.Elements
                 return;
             if (!string.IsNullOrEmpty(atts.mName))
                 mName = atts.mName;
-            cum = atts.mColour;
+            mObjectColour = atts.mColour;
             if (atts.mReleaseA != null || atts.mReleaseB != null)
                 mReleases = new StructElementRelease[] { atts.mReleaseA == null ? new StructElementRelease() : atts.mReleaseA.Duplicate(), atts.mReleaseB == null ? new StructElementRelease() : atts.mReleaseB.Duplicate() };
             Vector3d a = atts.mOffsetA.IsValid ? atts.mOffsetA : Vector3d.Zero, b = atts.mOffsetB.IsValid ? atts.mOffsetB : Vector3d.Zero;

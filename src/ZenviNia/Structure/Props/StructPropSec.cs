@@ -8,42 +8,42 @@ using ZenviNia.Structure.SpaceGass;
 
 namespace ZenviNia.Structure.Props
 {
-    /// <summary> Section property: its shape properties (dcp), material number and design parameters. </summary>
+    /// <summary> Section property: its shape properties (mProperties), material number and design parameters. </summary>
     public class StructPropSec : StructObj
     {
         /// <summary> Stiffness modifiers for area, torsion and the two second moments; all 1 by default. </summary>
         public class Section_Analysis
         {
-            internal double dfb = 1, dfe = 1, dfc = 1, dfd = 1;
+            internal double AreaFactor = 1, TorsionFactor = 1, IyFactor = 1, IzFactor = 1;
             public Section_Analysis() { }
-            public Section_Analysis(double a, double j, double iy, double iz) { dfb = a; dfe = j; dfc = iy; dfd = iz; }
+            public Section_Analysis(double a, double j, double iy, double iz) { AreaFactor = a; TorsionFactor = j; IyFactor = iy; IzFactor = iz; }
         }
         /// <summary>
-        /// Parameters for making a section: lowest section number, comment (dey), group or library (dex),
-        /// flag (dez), modifiers (dek), geometry tolerance, colour, strengths (der, des, det and the second
-        /// set deu, dev, dew) and fabrication code (deq).
+        /// Parameters for making a section: lowest section number, comment (Label), group or library,
+        /// flag (Flipped), modifiers, geometry tolerance, colour, strengths (Fy, Fyw, Fu and the second
+        /// set Fy2, Fyw2, Fu2) and fabrication code.
         /// </summary>
         public class Parameters
         {
             public int LowId = 1;
-            internal string dey = "", dex = "";
-            internal bool dez;
-            internal Section_Analysis dek;
+            internal string Label = "", Library = "";
+            internal bool Flipped;
+            internal Section_Analysis Modifiers;
             public double Tolerance;
             internal Color mColour = Color.Empty;
-            internal double der, des, det, deu, dev, dew;
-            internal FabricationCode deq;
+            internal double Fy, Fyw, Fu, Fy2, Fyw2, Fu2;
+            internal FabricationCode Fabrication;
             public Parameters() { }
             public Parameters(int lowId, string label, string library, bool flipped, Section_Analysis modifiers, double tolerance, Color colour,
                 double fy, double fyw, double fu, double fy2, double fyw2, double fu2, int fabrication)
             {
-                LowId = lowId; dey = label; dex = library; dez = flipped; dek = modifiers; Tolerance = tolerance; mColour = colour;
-                der = fy; des = fyw; det = fu; deu = fy2; dev = fyw2; dew = fu2; deq = (FabricationCode)fabrication;
+                LowId = lowId; Label = label; Library = library; Flipped = flipped; Modifiers = modifiers; Tolerance = tolerance; mColour = colour;
+                Fy = fy; Fyw = fyw; Fu = fu; Fy2 = fy2; Fyw2 = fyw2; Fu2 = fu2; Fabrication = (FabricationCode)fabrication;
             }
         }
-        internal StructBaseProperties dcp;
-        internal bool dcu, dcw = true;
-        internal string dcx = "", mCatalogue = "";
+        internal StructBaseProperties mProperties;
+        internal bool mGeometryMade, mNeedsInit = true;
+        internal string mGivenName = "", mCatalogue = "";
         public int mMatIndex;
         public string Def = "";
         public bool mIsExplicit, mParametric = true;
@@ -55,23 +55,23 @@ namespace ZenviNia.Structure.Props
         public StructPropSec(StructPropSec s) : base(s)
         {
             if (s == null) return;
-            dcp = s.dcp; dcu = s.dcu; dcw = s.dcw; dcx = s.dcx; mCatalogue = s.mCatalogue; mMatIndex = s.mMatIndex;
+            mProperties = s.mProperties; mGeometryMade = s.mGeometryMade; mNeedsInit = s.mNeedsInit; mGivenName = s.mGivenName; mCatalogue = s.mCatalogue; mMatIndex = s.mMatIndex;
             Def = s.Def; mIsExplicit = s.mIsExplicit; mParametric = s.mParametric; mProfileName = s.mProfileName;
         }
-        public StructBaseProperties Properties { get { return dcp; } set { dcp = value; } }
+        public StructBaseProperties Properties { get { return mProperties; } set { mProperties = value; } }
         /// <summary> The profile as an IFC closed profile from the shape's outline, scaled; null for shapes given without an outline. </summary>
         internal override ZenviNia.Ifc.IfcProfileDef GetIFC(ZenviNia.Ifc.DatabaseIfc db, double scale)
         {
-            return dcp?.mOutline == null ? null : new ZenviNia.Ifc.IfcProfileDef(db, Name, dcp.mOutline.ConvertAll(p => new Point3d(p.Y * scale, p.Z * scale, 0)));
+            return mProperties?.mOutline == null ? null : new ZenviNia.Ifc.IfcProfileDef(db, Name, mProperties.mOutline.ConvertAll(p => new Point3d(p.Y * scale, p.Z * scale, 0)));
         }
         internal bool IsCatalogue { get { return !string.IsNullOrEmpty(mCatalogue); } }
         internal bool mDummy { get { return mIsDummy; } set { mIsDummy = value; } }
         /// <summary> Marks the section initialised; geometry is made from the shape properties when asked for. </summary>
         public virtual void initSection(bool genGeom)
         {
-            dcw = false;
-            if (genGeom && dcp != null)
-                dcu = true;
+            mNeedsInit = false;
+            if (genGeom && mProperties != null)
+                mGeometryMade = true;
         }
         /// <summary> The document layer of the section, under the element layer; made when missing. </summary>
         internal int get3DLayer(RhinoDoc doc)
@@ -93,7 +93,7 @@ namespace ZenviNia.Structure.Props
                 p.A *= s2; p.Asy *= s2; p.Asz *= s2; p.Iyy *= s4; p.Izz *= s4; p.It *= s4; p.Iw *= s4 * s2; p.iy *= scale; p.iz *= scale;
                 p.mOutline = p.mOutline?.ConvertAll(q => q * scale);
             }
-            dcp = p;
+            mProperties = p;
             mProfileName = name ?? "";
             return true;
         }
@@ -124,9 +124,9 @@ namespace ZenviNia.Structure.Props
                 pts.Add(new Point3d(0, m.X, m.Y) * GGRhino.GGRhino.mScaleFromCAD);
             }
             double y0 = pts.Min(p => p.Y), z0 = pts.Min(p => p.Z);
-            dcp = new StructGeoPerim(mName, pts.Select(p => new Point3d(0, p.Y - y0, p.Z - z0)));
+            mProperties = new StructGeoPerim(mName, pts.Select(p => new Point3d(0, p.Y - y0, p.Z - z0)));
             mParametric = false;
-            return dcp.A > 0;
+            return mProperties.A > 0;
         }
     }
 }

@@ -30,16 +30,16 @@ namespace ZenviNia.Structure.SpaceGass
         internal SGSect(int index, string _name) : base(index, _name) { }
         /// <summary>
         /// Builds a section from a material and parameter set; a non-catalogue section gets a
-        /// generated name and an empty group, whatever p.dex held.
+        /// generated name and an empty group, whatever p.Library held.
         /// </summary>
         internal SGSect(int index, string _name, StructMaterial _material, StructPropSec.Parameters p) : base(index, _name, "")
         {
-            dcx = _name;
+            mGivenName = _name;
             mMatIndex = _material.mID;
             // p is dereferenced here before the null test further down, so callers must always
             // pass a non-null parameter set.
-            if (!string.IsNullOrEmpty(p.dex))
-                Group = p.dex;
+            if (!string.IsNullOrEmpty(p.Library))
+                Group = p.Library;
             if (!IsCatalogue)
             {
                 // The generated name is the text from the string table followed by the index, e.g.
@@ -48,55 +48,55 @@ namespace ZenviNia.Structure.SpaceGass
                     mName = StringTable.GetString(14271) + index.ToString();
                 Group = "";
             }
-            // An empty p.dey falls back to a generated comment built from the index, so Comment is
+            // An empty p.Label falls back to a generated comment built from the index, so Comment is
             // never empty from this constructor.
-            Comment = string.IsNullOrEmpty(p.dey) ? StringTable.GetString(14183) + index.ToString() : p.dey;
-            Flag = p.dez ? 'Y' : 'N';
+            Comment = string.IsNullOrEmpty(p.Label) ? StringTable.GetString(14183) + index.ToString() : p.Label;
+            Flag = p.Flipped ? 'Y' : 'N';
             if (p != null)
             {
-                if (p.dek != null)
+                if (p.Modifiers != null)
                 {
-                    AnalysisFactor1 = p.dek.dfb;
-                    AnalysisFactor2 = p.dek.dfe;
-                    AnalysisFactor3 = p.dek.dfc;
-                    AnalysisFactor4 = p.dek.dfd;
+                    AnalysisFactor1 = p.Modifiers.AreaFactor;
+                    AnalysisFactor2 = p.Modifiers.TorsionFactor;
+                    AnalysisFactor3 = p.Modifiers.IyFactor;
+                    AnalysisFactor4 = p.Modifiers.IzFactor;
                 }
-                YieldStrength = p.der;
-                WebYieldStrength = p.des;
-                UltimateStrength = p.det;
-                SecondYieldStrength = p.deu;
-                SecondWebYieldStrength = p.dev;
-                SecondUltimateStrength = p.dew;
-                Fabrication = p.deq;
+                YieldStrength = p.Fy;
+                WebYieldStrength = p.Fyw;
+                UltimateStrength = p.Fu;
+                SecondYieldStrength = p.Fy2;
+                SecondWebYieldStrength = p.Fyw2;
+                SecondUltimateStrength = p.Fu2;
+                Fabrication = p.Fabrication;
             }
         }
         /// <summary>
         /// Builds a section around given shape properties; unlike the material constructor, an
-        /// empty p.dey leaves Comment empty.
+        /// empty p.Label leaves Comment empty.
         /// </summary>
         internal SGSect(int index, string _name, StructBaseProperties _prop, StructPropSec.Parameters p) : base(index, _name)
         {
-            dcp = _prop;
-            if (!string.IsNullOrEmpty(p.dex))
-                Group = p.dex;
-            Comment = string.IsNullOrEmpty(p.dey) ? "" : p.dey;
-            Flag = p.dez ? 'Y' : 'N';
+            mProperties = _prop;
+            if (!string.IsNullOrEmpty(p.Library))
+                Group = p.Library;
+            Comment = string.IsNullOrEmpty(p.Label) ? "" : p.Label;
+            Flag = p.Flipped ? 'Y' : 'N';
             if (p != null)
             {
-                if (p.dek != null)
+                if (p.Modifiers != null)
                 {
-                    AnalysisFactor1 = p.dek.dfb;
-                    AnalysisFactor2 = p.dek.dfe;
-                    AnalysisFactor3 = p.dek.dfc;
-                    AnalysisFactor4 = p.dek.dfd;
+                    AnalysisFactor1 = p.Modifiers.AreaFactor;
+                    AnalysisFactor2 = p.Modifiers.TorsionFactor;
+                    AnalysisFactor3 = p.Modifiers.IyFactor;
+                    AnalysisFactor4 = p.Modifiers.IzFactor;
                 }
-                YieldStrength = p.der;
-                WebYieldStrength = p.des;
-                UltimateStrength = p.det;
-                SecondYieldStrength = p.deu;
-                SecondWebYieldStrength = p.dev;
-                SecondUltimateStrength = p.dew;
-                Fabrication = p.deq;
+                YieldStrength = p.Fy;
+                WebYieldStrength = p.Fyw;
+                UltimateStrength = p.Fu;
+                SecondYieldStrength = p.Fy2;
+                SecondWebYieldStrength = p.Fyw2;
+                SecondUltimateStrength = p.Fu2;
+                Fabrication = p.Fabrication;
             }
         }
         /// <summary>
@@ -112,7 +112,7 @@ namespace ZenviNia.Structure.SpaceGass
             Variant = cType;
             Comment = analysis;
             Flag = aContour;
-            dcp = _prop;
+            mProperties = _prop;
             SectionAlpha = dAlpha;
             ShapeCode = _divide;
             Depth = _div1;
@@ -128,36 +128,36 @@ namespace ZenviNia.Structure.SpaceGass
         /// </summary>
         internal SGSect(int index, ZenviNia.Structure.SpaceGass.Library.Section section, StructMaterial _material, StructPropSec.Parameters p) : base(index)
         {
-            Group = p.dex;
-            dcp = Parse(section, 0.001);
+            Group = p.Library;
+            mProperties = Parse(section, 0.001);
             mMatIndex = _material.mID;
             SectionAlpha = section.SectionProperties.Alpha;
             mName = section.Name;
-            Comment = string.IsNullOrEmpty(p.dey) ? StringTable.GetString(14159) + index.ToString() : p.dey;
+            Comment = string.IsNullOrEmpty(p.Label) ? StringTable.GetString(14159) + index.ToString() : p.Label;
             if (p != null)
             {
-                if (p.dek != null)
+                if (p.Modifiers != null)
                 {
-                    AnalysisFactor1 = p.dek.dfb;
-                    AnalysisFactor2 = p.dek.dfe;
-                    AnalysisFactor3 = p.dek.dfc;
-                    AnalysisFactor4 = p.dek.dfd;
+                    AnalysisFactor1 = p.Modifiers.AreaFactor;
+                    AnalysisFactor2 = p.Modifiers.TorsionFactor;
+                    AnalysisFactor3 = p.Modifiers.IyFactor;
+                    AnalysisFactor4 = p.Modifiers.IzFactor;
                 }
                 // The first strength set is used only when its type matches the string-table
                 // entry; a non-zero parameter value overrides the catalogue value.
                 if (section.Shapes[0].Strengths[0].Type == StringTable.GetString(14163))
                 {
-                    YieldStrength = p.der == 0 ? section.Shapes[0].Strengths[0].Fy : p.der;
-                    WebYieldStrength = p.des == 0 ? section.Shapes[0].Strengths[0].Fyw : p.des;
-                    UltimateStrength = p.det == 0 ? section.Shapes[0].Strengths[0].Fu : p.det;
+                    YieldStrength = p.Fy == 0 ? section.Shapes[0].Strengths[0].Fy : p.Fy;
+                    WebYieldStrength = p.Fyw == 0 ? section.Shapes[0].Strengths[0].Fyw : p.Fyw;
+                    UltimateStrength = p.Fu == 0 ? section.Shapes[0].Strengths[0].Fu : p.Fu;
                 }
                 // The second strength set only exists when the first shape lists more than one;
-                // its override tests look at the second-set parameters p.deu, p.dev and p.dew.
+                // its override tests look at the second-set parameters p.Fy2, p.Fyw2 and p.Fu2.
                 if (section.Shapes[0].Strengths.Count > 1)
                 {
-                    SecondYieldStrength = p.deu == 0 ? section.Shapes[0].Strengths[1].Fy : p.deu;
-                    SecondWebYieldStrength = p.dev == 0 ? section.Shapes[0].Strengths[1].Fyw : p.dev;
-                    SecondUltimateStrength = p.dew == 0 ? section.Shapes[0].Strengths[1].Fu : p.dew;
+                    SecondYieldStrength = p.Fy2 == 0 ? section.Shapes[0].Strengths[1].Fy : p.Fy2;
+                    SecondWebYieldStrength = p.Fyw2 == 0 ? section.Shapes[0].Strengths[1].Fyw : p.Fyw2;
+                    SecondUltimateStrength = p.Fu2 == 0 ? section.Shapes[0].Strengths[1].Fu : p.Fu2;
                 }
                 // When the fabrication text does not name a FabricationCode member, TryParse
                 // leaves Fabrication at the default value of that enum.
@@ -166,13 +166,13 @@ namespace ZenviNia.Structure.SpaceGass
         }
         /// <summary>
         /// Builds the shape properties once: existing properties are kept, and geometry is
-        /// generated only when asked for and dcu is not set.
+        /// generated only when asked for and mGeometryMade is not set.
         /// </summary>
         public override void initSection(bool genGeom)
         {
-            if (dcp != null)
+            if (mProperties != null)
             {
-                if (genGeom && !dcu)
+                if (genGeom && !mGeometryMade)
                     base.initSection(true);
                 return;
             }
@@ -180,38 +180,38 @@ namespace ZenviNia.Structure.SpaceGass
             // name, minus the string-table marker, is parsed as a property string instead.
             if (ShapeCode != ' ')
             {
-                dcw = false;
+                mNeedsInit = false;
                 switch (char.ToUpper(ShapeCode))
                 {
                     case 'A':
                         // Hollow sections pass Thickness for both walls; an unknown code leaves
-                        // dcp null.
-                        dcp = new StructCHSProperties(mName, Depth, Thickness);
+                        // mProperties null.
+                        mProperties = new StructCHSProperties(mName, Depth, Thickness);
                         break;
                     case 'B':
-                        dcp = new StructRHSProperties(mName, Depth, Width, Thickness, Thickness);
+                        mProperties = new StructRHSProperties(mName, Depth, Width, Thickness, Thickness);
                         break;
                     case 'C':
-                        dcp = new StructCircProperties(mName, Depth);
+                        mProperties = new StructCircProperties(mName, Depth);
                         break;
                     case 'D':
-                        dcp = new StructTapIProperties(mName, Depth, Width, Radius, Thickness, Thickness, FlangeThickness, FlangeThickness);
+                        mProperties = new StructTapIProperties(mName, Depth, Width, Radius, Thickness, Thickness, FlangeThickness, FlangeThickness);
                         break;
                     case 'L':
-                        dcp = new StructAngleProperties(mName, Depth, Width, Thickness, FlangeThickness);
+                        mProperties = new StructAngleProperties(mName, Depth, Width, Thickness, FlangeThickness);
                         break;
                     case 'R':
-                        dcp = new StructRectProperties(mName, Depth, Thickness);
+                        mProperties = new StructRectProperties(mName, Depth, Thickness);
                         break;
                     case 'T':
-                        dcp = new StructTapTeeProperties(mName, Depth, Width, Thickness, FlangeThickness, FlangeThickness);
+                        mProperties = new StructTapTeeProperties(mName, Depth, Width, Thickness, FlangeThickness, FlangeThickness);
                         break;
                 }
             }
             else
-                dcp = StructBaseProperties.Parse(mName.Replace(StringTable.GetString(13491), ""));
-            if (dcp != null)
-                dcw = false;
+                mProperties = StructBaseProperties.Parse(mName.Replace(StringTable.GetString(13491), ""));
+            if (mProperties != null)
+                mNeedsInit = false;
             base.initSection(genGeom);
         }
         /// <summary>
@@ -239,7 +239,7 @@ namespace ZenviNia.Structure.SpaceGass
                 name = TextFields.dequoted(defaultProps[2]);
             if (l1 > 3)
                 analysis = TextFields.dequoted(defaultProps[3]);
-            StructPropSec.Parameters p = new StructPropSec.Parameters() { dex = analysis, dey = opPar };
+            StructPropSec.Parameters p = new StructPropSec.Parameters() { Library = analysis, Label = opPar };
 
             // Field 16 selects how the section is defined; a missing or unreadable field counts as
             // 0, which marks the properties as explicit.
@@ -328,14 +328,14 @@ namespace ZenviNia.Structure.SpaceGass
                 alpha = double.Parse(defaultProps[11], ggBasic.ni);
             StructPropSec.Section_Analysis an = new StructPropSec.Section_Analysis();
             if (l1 > 12)
-                an.dfb = double.Parse(defaultProps[12], ggBasic.ni);
+                an.AreaFactor = double.Parse(defaultProps[12], ggBasic.ni);
             if (l1 > 13)
-                an.dfe = double.Parse(defaultProps[13], ggBasic.ni);
+                an.TorsionFactor = double.Parse(defaultProps[13], ggBasic.ni);
             if (l1 > 14)
-                an.dfc = double.Parse(defaultProps[14], ggBasic.ni);
+                an.IyFactor = double.Parse(defaultProps[14], ggBasic.ni);
             if (l1 > 15)
-                an.dfd = double.Parse(defaultProps[15], ggBasic.ni);
-            p.dek = an;
+                an.IzFactor = double.Parse(defaultProps[15], ggBasic.ni);
+            p.Modifiers = an;
 
 
             // The comment parsed from field 4 replaces the one the constructor set.
@@ -415,18 +415,18 @@ namespace ZenviNia.Structure.SpaceGass
             // Values are stored in metres and written in millimetres, so area goes up by 1e6 and
             // inertia by 1e12; for example 0.005 m² is written as 5000. Izz is written before Iyy,
             // in the reverse of the order Parse reads them.
-            string ret = r + (dcp == null ? StringTable.GetString(181) : (dcp.A * 1e6).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (dcp.It * 1e12).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (dcp.Izz * 1e12).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (dcp.Iyy * 1e12).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (dcp.Asy * 1e6).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (dcp.Asz * 1e6).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (SectionAlpha).ToString(ggBasic.niDOT));
+            string ret = r + (mProperties == null ? StringTable.GetString(181) : (mProperties.A * 1e6).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (mProperties.It * 1e12).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (mProperties.Izz * 1e12).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (mProperties.Iyy * 1e12).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (mProperties.Asy * 1e6).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (mProperties.Asz * 1e6).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (SectionAlpha).ToString(ggBasic.niDOT));
             ret += StringTable.GetString(510) + AnalysisFactor1.ToString(ggBasic.niDOT) + StringTable.GetString(510) + AnalysisFactor2.ToString(ggBasic.niDOT) + StringTable.GetString(510) + AnalysisFactor3.ToString(ggBasic.niDOT) + StringTable.GetString(510) + AnalysisFactor4.ToString(ggBasic.niDOT);
             // Non-explicit sections append shape data and strengths; explicit ones append only the
             // closing text.
-            if (dcp == null || !dcp.mIsExplicit)
+            if (mProperties == null || !mProperties.mIsExplicit)
             {
                 ret += StringTable.GetString(453);
-                // initSection runs lazily here, so ToString can change dcp on an object that has
+                // initSection runs lazily here, so ToString can change mProperties on an object that has
                 // not yet been initialised.
-                if (!dcu)
+                if (!mGeometryMade)
                     initSection(false);
-                StructGeoPerim geo = dcp as StructGeoPerim;
+                StructGeoPerim geo = mProperties as StructGeoPerim;
                 if (geo != null)
                 {
                     // The perimeter closes on its first point, so the last point is dropped and
@@ -442,7 +442,7 @@ namespace ZenviNia.Structure.SpaceGass
                 }
                 else
                 {
-                    ret += dcp == null ? StringTable.GetString(286) : dcp.ToString();
+                    ret += mProperties == null ? StringTable.GetString(286) : mProperties.ToString();
                     ret += StringTable.GetString(313) + ((int)Fabrication).ToString();
                     ret += StringTable.GetString(264) + YieldStrength.ToString(ggBasic.niDOT) + StringTable.GetString(510) + WebYieldStrength.ToString(ggBasic.niDOT) + StringTable.GetString(510) + UltimateStrength.ToString(ggBasic.niDOT) + StringTable.GetString(510) + SecondYieldStrength.ToString(ggBasic.niDOT) + StringTable.GetString(510) + SecondWebYieldStrength.ToString(ggBasic.niDOT) + StringTable.GetString(510) + SecondUltimateStrength.ToString(ggBasic.niDOT) + StringTable.GetString(510);
                 }

@@ -47,7 +47,7 @@ namespace ZenviNia.Structure.StructLists
         public StructListType Type { get; set; }
         public string ListDefinition = "";
         public string Def { get { return ListDefinition; } }
-        public Color mColour { get { return cum; } set { cum = value; } }
+        public Color mColour { get { return mObjectColour; } set { mObjectColour = value; } }
         public StructList(int id, string name, StructListType type, string def) : base(id, name)
         {
             Type = type;
