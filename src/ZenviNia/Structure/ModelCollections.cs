@@ -175,7 +175,6 @@ namespace ZenviNia.Structure
         }
 
         // Collections: the same collections under short names.
-        internal StructureArray<StructNode> cph { get { return Nodes; } }
         // ModelContext.mModel / mStructureModel / mAnalysisModel / mSpaceGassInterface names.
         internal StructureArray<StructNode> mNodes { get { return Nodes; } }
         internal StructureArray<Member> mElements { get { return Members; } }

@@ -58,8 +58,8 @@ namespace ZenviNia.Structure.Results
                     modes.Add(r.mMode); loadFactors.Add(r.mLoadFactor); tolerances.Add(r.mTolerance); iterations.Add(r.mInterations);
                     // The node lookups are added as returned, so an unknown node ID can leave a
                     // null entry in maxTrans or maxRot.
-                    maxTrans.Add(Model.Collections.cph.getByID(r.mNodeMaxTrans));
-                    maxRot.Add(Model.Collections.cph.getByID(r.mNodeMaxRot));
+                    maxTrans.Add(Model.Collections.Nodes.getByID(r.mNodeMaxTrans));
+                    maxRot.Add(Model.Collections.Nodes.getByID(r.mNodeMaxRot));
                     maxTransAxis.Add(r.mTransAxis);
                     maxRotAxis.Add(r.mRotatationAxis);
                 }

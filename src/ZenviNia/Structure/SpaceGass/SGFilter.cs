@@ -108,7 +108,7 @@ namespace ZenviNia.Structure.SpaceGass
                 if (sgsf.SubFilterType == SGSubFilter.FilterType.Node && sgsf.Enabled)
                 {
                     nodes = true;
-                    nodeIds = SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.Collections.cph.Last);
+                    nodeIds = SGSubFilter.GetIdsFromValueList(sgsf.ValueList, model.Collections.Nodes.Last);
                 }
                 if (sgsf.SubFilterType == SGSubFilter.FilterType.Members && sgsf.Enabled)
                 {
