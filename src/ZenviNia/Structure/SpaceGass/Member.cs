@@ -171,7 +171,7 @@ namespace ZenviNia.Structure.SpaceGass {
       // The optional trailing fields (force 1, force 2, moment 1, moment 2, reference temperature)
       // are read only in this order. A later field needs every earlier one present, and any
       // missing field keeps its zero default.
-      double len = (double)li.Count;
+      double len = li.Count;
       if (len > 12)
       {
         mem.mForce1 = double.Parse(li[12], valleBex.ni);

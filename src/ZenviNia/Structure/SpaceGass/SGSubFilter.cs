@@ -50,19 +50,19 @@ namespace ZenviNia.Structure.SpaceGass
 				SGSubFilter sgSubfilter = new SGSubFilter { ID = num };
 				// An unrecognised type name leaves the default, Node.
 				Enum.TryParse(fields[1], out sgSubfilter.SubFilterType);
-				(sgSubfilter).Name = fields[2];
+				sgSubfilter.Name = fields[2];
 				if (fields.Count > 3)
 				{
-					(sgSubfilter).Enabled = int.Parse(fields[3]) == 1;
+					sgSubfilter.Enabled = int.Parse(fields[3]) == 1;
 					if (fields.Count > 4)
 					{
-						(sgSubfilter).ValueList = fields[4];
+						sgSubfilter.ValueList = fields[4];
 						if (fields.Count > 5)
 						{
-							(sgSubfilter).StartLimitValue = double.Parse(fields[5], ggBasic.ni);
-							(sgSubfilter).FinishLimitValue = double.Parse(fields[6], ggBasic.ni);
+							sgSubfilter.StartLimitValue = double.Parse(fields[5], ggBasic.ni);
+							sgSubfilter.FinishLimitValue = double.Parse(fields[6], ggBasic.ni);
 							if (fields.Count > 7)
-								(sgSubfilter).Exclusion = int.Parse(fields[7]) == 1;
+								sgSubfilter.Exclusion = int.Parse(fields[7]) == 1;
 						}
 					}
 				}
