@@ -89,17 +89,15 @@ namespace ZenviNia.GH.Structure
                 {
                     List<GH_ResultsExtract> query = new List<GH_ResultsExtract>();
                     List<GH_ResultsExtract> query2 = new List<GH_ResultsExtract>();
-                    // Input 6 (analysis queries) fills the list named designQueries, and input 5
-                    // (design queries) fills analQueries; the names are swapped relative to the
-                    // input labels, so change them together.
+                    // Input 6 holds the analysis queries and input 5 the design queries.
                     DA.GetDataList<GH_ResultsExtract>(6, query);
-                    List<ZenviNia.Structure.Results.ResultsExtract> designQueries = new List<ZenviNia.Structure.Results.ResultsExtract>(query.Count);
+                    List<ZenviNia.Structure.Results.ResultsExtract> analQueries = new List<ZenviNia.Structure.Results.ResultsExtract>(query.Count);
                     for (int i = 0; i < query.Count; i++)
-                        designQueries.Add(query[i].Value);
+                        analQueries.Add(query[i].Value);
                     DA.GetDataList<GH_ResultsExtract>(5, query2);
-                    List<ZenviNia.Structure.Results.ResultsExtract> analQueries = new List<ZenviNia.Structure.Results.ResultsExtract>(query2.Count);
+                    List<ZenviNia.Structure.Results.ResultsExtract> designQueries = new List<ZenviNia.Structure.Results.ResultsExtract>(query2.Count);
                     for (int i = 0; i < query2.Count; i++)
-                        analQueries.Add(query2[i].Value);
+                        designQueries.Add(query2[i].Value);
 
                     SGAnalysisTaskStaticLinear aso = new SGAnalysisTaskStaticLinear();
                     SGAnalysisTaskBuckling abo = new SGAnalysisTaskBuckling();
@@ -129,7 +127,7 @@ namespace ZenviNia.GH.Structure
                     // The log comes back as the return value, while design and analysis results
                     // are added to the two result lists passed in. Warnings collected by the call
                     // are not shown.
-                    sLog = valroLixUtil.design(sepath, spath, exO, oAnalysisOptions.ConvertAll<SGAnalysisTask>(x => x.Value), new List<SGSteelDesignTask>() { dtask }, designQueries, resultsAnalysis, analQueries, resultsDesign, ref sWarnings);
+                    sLog = valroLixUtil.design(sepath, spath, exO, oAnalysisOptions.ConvertAll<SGAnalysisTask>(x => x.Value), new List<SGSteelDesignTask>() { dtask }, analQueries, resultsAnalysis, designQueries, resultsDesign, ref sWarnings);
                 }
             }
             catch (Exception ex)
