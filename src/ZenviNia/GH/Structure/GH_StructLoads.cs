@@ -59,16 +59,16 @@ namespace ZenviNia.GH.Structure
         public GH_SGFilter(GH_SGFilter o) : base(o.Value) {}
 
         /// <summary>
-        /// Despite its name, this copies the filter. The copy shares the same filter object.
+        /// Copies the filter goo. The copy shares the same filter object.
         /// </summary>
-        public GH_SGFilter DuplicatePointLoad()
+        public GH_SGFilter DuplicateFilter()
         {
             return new GH_SGFilter(this);
         }
 
         public override IGH_Goo Duplicate()
         {
-            return DuplicatePointLoad();
+            return DuplicateFilter();
         }
         public override bool IsValid
         {
@@ -101,14 +101,14 @@ namespace ZenviNia.GH.Structure
         /// </summary>
         public GH_StructLoad(GH_StructLoad pl) : base(pl.Value) { }
 
-        public GH_StructLoad DuplicatePointLoad()
+        public GH_StructLoad DuplicateLoad()
         {
             return new GH_StructLoad(this);
         }
 
         public override IGH_Goo Duplicate()
         {
-            return DuplicatePointLoad
+            return DuplicateLoad
                 ();
         }
         public override bool IsValid
@@ -143,14 +143,14 @@ namespace ZenviNia.GH.Structure
         public GH_DistLoad(IStructDistributedLoad pl) : base(pl) { }
         public GH_DistLoad(GH_DistLoad pl) : base(pl.Value) {  }
 
-        public GH_DistLoad DuplicatePointLoad()
+        public GH_DistLoad DuplicateDistLoad()
         {
             return new GH_DistLoad(this);
         }
 
         public override IGH_Goo Duplicate()
         {
-            return DuplicatePointLoad();
+            return DuplicateDistLoad();
         }
         public override bool IsValid
         {

@@ -19,7 +19,7 @@ namespace ZenviNia.Structure.Results
         internal override object CreateResultObject(SGResultsStore res, string unitText)
         {
             Vector3d long_vector = Vector3d.Unset;
-            Vector3d max = Vector3d.Unset;
+            Vector3d short_vector = Vector3d.Unset;
             List<Vector3d> displacements = new List<Vector3d>();
             List<int> nodeIDs = new List<int>();
 
@@ -51,19 +51,18 @@ namespace ZenviNia.Structure.Results
                 {
                     Vector3d disp = r.Displacement;
                     // Both trackers are seeded from the first vector; later vectors are compared.
-                    if (max == Vector3d.Unset)
-                        long_vector = max = disp;
+                    if (short_vector == Vector3d.Unset)
+                        long_vector = short_vector = disp;
                     nodeIDs.Add(r.mID);
                     displacements.Add(disp);
-                    // Despite its name, max holds the shortest vector found, and long_vector holds
-                    // the longest.
-                    if (disp.Length < max.Length)
-                        max = disp;
+                    // short_vector holds the shortest vector found, and long_vector the longest.
+                    if (disp.Length < short_vector.Length)
+                        short_vector = disp;
                     if (disp.Length > long_vector.Length)
                         long_vector = disp;
                 }
             }
-            return new ResultSetNode(nodeIDs, loadNames, "Node Displacement", StringTable.GetString(22888), displacements, long_vector, max);
+            return new ResultSetNode(nodeIDs, loadNames, "Node Displacement", StringTable.GetString(22888), displacements, long_vector, short_vector);
         }
     }
     
