@@ -12,7 +12,7 @@ namespace ZenviNia.Structure
 {
     /// <summary>
     /// The registry of one model: every numbered collection, node merging within tolerance, and the
-    /// other names (Collections, ModelContext.mModel, mCollections, mSpaceGassInterface, ...) it is seen under.
+    /// names (Collections, ModelContext.mModel, mCollections, mSpaceGassInterface, ...) it is seen under.
     /// </summary>
     public class ModelCollections
     {
@@ -174,7 +174,6 @@ namespace ZenviNia.Structure
                 }
         }
 
-        // Collections: the same collections under short names.
         // ModelContext.mModel / mStructureModel / mAnalysisModel / mSpaceGassInterface names.
         internal StructureArray<StructNode> mNodes { get { return Nodes; } }
         internal StructureArray<Member> mElements { get { return Members; } }

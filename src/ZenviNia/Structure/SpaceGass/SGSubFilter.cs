@@ -40,8 +40,8 @@ namespace ZenviNia.Structure.SpaceGass
 			return FromFields(TextFields.commaDelimitedSplit(strDef));
 		}
 		/// <summary>
-		/// Field order is ID, type, name, enabled, value list, start limit, finish limit, exclusion. At least
-		/// three fields are required. Once a sixth field is present, a seventh must be present too.
+		/// Field order is ID, type, name, enabled, value list, start limit, finish limit, exclusion.
+		/// At least three fields are required. Once a sixth field is present, a seventh must be present too.
 		/// </summary>
 		internal static SGSubFilter FromFields(List<string> fields)
 		{
