@@ -105,6 +105,25 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void StaticTaskTakesTheTheoryMatrixAndLoadingThatItsAnalysisTypeNames()
+        {
+            Start();
+            var expected = new Dictionary<SGAnalysisTask.SGANALYSISTYPEOLD, string>
+            {
+                { SGAnalysisTask.SGANALYSISTYPEOLD.P_DELTA_TENSION_COMPR_ONLY, "_SOL=P_DELTA_MAT=FIRST_ORDER_LOAD=EXCLUDED_" },
+                { SGAnalysisTask.SGANALYSISTYPEOLD.P_DELTA_TENSION_COMPR_AND_LOAD, "_SOL=P_DELTA_MAT=FIRST_ORDER_LOAD=INCLUDED_" },
+                { SGAnalysisTask.SGANALYSISTYPEOLD.P_DDELTA_GEO_STIFF_TENSION_COMPR_ONLY, "_SOL=P_DELTA_MAT=SECOND_ORDER_GEOMETRIC_STIFFNESS_LOAD=EXCLUDED_" },
+            };
+            foreach (var e in expected)
+            {
+                drariVoAnalysisTaskStaticSS_OBSOLETE t = new drariVoAnalysisTaskStaticSS_OBSOLETE();
+                Set(t, 1, (int)e.Key);
+                t.ComputeData();
+                Assert.Contains(e.Value, Out<GH_SolverTask>(t, 0)[0].Value.ToString());
+            }
+        }
+
+        [Fact]
         public void CreateListSortsObjectsThenMeetsLicenceCheck()
         {
             Start();

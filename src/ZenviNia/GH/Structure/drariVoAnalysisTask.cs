@@ -122,11 +122,9 @@ namespace ZenviNia.GH.Structure
                 SGMATRIX solverMatrixType = SGMATRIX.SECOND_ORDER_GEOMETRIC_STIFFNESS;
                 SGLOADING eLOADING = SGLOADING.EXCLUDED;
 
-                // Each old analysis type maps to a theory, matrix and loading triple. The mapping
-                // is not uniform across the names: P_DELTA_TENSION_COMPR_ONLY gives second-order
-                // theory with the geometric-stiffness matrix, while P_DELTA_TENSION_COMPR_AND_LOAD
-                // gives P-delta theory with a first-order matrix and loading excluded. Edit the
-                // branches as written rather than by pattern.
+                // Each old analysis type maps to a theory, matrix and loading triple: the theory
+                // follows the name's prefix, GEO_STIFF in a P-delta name gives the geometric-stiffness
+                // matrix, ONLY excludes loading and AND_LOAD includes it.
                 if (eType == SGAnalysisTask.SGANALYSISTYPEOLD.FIRST_ORDER_TENSION_COMPR_ONLY)
                 {
                     eTheory = SGNONLINEARSOLVERTHEORY.FIRST_ORDER;
@@ -153,21 +151,21 @@ namespace ZenviNia.GH.Structure
                 }
                 else if (eType == SGAnalysisTask.SGANALYSISTYPEOLD.P_DELTA_TENSION_COMPR_ONLY)
                 {
-                    eTheory = SGNONLINEARSOLVERTHEORY.SECOND_ORDER_GEOMETRIC_STIFFNESS;
-                    solverMatrixType = SGMATRIX.SECOND_ORDER_GEOMETRIC_STIFFNESS;
-                    eLOADING = SGLOADING.INCLUDED;
+                    eTheory = SGNONLINEARSOLVERTHEORY.P_DELTA;
+                    solverMatrixType = SGMATRIX.FIRST_ORDER;
+                    eLOADING = SGLOADING.EXCLUDED;
                 }
                 else if (eType == SGAnalysisTask.SGANALYSISTYPEOLD.P_DELTA_TENSION_COMPR_AND_LOAD)
                 {
                     eTheory = SGNONLINEARSOLVERTHEORY.P_DELTA;
                     solverMatrixType = SGMATRIX.FIRST_ORDER;
-                    eLOADING = SGLOADING.EXCLUDED;
+                    eLOADING = SGLOADING.INCLUDED;
                 }
                 else if (eType == SGAnalysisTask.SGANALYSISTYPEOLD.P_DDELTA_GEO_STIFF_TENSION_COMPR_ONLY)
                 {
                     eTheory = SGNONLINEARSOLVERTHEORY.P_DELTA;
-                    solverMatrixType = SGMATRIX.FIRST_ORDER;
-                    eLOADING = SGLOADING.INCLUDED;
+                    solverMatrixType = SGMATRIX.SECOND_ORDER_GEOMETRIC_STIFFNESS;
+                    eLOADING = SGLOADING.EXCLUDED;
                 }
                 else if (eType == SGAnalysisTask.SGANALYSISTYPEOLD.P_DDELTA_GEO_STIFF_TENSION_COMPR_AND_LOAD)
                 {
