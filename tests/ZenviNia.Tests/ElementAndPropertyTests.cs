@@ -80,6 +80,10 @@ namespace ZenviNia.Tests
             Assert.Equal(Member.STRUCTELEMTYPE.TensionOnly2, mem.ElementType);
             Assert.Equal("RFFFFR", mem.mReleases[0].ToString());
             Assert.Equal("FFFRRR", mem.mReleases[1].ToString());
+            // Written back in the order they are read: x, y, z, xx, yy, zz.
+            m.Collections.AddMember(mem);
+            string r = StringTable.GetString(57376), f = StringTable.GetString(57567);
+            Assert.Contains(r + f + f + f + f + r + StringTable.GetString(7889) + f + f + f + r + r + r, mem.ToString());
             mem = Member.Parse(key + ",8,0,5," + StringTable.GetString(7809) + ",Q,2,3,1,1,FFFFFF,FFFFFF", m);
             Assert.Equal(Member.STRUCTELEMTYPE.Normal2, mem.ElementType);
             Assert.Equal(-Vector3d.ZAxis, mem.mNormal);

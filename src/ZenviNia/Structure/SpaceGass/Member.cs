@@ -235,9 +235,9 @@ namespace ZenviNia.Structure.SpaceGass {
       else {
         string r = StringTable.GetString(57376), f = StringTable.GetString(57567);
         StructElementRelease releaseI = mReleases[0];
-        sb.Append((releaseI.x ? r : f) + (releaseI.z ? r : f) + (releaseI.y ? r : f) + (releaseI.xx ? r : f) + (releaseI.zz ? r : f) + (releaseI.yy ? r : f) + StringTable.GetString(7889));
+        sb.Append((releaseI.x ? r : f) + (releaseI.y ? r : f) + (releaseI.z ? r : f) + (releaseI.xx ? r : f) + (releaseI.yy ? r : f) + (releaseI.zz ? r : f) + StringTable.GetString(7889));
         releaseI = mReleases[1];
-        sb.Append((releaseI.x ? r : f) + (releaseI.z ? r : f) + (releaseI.y ? r : f) + (releaseI.xx ? r : f) + (releaseI.zz ? r : f) + (releaseI.yy ? r : f));
+        sb.Append((releaseI.x ? r : f) + (releaseI.y ? r : f) + (releaseI.z ? r : f) + (releaseI.xx ? r : f) + (releaseI.yy ? r : f) + (releaseI.zz ? r : f));
       }
       // All five trailing values are always written, including zeros, so a line written here
       // always has the optional fields FromFields looks for.
