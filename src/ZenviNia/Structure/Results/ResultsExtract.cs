@@ -602,6 +602,10 @@ namespace ZenviNia.Structure.Results
             }
 
 
+            // With no selected member found in the case there is nothing to report, and Min and Max
+            // below need at least one value.
+            if (list2.Count == 0)
+                return list;
             // num2 holds the minimum and num3 the maximum. They are reset for each component, and
             // the set constructor takes the maximum before the minimum.
             double num2 = 0, num3 = 0;
@@ -613,8 +617,6 @@ namespace ZenviNia.Structure.Results
             {
 
 
-                // Min and Max need at least one value in total, meaning at least one member found
-                // with at least one station.
                 num2 = list4.SelectMany((List<double> x) => x).Min();
 
 
