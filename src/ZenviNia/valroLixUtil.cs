@@ -792,7 +792,7 @@ namespace ZenviNia
                 // A section missing from the collection is registered before meshing.
                 if (ActiveModel.Collections.Sections[m.mSection] == null)
                 {
-                    SGSect s = new SGSect(ActiveModel.Collections.Sections[m.mSection]);
+                    SGSect s = new SGSect(m.mSection);
                     ActiveModel.Collections.Sections.Add(s);
                 }
                 m.BakeMesh(rhinoDoc);

@@ -54,6 +54,8 @@ namespace ZenviNia.Tests
             c.Loads.Add(new GravityLoad(1, new Vector3d(0, 0, -1)));
             c.LoadCases.Add(new StructLoadCaseCombination(c.LoadCases.NextId(1), "ULS", new List<int> { 1, 2 }, new List<double> { 1.2, 1.5 }));
             c.Loads.Add(new LumpedMassLoad(3, 1, 0, new Vector3d(100, 100, 100), Vector3d.Zero));
+            // A mass in a case the model does not hold is left out.
+            c.Loads.Add(new LumpedMassLoad(2, 9, 0, new Vector3d(100, 100, 100), Vector3d.Zero));
             // A plate; a local varying UDL, a global point load, a prestress and a temperature load on
             // members, and a pressure on the plate.
             c.AddArea(new AreaElement(1, null, new[] { 1, 2, 3 }) { mMatIndex = 1 });

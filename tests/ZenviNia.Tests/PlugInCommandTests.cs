@@ -58,6 +58,31 @@ namespace ZenviNia.Tests
             Assert.Equal(Result.Success, model.DrawModel(doc));
             Assert.Equal(2, doc.Objects.Count(o => o is PointObject));
             Assert.Equal(3 * GGRhino.GGRhino.mScaleToCAD, doc.Objects.OfType<CurveObject>().Single().CurveGeometry.GetLength(), 6);
+
+            // A grid line drawn again moves its own named plane, not the first plane of the document.
+            doc.NamedConstructionPlanes.Add("Other", Plane.WorldXY);
+            var grid = new StructGridLine { mID = 1, mName = "A", mStart = new Point3d(0, 0, 0), mEnd = new Point3d(0, 4, 0) };
+            model.cModelSG.arrGridLineSG.Add(grid);
+            model.DrawGridLines(doc);
+            grid.mStart = new Point3d(1, 0, 0);
+            grid.mEnd = new Point3d(1, 4, 0);
+            model.DrawGridLines(doc);
+            Assert.Equal(Point3d.Origin, doc.NamedConstructionPlanes[0].Plane.Origin);
+            Assert.Equal(new Point3d(GGRhino.GGRhino.mScaleToCAD, 0, 0), doc.NamedConstructionPlanes[1].Plane.Origin);
+        }
+
+        [Fact]
+        public void BeamBakedIn3DRegistersASectionForItsMissingSectionId()
+        {
+            RhinoDoc doc = Host.Init();
+            AfterEula(out StructureAnalysisModel model);
+            AddBeam(model);
+            Member beam = model.Collections.Members[1];
+            beam.mSection = 5;
+            StructureModel.Settings.optDraw3D = true;
+            new ZenviNia.GH.Structure.GH_Beam(beam).BakeGeometry(doc, null, out Guid id);
+            Assert.Equal(beam.Guid, id);
+            Assert.Equal(5, model.Collections.Sections[5].ID);
         }
         [Fact]
         public void LicensedCommandsEndAtTheLicenceCheck()

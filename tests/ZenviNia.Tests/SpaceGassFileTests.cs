@@ -22,12 +22,14 @@ namespace ZenviNia.Tests
             Host.Init();
             var model = new StructureAnalysisModel(0.001);
             model.cModelSG.arrNodeSG.Add(new StructNode(2, new Point3d(5, 0, 0)));
+            model.cModelSG.addMember(new ZenviNia.Structure.SpaceGass.Member(4, 0, 2, 2));
             var output = new List<string>();
             model.ImportLines(new List<string>
             {
                 StringTable.GetString(32256), "1,\"Steel\",200000000000,0.3,7850,1.2E-05,0,\"AS\"",
                 StringTable.GetString(32503), "2,FFFSSS,,,,0,0,0,1,2,3",
                 StringTable.GetString(32356), "3,1,1.2", "3,2,1.5",
+                StringTable.GetString(32304), "4," + StringTable.GetString(31852) + ",0,0,0,0,0,0",
             }, StructObj.STATUS.ACTIVE, true, ref output);
 
             var steel = (StructMaterialElasticIso)model.cModelSG.arrMatPropSG[1];
@@ -36,6 +38,7 @@ namespace ZenviNia.Tests
             Assert.True(node.Restraint.X && node.Restraint.Z && !node.Restraint.XX);
             Assert.Equal(new[] { 1.0, 2, 3 }, new[] { node.Support.XX, node.Support.YY, node.Support.ZZ });
             Assert.Equal(new List<double> { 1.2, 1.5 }, model.cModelSG.hmLoadCombination[3].Factors);
+            Assert.True(model.cModelSG.arrElementSG[4].mLocalAxisReversed);
         }
 
         [Fact]

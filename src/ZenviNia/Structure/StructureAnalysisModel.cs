@@ -684,7 +684,7 @@ namespace ZenviNia.Structure
                     double.TryParse(strList[6], out y1);
                     double.TryParse(strList[7], out z1);
                     if (reverse)
-                        mem.mLocalAxisReversed = false;
+                        mem.mLocalAxisReversed = true;
                     // Element 0 is the start offset and element 1 is the end offset, both taken as
                     // written with no unit scaling.
                     mem.mOffsets = new Vector3d[] { new Vector3d(x0, y0, z0), new Vector3d(x1, y1, z1) };
@@ -1285,7 +1285,7 @@ namespace ZenviNia.Structure
                         if (doc.NamedConstructionPlanes.Find(name) < 0)
                             doc.NamedConstructionPlanes.Add(StringTable.GetString(22342) + v.mName, plane);
                         else
-                            doc.NamedConstructionPlanes[0].Plane = plane;
+                            doc.NamedConstructionPlanes[doc.NamedConstructionPlanes.Find(name)].Plane = plane;
                     }
                 }
             }
@@ -1435,7 +1435,7 @@ namespace ZenviNia.Structure
             double tolerance = 1e-05;
             direction.Unitize();
             int len = cModelSG.arrElementSG.Last;
-            for (int i = 1; i < len; i++)
+            for (int i = 1; i <= len; i++)
             {
                 StructElem element = cModelSG.arrElementSG[i];
                 if (element == null || !element.isStraight() || element.mIndex == excludeIndex)
@@ -2579,7 +2579,7 @@ namespace ZenviNia.Structure
                         continue;
                     StructLoadCase loadCase = cModelSG.arrLoadCaseSG[mass.LoadCaseId];
                     StructNode node = cModelSG.arrNodeSG[mass.mAppliedTo];
-                    if (node == null)
+                    if (node == null || loadCase == null || loadCase.IfcLoadCase == null)
                         continue;
                     List<IfcProperty> properties = new List<IfcProperty>();
                     properties.Add(new IfcPropertySingleValue(db, StringTable.GetString(24401), new IfcIdentifier(loadCase.IfcLoadCase.Name)));
