@@ -172,8 +172,9 @@ namespace ZenviNia.Structure.SpaceGass
                     {
                         for (int i = 0; i < members.Count; i++)
                         {
-                            // There is no guard here, so a null or unknown member ID throws.
-                            if (!mats.Contains(model.Collections.Members[members[i]].mMatIndex)) members.RemoveAt(i--);
+                            // As with Sections, an ID with no member in the model stays in the list.
+                            item = model.Collections.Members[members[i]];
+                            if (item != null && !mats.Contains(item.mMatIndex)) members.RemoveAt(i--);
                         }
                     }
                     subparents = true;

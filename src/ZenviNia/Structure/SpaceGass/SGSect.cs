@@ -315,9 +315,9 @@ namespace ZenviNia.Structure.SpaceGass
             if (l1 > 6)
                 prop.It = double.Parse(defaultProps[6], ggBasic.ni) * scale * scale * scale * scale;
             if (l1 > 7)
-                prop.Iyy = double.Parse(defaultProps[7], ggBasic.ni) * scale * scale * scale * scale;
+                prop.Izz = double.Parse(defaultProps[7], ggBasic.ni) * scale * scale * scale * scale;
             if (l1 > 8)
-                prop.Izz = double.Parse(defaultProps[8], ggBasic.ni) * scale * scale * scale * scale;
+                prop.Iyy = double.Parse(defaultProps[8], ggBasic.ni) * scale * scale * scale * scale;
             if (l1 > 9)
                 prop.Asy = double.Parse(defaultProps[9], ggBasic.ni) * scale * scale;
             if (l1 > 10)
@@ -414,7 +414,7 @@ namespace ZenviNia.Structure.SpaceGass
             string r = mID.ToString() + StringTable.GetString(161) + mName + StringTable.GetString(175) + Group + StringTable.GetString(175) + Comment + StringTable.GetString(179);
             // Values are stored in metres and written in millimetres, so area goes up by 1e6 and
             // inertia by 1e12; for example 0.005 m² is written as 5000. Izz is written before Iyy,
-            // in the reverse of the order Parse reads them.
+            // in the order Parse reads them.
             string ret = r + (mProperties == null ? StringTable.GetString(181) : (mProperties.A * 1e6).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (mProperties.It * 1e12).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (mProperties.Izz * 1e12).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (mProperties.Iyy * 1e12).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (mProperties.Asy * 1e6).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (mProperties.Asz * 1e6).ToString(ggBasic.niDOT) + StringTable.GetString(510) + (SectionAlpha).ToString(ggBasic.niDOT));
             ret += StringTable.GetString(510) + AnalysisFactor1.ToString(ggBasic.niDOT) + StringTable.GetString(510) + AnalysisFactor2.ToString(ggBasic.niDOT) + StringTable.GetString(510) + AnalysisFactor3.ToString(ggBasic.niDOT) + StringTable.GetString(510) + AnalysisFactor4.ToString(ggBasic.niDOT);
             // Non-explicit sections append shape data and strengths; explicit ones append only the
